@@ -1,0 +1,11 @@
+using UnityEngine;
+using Spine;
+using Spine.Unity;
+using Animancer;
+/// <summary>
+/// A component with no members.
+/// </summary>
+public class ClickToPlaceAntidote : MonoBehaviour
+{
+
+}

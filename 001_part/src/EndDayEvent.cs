@@ -1,0 +1,7 @@
+using UnityEngine;
+
+[CreateAssetMenu(menuName = ("Data/SequencedEvent/EndDayEvent"))]
+public class EndDayEvent : SequencedEvent
+{
+
+}

@@ -1,0 +1,402 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using NormeRio.Localization;
+using UnityEngine;
+using UnityEngine.InputSystem;
+using UnityEngine.UI;
+
+// Token: 0x0200031C RID: 796
+public class EndingHandler : MonoBehaviour
+{
+	// Token: 0x06001D99 RID: 7577 RVA: 0x000D8BCA File Offset: 0x000D6DCA
+	private void OnEnable()
+	{
+		if (this.clickAction == null)
+		{
+			this.clickAction = this.playerInput.actions["Click"];
+		}
+		this.clickAction.performed += this.OnClickAction;
+	}
+
+	// Token: 0x06001D9A RID: 7578 RVA: 0x000D8C07 File Offset: 0x000D6E07
+	private void OnDisable()
+	{
+		this.clickAction.performed -= this.OnClickAction;
+	}
+
+	// Token: 0x06001D9B RID: 7579 RVA: 0x000D8C20 File Offset: 0x000D6E20
+	private void OnClickAction(InputAction.CallbackContext obj)
+	{
+		// Clicks advance only after the current entry has settled and while the settings menu is
+		// closed.
+		if (this.canContinue && !GlobalReferences.settingsAreEnabled)
+		{
+			this.DisplayNext();
+		}
+	}
+
+	// Token: 0x06001D9C RID: 7580 RVA: 0x000D8C38 File Offset: 0x000D6E38
+	private void Start()
+	{
+		// Main theme plays only outside epilogue days; the handler then hides itself until
+		// ShowEnding activates it.
+		if (!this.allVisits.days[PlayerData.instance.currentDayIndex].isEpilogue)
+		{
+			SoundManager.Instance.PlayMusicLoop(SoundManager.Instance.sfx.mainTheme, 0f, 1f, 0f, false);
+		}
+		base.gameObject.SetActive(false);
+	}
+
+	// Token: 0x06001D9D RID: 7581 RVA: 0x000D8C94 File Offset: 0x000D6E94
+	public void ShowEnding(EndingData _endingData, bool continuation = false)
+	{
+		// A continuation reuses the already running finale, so the one-off reactions and music
+		// change are skipped.
+		if (!continuation)
+		{
+			this.characterVisitHandler.OnEndingTriggered();
+			this.characterEvent.OnEndingTriggered();
+			SoundManager.Instance.StopAllMusic(1f);
+			SoundManager.Instance.PlayMusicLoop(SoundManager.Instance.sfx.finaleLoop, 1f, 1f, 2f, false);
+		}
+		// Triggers are set before any entry plays, so Continuation entries later in this or a
+		// parent ending can see them.
+		for (int i = 0; i < _endingData.triggersToSet.Length; i++)
+		{
+			PlayerData.instance.SetNamedTrigger(_endingData.triggersToSet[i]);
+		}
+		this.title.gameObject.SetActive(false);
+		base.gameObject.SetActive(true);
+		this.clickToContinueTooltip.SetActive(false);
+		this.fadeAnim.gameObject.SetActive(false);
+		this.flashAnim.gameObject.SetActive(false);
+		this.endingData = _endingData;
+		// Reset to -1 because DisplayNext increments before reading; the first entry shown is
+		// index 0.
+		this.currentIndex = -1;
+		this.DisplayNext();
+	}
+
+	// Token: 0x06001D9E RID: 7582 RVA: 0x000D8D80 File Offset: 0x000D6F80
+	private void DisplayNext()
+	{
+		this.title.gameObject.SetActive(false);
+		this.currentIndex++;
+		// Continue is disabled on every step; only the finished scroll tween in WaitForHeight
+		// turns it back on.
+		this.DisableContinue();
+		// One past the last entry ends the sequence: the optional achievement is awarded and the
+		// diary scene loads.
+		if (this.currentIndex == this.endingData.entries.Length)
+		{
+			if (!string.IsNullOrEmpty(this.endingData.achievementToUnlock))
+			{
+				SteamAchievements.AwardAchievement(this.endingData.achievementToUnlock);
+			}
+			LoadingScreen.LoadScene("EndOfGame_Diary");
+			return;
+		}
+		EndingEntry endingEntry = this.endingData.entries[this.currentIndex];
+		// Flash, ending music and the entry's sound play in addition to whatever the entry type
+		// does below.
+		if (endingEntry.doFlash)
+		{
+			this.flashAnim.gameObject.SetActive(true);
+			this.flashAnim.AnimateIn(new global::System.Action(this.OnDoneFlash));
+		}
+		if (endingEntry.playEndingMusic)
+		{
+			SoundManager.Instance.StopAllMusic(0.5f);
+			SoundManager.Instance.PlayMusicLoop(SoundManager.Instance.sfx.endingTheme, 0.5f, 1f, 56f, false);
+		}
+		if (endingEntry.sfx != null)
+		{
+			SoundManager.Instance.PlaySingle(endingEntry.sfx, 1f, false);
+		}
+		switch (endingEntry.entryType)
+		{
+		case EndingEntryType.Title:
+			this.title.Init(LocalizationService.GetPhraseTranslation(endingEntry.phrase_text));
+			this.title.gameObject.SetActive(true);
+			// Titles advance themselves after 5 seconds without waiting for a click.
+			LeanTween.delayedCall(5f, new global::System.Action(this.DisplayNext));
+			return;
+		case EndingEntryType.Text:
+			this.AddTextEntry(endingEntry);
+			return;
+		case EndingEntryType.Character:
+			this.AddCharacterEntry(endingEntry);
+			return;
+		// Plant entries hand control to the slot handler and hide this screen;
+		// CorrectPlantsTriggered resumes it at the next entry.
+		case EndingEntryType.PlantRequired:
+			this.singleSlotHandler.Init(endingEntry);
+			SoundManager.Instance.PlaySingle(SoundManager.Instance.sfx.doExplore, 1f, false);
+			this.AnimateOut();
+			return;
+		case EndingEntryType.MultiplePlantsRequired:
+			this.shrineHandler.Init(endingEntry);
+			SoundManager.Instance.PlaySingle(SoundManager.Instance.sfx.doExplore, 1f, false);
+			this.AnimateOut();
+			return;
+		case EndingEntryType.PlantChoice:
+			this.choiceSlotHandler.Init(endingEntry);
+			SoundManager.Instance.PlaySingle(SoundManager.Instance.sfx.doExplore, 1f, false);
+			this.AnimateOut();
+			return;
+		// FadeIn and FadeOut advance on a fixed 2-second timer regardless of when the animation
+		// ends.
+		case EndingEntryType.FadeIn:
+			this.fadeAnim.gameObject.SetActive(true);
+			this.fadeAnim.AnimateOut(null);
+			LeanTween.delayedCall(2f, new global::System.Action(this.DisplayNext));
+			return;
+		case EndingEntryType.FadeOut:
+			this.fadeAnim.gameObject.SetActive(true);
+			this.fadeAnim.AnimateIn(null);
+			LeanTween.delayedCall(2f, new global::System.Action(this.DisplayNext));
+			return;
+		case EndingEntryType.Continuation:
+			// Every continuation whose triggers are all set is shown, not only the first; each
+			// call replaces endingData and restarts at index 0.
+			for (int i = 0; i < endingEntry.triggerDependentContinuations.Length; i++)
+			{
+				if (PlayerData.instance.TriggersSet(endingEntry.triggerDependentContinuations[i].requiredTriggers))
+				{
+					this.ShowEnding(endingEntry.triggerDependentContinuations[i], true);
+				}
+			}
+			return;
+		default:
+			return;
+		}
+	}
+
+	// Token: 0x06001D9F RID: 7583 RVA: 0x000D7438 File Offset: 0x000D5638
+	private void OnDoneFlash()
+	{
+		this.flashAnim.gameObject.SetActive(false);
+	}
+
+	// Token: 0x06001DA0 RID: 7584 RVA: 0x000D8FC9 File Offset: 0x000D71C9
+	private void AnimateIn()
+	{
+		for (int i = 0; i < this.introAnims.Length; i++)
+		{
+			this.introAnims[i].AnimateIn(null);
+		}
+	}
+
+	// Token: 0x06001DA1 RID: 7585 RVA: 0x000D8FF0 File Offset: 0x000D71F0
+	private void AnimateOut()
+	{
+		// The counter is reset per batch; OnAnimatedOut runs once all intro animations report
+		// done. With an empty introAnims it never runs.
+		this.animsDone = 0;
+		for (int i = 0; i < this.introAnims.Length; i++)
+		{
+			this.introAnims[i].AnimateOut(new global::System.Action(this.AnimDone));
+		}
+	}
+
+	// Token: 0x06001DA2 RID: 7586 RVA: 0x000D9030 File Offset: 0x000D7230
+	private void AnimDone()
+	{
+		this.animsDone++;
+		if (this.animsDone == this.introAnims.Length)
+		{
+			this.OnAnimatedOut();
+		}
+	}
+
+	// Token: 0x06001DA3 RID: 7587 RVA: 0x000D9051 File Offset: 0x000D7251
+	private void OnAnimatedOut()
+	{
+		this.fadeAnim.gameObject.SetActive(false);
+		base.gameObject.SetActive(false);
+	}
+
+	// Token: 0x06001DA4 RID: 7588 RVA: 0x000D906F File Offset: 0x000D726F
+	public void CorrectPlantsTriggered()
+	{
+		SoundManager.Instance.StopAllMusic(2f);
+		SoundManager.Instance.PlayMusicLoop(SoundManager.Instance.sfx.finaleLoop2, 2f, 1f, 0f, false);
+		// Reactivates the handler and continues with the entry after the plant prompt, since
+		// currentIndex is kept.
+		base.gameObject.SetActive(true);
+		this.DisplayNext();
+	}
+
+	// Token: 0x06001DA5 RID: 7589 RVA: 0x000D90B0 File Offset: 0x000D72B0
+	private void DisableContinue()
+	{
+		this.canContinue = false;
+		this.clickToContinueTooltip.SetActive(false);
+	}
+
+	// Token: 0x06001DA6 RID: 7590 RVA: 0x000D90CA File Offset: 0x000D72CA
+	private void AllowContinue()
+	{
+		this.canContinue = true;
+		this.clickToContinueTooltip.SetActive(true);
+	}
+
+	// Token: 0x06001DA7 RID: 7591 RVA: 0x000D90E4 File Offset: 0x000D72E4
+	private void AddTextEntry(EndingEntry entry)
+	{
+		SoundManager.Instance.PlaySingleWithPitch(SoundManager.Instance.sfx.introWhoosh, 1f, UnityEngine.Random.Range(0.8f, 1.2f));
+		GameObject gameObject = global::UnityEngine.Object.Instantiate<GameObject>(this.entry_TextPrefab, this.outerContainer);
+		if (!string.IsNullOrEmpty(entry.phrase_text))
+		{
+			gameObject.GetComponent<EndingEntry_Text>().Init(LocalizationService.GetPhraseTranslation(entry.phrase_text), entry.sketch);
+		}
+		else
+		{
+			gameObject.GetComponent<EndingEntry_Text>().Init("", entry.sketch);
+		}
+		base.StartCoroutine(this.WaitForHeight(gameObject));
+	}
+
+	// Token: 0x06001DA8 RID: 7592 RVA: 0x000D917E File Offset: 0x000D737E
+	private void AddCharacterEntry(EndingEntry entry)
+	{
+		SoundManager.Instance.PlaySingleWithPitch(SoundManager.Instance.sfx.introWhoosh, 0.5f, UnityEngine.Random.Range(0.8f, 1.2f));
+		// The running count makes alternate character entries request a flipped layout (2nd, 4th,
+		// ...).
+		this.totalCharacters++;
+		GameObject gameObject = global::UnityEngine.Object.Instantiate<GameObject>(this.entry_CharacterPrefab, this.outerContainer);
+		gameObject.GetComponent<EndingEntry_Character>().Init(entry.character, LocalizationService.GetPhraseTranslation(entry.phrase_text), entry.characterAltSkin, this.totalCharacters % 2 == 0);
+		base.StartCoroutine(this.WaitForHeight(gameObject));
+	}
+
+	// Token: 0x06001DA9 RID: 7593 RVA: 0x000D91BC File Offset: 0x000D73BC
+	private IEnumerator WaitForHeight(GameObject obj)
+	{
+		// Parked far off-screen for a frame so the layout can compute its real height before it is
+		// placed.
+		obj.transform.localPosition = new Vector2(10000f, 10000f);
+		yield return new WaitForEndOfFrame();
+		float height = obj.GetComponent<RectTransform>().rect.height;
+		float num = 10f;
+		// Centre-to-centre spacing: half of each element plus a 10 gap, e.g. heights 200 and 100
+		// give 100 + 50 + 10 = 160.
+		float num2 = height * 0.5f + this.prevElementHeight * 0.5f + num;
+		Vector2 vector = new Vector2(0f, -num2);
+		obj.transform.localPosition = vector;
+		obj.transform.SetParent(this.container);
+		foreach (object obj2 in this.container)
+		{
+			Transform transform = (Transform)obj2;
+			// Every child except the newest is dimmed; with a distance n from the end, red becomes
+			// r * 1.5 / n, so older entries get darker.
+			if (transform.GetSiblingIndex() < this.container.childCount - 1)
+			{
+				int num3 = this.container.childCount - transform.GetSiblingIndex();
+				foreach (MaskableGraphic graphic in transform.GetComponentsInChildren<MaskableGraphic>())
+				{
+					LeanTween.value(graphic.gameObject, graphic.color.r, graphic.color.r * (1.5f / (float)num3), 1f).setOnUpdate(delegate(float val)
+					{
+						this.OnUpdateColour(val, graphic);
+					});
+				}
+			}
+		}
+		// Scrolling the container up by the same spacing keeps the new entry in view; continue is
+		// allowed only when this finishes.
+		LeanTween.moveLocalY(this.container.gameObject, this.container.localPosition.y + num2, 1f).setEase(LeanTweenType.easeOutCubic).setOnComplete(new global::System.Action(this.AllowContinue));
+		this.prevElementHeight = height;
+		yield break;
+	}
+
+	// Token: 0x06001DAA RID: 7594 RVA: 0x000D91D4 File Offset: 0x000D73D4
+	private void OnUpdateColour(float val, MaskableGraphic mg)
+	{
+		float a = mg.color.a;
+		Color color = new Color(val, val, val, a);
+		mg.color = color;
+	}
+
+	// Token: 0x04001AAD RID: 6829
+	public EndingWithStartedTrigger[] endingStartedTriggers;
+
+	// Token: 0x04001AAE RID: 6830
+	public AllCharacterVisits allVisits;
+
+	// Token: 0x04001AAF RID: 6831
+	public EntryAnimBase flashAnim;
+
+	// Token: 0x04001AB0 RID: 6832
+	public ShrineHandler shrineHandler;
+
+	// Token: 0x04001AB1 RID: 6833
+	public SingleSlotHandler singleSlotHandler;
+
+	// Token: 0x04001AB2 RID: 6834
+	public ChoiceSlotHandler choiceSlotHandler;
+
+	// Token: 0x04001AB3 RID: 6835
+	public CharacterVisitHandler characterVisitHandler;
+
+	// Token: 0x04001AB4 RID: 6836
+	public CharacterEvent characterEvent;
+
+	// Token: 0x04001AB5 RID: 6837
+	public EndingEntry_Title title;
+
+	// Token: 0x04001AB6 RID: 6838
+	public EntryAnimBase fadeAnim;
+
+	// Token: 0x04001AB7 RID: 6839
+	public EntryAnimBase[] introAnims;
+
+	// Token: 0x04001AB8 RID: 6840
+	public RectTransform container;
+
+	// Token: 0x04001AB9 RID: 6841
+	public GameObject entry_TextPrefab;
+
+	// Token: 0x04001ABA RID: 6842
+	public GameObject entry_CharacterPrefab;
+
+	// Token: 0x04001ABB RID: 6843
+	public GameObject clickToContinueTooltip;
+
+	// Token: 0x04001ABC RID: 6844
+	public Transform outerContainer;
+
+	// Token: 0x04001ABD RID: 6845
+	private EndingData endingData;
+
+	// Token: 0x04001ABE RID: 6846
+	private int currentIndex = -1;
+
+	// Token: 0x04001ABF RID: 6847
+	private float prevElementHeight;
+
+	// Token: 0x04001AC0 RID: 6848
+	private bool canContinue;
+
+	// Token: 0x04001AC1 RID: 6849
+	private int totalCharacters;
+
+	// Token: 0x04001AC2 RID: 6850
+	public PlayerInput playerInput;
+
+	// Token: 0x04001AC3 RID: 6851
+	private InputAction clickAction;
+
+	// Token: 0x04001AC4 RID: 6852
+	private int animsDone;
+}
+
+// Token: 0x020007E5 RID: 2021
+[Serializable]
+public class EndingWithStartedTrigger
+{
+	// Token: 0x040039AD RID: 14765
+	public Trigger[] requiredTriggers;
+
+	// Token: 0x040039AE RID: 14766
+	public EndingData ending;
+}

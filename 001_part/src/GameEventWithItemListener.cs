@@ -1,0 +1,7 @@
+/// <summary>
+/// Concrete type so it can be added as a component.
+/// </summary>
+public class GameEventWithItemListener : GameEventWithDataListener<Item>
+{
+    
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+[CreateAssetMenu(menuName = ("Data/SequencedEvent/InputRequiredEvent"))]
+public class InputRequiredEvent : SequencedEvent
+{
+}

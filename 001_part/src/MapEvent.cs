@@ -1,0 +1,244 @@
+using TMPro;
+using UnityEngine;
+using UnityEngine.UI;
+using NormeRio.Localization;
+
+/// <summary>
+/// Shows the event for a map entry and tracks which SingleMapEntry variant is active.
+/// </summary>
+public class MapEvent : EventTemplate
+{
+    public Scrollbar scrollbar;
+
+    public Camera eventCamera;
+    public Camera deskCamera;
+
+    public Canvas canvas;
+
+    public Desk desk;
+    public Lab lab;
+
+    public TextMeshProUGUI text_Event;
+    public Image image_Sketch;
+
+    public EntryAnimBase buttonEntryAnim;
+
+    public ShaderProgressAnimator anim;
+
+    public EventTimer exploreEventTimer;
+
+    private SingleMapEntry singleMapEntry;
+    private MapEntry mapEntry;
+
+    public RandomMapEntries randomMapEntries;
+
+    public GameObject rend;
+
+    public EndingHandler endingHandler;
+
+    /// <summary>
+    /// Returns the first option needing a plant, or null when no event is shown or none needs one.
+    /// </summary>
+    public PlantData CurrentMapEntryPlantRequired()
+    {
+        if (singleMapEntry != null)
+        {
+            for (int i = 0; i < singleMapEntry.options.Length; i++)
+            {
+                if (singleMapEntry.options[i].optionType == EventOptionType.PlantRequired)
+                {
+                    return singleMapEntry.options[i].plantRequired;
+                }
+            }
+        }
+        return null;
+    }
+
+    public void DisplayEvent(MapEntry _mapEntry)
+    {
+        mapEntry = _mapEntry;
+        // Resolves continuation and trigger-dependent variants before anything is saved or shown.
+        singleMapEntry = GetEntry(_mapEntry);
+
+        PlayerData.instance.currentGridRef = mapEntry.gridRef;
+        Debug.Log("Go to map event, save grid ref: " + mapEntry.gridRef);
+        // The grid ref is saved on entering, and Exit clears it to "".
+        PlayerData.Autosave();
+
+        if(singleMapEntry.ending != null)
+        {
+            Debug.Log("There is an ending event here, checking to see if conditions are met");
+
+            // An ending replaces the event only when its triggers are set and the game is not yet
+            // finished.
+            if (PlayerData.instance.TriggersSet(singleMapEntry.ending.requiredTriggers) && PlayerData.instance.gameFinished == false)
+            {
+                //play ending event instead of this one
+                endingHandler.gameObject.SetActive(true);
+                endingHandler.ShowEnding(singleMapEntry.ending, false);
+
+                // This path returns early, so the explore timer is played here.
+                exploreEventTimer.Play();
+
+                resetHintActionEvent.Raise();
+
+                return;
+            }
+        }
+
+        // The title falls back to the grid ref when the entry has no name phrase.
+        DisplayEvent(string.IsNullOrEmpty(_mapEntry.phrase_locationName) ? _mapEntry.gridRef : LocalizationService.GetPhraseTranslation(_mapEntry.phrase_locationName), singleMapEntry.options);
+
+        // Stops a pending OnReadyToShowButtons from an earlier display, so it cannot enable this
+        // event's buttons early.
+        LeanTween.cancel(gameObject);
+        buttonsCanBeActive = false;
+        // A whitespace-only phrase key counts as none, and random text is shown instead.
+        if (string.IsNullOrWhiteSpace(singleMapEntry.phrase_eventText))
+        {
+            text_Event.text = randomMapEntries.GetRandom();
+        }
+        else text_Event.text = LocalizationService.GetPhraseTranslation(singleMapEntry.phrase_eventText).Replace("<letter20>", LocalizationService.GetPhraseTranslation("letter20"));
+        if (singleMapEntry.sketch != null)
+        {
+            image_Sketch.gameObject.SetActive(true);
+            image_Sketch.sprite = singleMapEntry.sketch;
+            image_Sketch.SetNativeSize();
+        }
+        else
+        {
+            image_Sketch.gameObject.SetActive(false);
+        }
+        // Moves the panel to x = 1340 under the event camera. OnAnimatedIn returns it to x = 0
+        // under the desk camera.
+        PrepareToAnimate();
+        anim.AnimateIn(OnAnimatedIn);
+        // Tied to this gameObject, so the cancel above can stop it.
+        LeanTween.delayedCall(gameObject, 1f, OnReadyToShowButtons);
+
+        scrollbar.value = 1f;
+
+        desk.OnVisitedGridRef(_mapEntry.gridRef, false);
+
+        lab.EmptyAllSlots();
+    }
+
+    private void OnReadyToShowButtons()
+    {
+        nameCanBeActive = true;
+        buttonsCanBeActive = true;
+    }
+
+    private void OnAnimatedIn()
+    {
+        canvas.worldCamera = deskCamera;
+        Vector3 newPos = transform.localPosition;
+        newPos.x = 0;
+        transform.localPosition = newPos;
+        rend.SetActive(false);
+    }
+
+    private void PrepareToAnimate()
+    {
+        canvas.worldCamera = eventCamera;
+        Vector3 newPos = transform.localPosition;
+        newPos.x = 1340;
+        transform.localPosition = newPos;
+        rend.SetActive(true);
+    }
+
+    private void OnAnimatedOut()
+    {
+        gameObject.SetActive(false);
+        rend.SetActive(false);
+        // Chains straight into the continuation if its triggers are now set. Otherwise it clears
+        // state, so GetHint and CurrentMapEntryPlantRequired return null.
+        if(mapEntry.continuedEntry != null && PlayerData.instance.TriggersSet(mapEntry.requiredTriggersForContinue))
+        {
+            DisplayEvent(mapEntry.continuedEntry);
+        }
+        else
+        {
+            mapEntry = null;
+            singleMapEntry = null;
+        }
+    }
+
+    private SingleMapEntry GetEntry(MapEntry mapEntry)
+    {
+        // A continuation takes priority and is followed recursively. After that, the first
+        // trigger-dependent entry whose triggers are set wins, so list order is priority.
+        if(mapEntry.continuedEntry != null && PlayerData.instance.TriggersSet(mapEntry.requiredTriggersForContinue))
+        {
+            return GetEntry(mapEntry.continuedEntry);
+        }
+
+        for(int i = 0; i < mapEntry.triggerDependentEntries.Count; i++)
+        {
+            if(PlayerData.instance.TriggersSet(mapEntry.triggerDependentEntries[i].requiredTriggers))
+            {
+                return mapEntry.triggerDependentEntries[i].entry;
+            }
+        }
+        return mapEntry.entry;
+    }
+
+    public override void OnUsedRightPlant(Plant plant, EventOption option)
+    {
+        base.OnUsedRightPlant(plant, option);
+
+        GameObject plantPopup = Instantiate(identifiedPlantDisplayPrefab);
+        plantPopup.GetComponent<SuccessfulIdentificationPopup>().Init(plant, option);
+    }
+
+    public override void OnUsedWrongPlant()
+    {
+        base.OnUsedWrongPlant();
+        wrongPlantHandler.OnWrongPlantUsed(plantSlot, singleMapEntry.options, LocalizationService.GetPhraseTranslation("narration_prepared"));
+        plantSlot.ReleaseCurrentPlant();
+    }
+
+    public override void ResolveOption(EventOption option)
+    {
+        base.ResolveOption(option);
+        if (option.setMapAreaVisitedAfterThisOption)
+        {
+            // The area is ticked off only when the chosen option says so.
+            PlayerData.instance.TickOffArea(mapEntry.gridRef);
+            desk.OnVisitedGridRef(mapEntry.gridRef, true);
+        }
+    }
+
+    public override void Exit(bool dismissed = false)
+    {
+        base.Exit(dismissed);
+        exploreEventTimer.Play();
+        PrepareToAnimate();
+        anim.AnimateOut(OnAnimatedOut);
+        SoundManager.Instance.PlaySingle(SoundManager.Instance.sfx.leaveArea);
+
+        PlayerData.instance.currentGridRef = "";
+        PlayerData.Autosave();
+    }
+
+    public string GetHint()
+    {
+        if (singleMapEntry != null && singleMapEntry.hints != null)
+        {
+            // Scans from the last hint down, so the last hint whose triggers are set wins.
+            for (int i = singleMapEntry.hints.Length - 1; i >= 0; i--)
+            {
+                if (PlayerData.instance.TriggersSet(singleMapEntry.hints[i].requiredTriggers))
+                {
+                    // Reads options[0], so the entry must have at least one option here.
+                    if (singleMapEntry.options[0].plantRequired != null)
+                    {
+                        return LocalizationService.GetPhraseTranslation(singleMapEntry.hints[i].phrase_hint).Replace("<PlantName>", singleMapEntry.options[0].plantRequired.localisedPlantName);
+                    }
+                    return LocalizationService.GetPhraseTranslation(singleMapEntry.hints[i].phrase_hint);
+                }
+            }
+        }
+        return null;
+    }
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+[CreateAssetMenu(menuName = ("RuntimeSO/ItemReference"))]
+public class RuntimeItemReference : RuntimeReference<Item>
+{
+}

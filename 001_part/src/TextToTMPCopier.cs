@@ -1,0 +1,9 @@
+using UnityEngine;
+
+using TMPro;
+
+using NormeRio.Localization;
+
+public class TextToTMPCopier : MonoBehaviour
+{
+}

@@ -1,0 +1,6 @@
+[System.Serializable]
+public class TriggerDependentSkin
+{
+    public CharacterSkin characterSkin;
+    public TriggerCheck[] requiredTriggers;
+}

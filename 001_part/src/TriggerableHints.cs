@@ -1,0 +1,9 @@
+using UnityEngine;
+using UnityEngine.Localization;
+
+[System.Serializable]
+public class TriggerableHints
+{
+    public TriggerCheck[] requiredTriggers;
+    public LocalizedString[] hints;
+}

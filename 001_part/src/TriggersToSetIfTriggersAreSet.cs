@@ -1,0 +1,6 @@
+[System.Serializable]
+public class TriggersToSetIfTriggersAreSet
+{
+    public TriggerCheck[] requiredTriggers;
+    public NamedTrigger[] triggersToSet;
+}

@@ -1,0 +1,56 @@
+using TMPro;
+using UnityEngine;
+
+public class WorldPosFade : MonoBehaviour
+{
+	[SerializeField]
+	private TextMeshProUGUI textObject;
+
+	[SerializeField]
+	private float yThreshold;
+
+	[SerializeField]
+	private float gradientScale = 1f;
+
+	private TMP_TextInfo textInfo;
+
+	private Color originalColor;
+
+	private string originalText;
+
+	private float prevWorldY;
+
+	private void Start()
+	{
+		originalText = textObject.text;
+		// Line layout is measured once, from the text at Start.
+		textInfo = textObject.GetTextInfo(originalText);
+		originalColor = textObject.color;
+		prevWorldY = textObject.transform.position.y;
+	}
+
+	private void Update()
+	{
+		float y = textObject.transform.position.y;
+		// The colour tags are rebuilt only when the text has moved.
+		if (Mathf.Approximately(prevWorldY, y))
+		{
+			return;
+		}
+		// Starting from the untagged text each time stops colour tags from nesting.
+		string text = originalText;
+		for (int i = 0; i < textInfo.lineInfo.Length; i++)
+		{
+			TMP_LineInfo tMP_LineInfo = textInfo.lineInfo[i];
+			float a = Mathf.Clamp01((textObject.transform.TransformPoint(textInfo.characterInfo[tMP_LineInfo.firstCharacterIndex].bottomLeft).y - yThreshold) * gradientScale);
+			originalColor.a = a;
+			if (tMP_LineInfo.characterCount > 0)
+			{
+				string text2 = originalText.Substring(tMP_LineInfo.firstCharacterIndex, tMP_LineInfo.characterCount);
+				text = text.Replace(text2, "<color=#" + ColorUtility.ToHtmlStringRGBA(originalColor) + ">" + text2 + "</color>");
+			}
+		}
+		textObject.text = text;
+		prevWorldY = y;
+	}
+}
