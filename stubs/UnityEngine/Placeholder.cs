@@ -1,0 +1,2 @@
+// Stand-in for UnityEngine: placeholder until the core lands.
+namespace UnityEngine { }
