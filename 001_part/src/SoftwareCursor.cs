@@ -7,6 +7,10 @@ using UnityEngine.InputSystem.LowLevel;
 using UnityEngine.InputSystem.Users;
 using Touch = UnityEngine.InputSystem.EnhancedTouch.Touch;
 
+/// <summary>
+/// The on-screen cursor for gamepad and touch: a virtual mouse moved by the stick or finger, drawn
+/// with the cursor texture that CursorManager hands it.
+/// </summary>
 public class SoftwareCursor : MonoBehaviour {
 
     [SerializeField] private Sprite mouse_NormalMode;
@@ -64,9 +68,13 @@ public class SoftwareCursor : MonoBehaviour {
         // Applies the current scheme at once, since onControlsChanged fires only when the scheme
         // later changes.
         OnControlsChanged(playerInput);
+
+        CursorManager.SetSoftwareCursor(this);
     }
 
     private void OnDisable() {
+
+        CursorManager.DeregisterSoftwareCursor();
 
         InputSystem.onAfterUpdate -= UpdateMotion;
         // Unhooking before removing the device stops UpdateMotion from writing to a device that is
@@ -124,8 +132,10 @@ public class SoftwareCursor : MonoBehaviour {
             else {
                 // Speed builds with how far the stick is pushed. With the defaults and the stick
                 // held fully, speed reaches the 1000 cap after about one second.
-                currentCursorSpeed += cursorAcceleration * stickInput.magnitude * Time.deltaTime;
-                currentCursorSpeed = Mathf.Clamp(currentCursorSpeed, 0f, maxCursorSpeed);
+                // The settings' percentages scale both, 50 % giving the serialized values.
+                PlayerPrefData settings = PlayerPrefManager.Instance.playerPrefData;
+                currentCursorSpeed += cursorAcceleration * (settings.cursorAcceleration / 50f) * stickInput.magnitude * Time.deltaTime;
+                currentCursorSpeed = Mathf.Clamp(currentCursorSpeed, 0f, maxCursorSpeed * (settings.controllerSensitivity / 50f));
 
                 Vector2 deltaValue = stickInput * currentCursorSpeed * Time.deltaTime;
                 Vector2 currentPosition = virtualMouse.position.ReadValue();
@@ -274,6 +284,25 @@ public class SoftwareCursor : MonoBehaviour {
 
             previousMouseMode = GlobalReferences.mouseMode;
         }
+    }
+
+    public void Show() {
+        cursorTransform.gameObject.SetActive(true);
+    }
+
+    public void Hide() {
+        cursorTransform.gameObject.SetActive(false);
+    }
+
+    /// <summary>
+    /// Draws the given cursor texture, placed so its hotspot (from the top-left, in pixels) sits on
+    /// the pointer.
+    /// </summary>
+    public void UpdateCursorTexture(Texture2D texture, Vector2 hotspot) {
+        if (texture == null) return;
+        Vector2 pivot = new Vector2(hotspot.x / texture.width, 1f - hotspot.y / texture.height);
+        cursorImage.sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), pivot);
+        cursorTransform.pivot = pivot;
     }
 
     public void MoveVirtualMouse(Vector2 screenPos)

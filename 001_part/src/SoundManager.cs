@@ -21,6 +21,8 @@ public class SoundManager : MonoBehaviour
     int currentMusicLoopIndex;
 
     List<string> clipsPlaying;
+
+    MainThemeManager mainThemeManager;
     
     float musicVolumeScale = 1f;
     float musicVolume;
@@ -54,6 +56,9 @@ public class SoundManager : MonoBehaviour
         ambientLoopSources = new AmbientLoopSource[10];
 
         clipsPlaying = new List<string>();
+
+        SetSFXVolume(PlayerPrefManager.Instance.playerPrefData.sfxVolume);
+        SetMusicVolume(PlayerPrefManager.Instance.playerPrefData.musicVolume);
     }
 
     private void Update() {
@@ -67,6 +72,19 @@ public class SoundManager : MonoBehaviour
             clipsPlaying.Clear();
             frames = 0;
         }
+    }
+
+    /// <summary>
+    /// Takes the settings' percentage, 0 to 100.
+    /// </summary>
+    public void SetSFXVolume(int percent)
+    {
+        SetSFXVolume(percent / 100f);
+    }
+
+    public void SetMusicVolume(int percent)
+    {
+        SetMusicVolume(percent / 100f);
     }
 
     public void SetSFXVolume(float vol)
@@ -99,7 +117,45 @@ public class SoundManager : MonoBehaviour
         }   
     }
 
-    public void PlayMusicLoop(AudioClip clip, float fadeTime = 0f, float volScale = 1f, float startTime = 0f, bool allowSameTrackToOverlap = false)
+    public static void PlayMusicLoop(AudioClip clip, float fadeTime = 0f, float volScale = 1f, float startTime = 0f, bool allowSameTrackToOverlap = false)
+    {
+        Instance.StartMusic(clip, fadeTime, volScale, startTime, allowSameTrackToOverlap, true);
+    }
+
+    /// <summary>
+    /// Plays a music track once, without looping.
+    /// </summary>
+    public static void PlayMusic(AudioClip clip, float fadeTime = 0f, float volScale = 1f, float startTime = 0f)
+    {
+        Instance.StartMusic(clip, fadeTime, volScale, startTime, false, false);
+    }
+
+    /// <summary>
+    /// Fades out whatever music plays and plays this track once in its place.
+    /// </summary>
+    public static void PlayMainMusic(AudioClip clip)
+    {
+        StopAllMusic(1f);
+        PlayMusic(clip, 1f);
+    }
+
+    /// <summary>
+    /// Starts the next main theme of the rotation, unless some music is playing already.
+    /// </summary>
+    public static void PlayRandomMainThemeIfNonePlaying()
+    {
+        SoundManager s = Instance;
+        for (int i = 0; i < s.musicLoopSources.Length; i++)
+        {
+            AmbientLoopSource source = s.musicLoopSources[i];
+            if (source != null && source.audioSource != null && source.audioSource.isPlaying && !source.stopping) return;
+        }
+
+        if (s.mainThemeManager == null) s.mainThemeManager = new MainThemeManager(s.sfx.mainThemes);
+        PlayMusic(s.mainThemeManager.GetMainTheme(), 1f);
+    }
+
+    void StartMusic(AudioClip clip, float fadeTime, float volScale, float startTime, bool allowSameTrackToOverlap, bool loop)
     {
         Debug.Log("Play music loop " + clip.name + ", musicVolume: " + musicVolume);
 
@@ -135,8 +191,9 @@ public class SoundManager : MonoBehaviour
 
             musicLoopSources[currentMusicLoopIndex] = new AmbientLoopSource();
             musicLoopSources[currentMusicLoopIndex].audioSource = audio;
-            musicLoopSources[currentMusicLoopIndex].audioSource.loop = true;
         }
+
+        musicLoopSources[currentMusicLoopIndex].audioSource.loop = loop;
 
         musicLoopSources[currentMusicLoopIndex].volumeScale = volScale;
         // Starts silent and fades up to volScale; with a fadeTime of 0 it reaches full level at
@@ -168,7 +225,12 @@ public class SoundManager : MonoBehaviour
         }
     }
 
-    public void StopAllMusic(float fadeTime)
+    public static void StopAllMusic(float fadeTime)
+    {
+        Instance.FadeOutAllMusic(fadeTime);
+    }
+
+    void FadeOutAllMusic(float fadeTime)
     {
         for (int i = 0; i < musicLoopSources.Length; i++)
         {            
@@ -193,7 +255,7 @@ public class SoundManager : MonoBehaviour
 
                 }).id;
 
-                // Marked as stopping so PlayMusicLoop and PlaySFXLoop treat the source as free
+                // Marked as stopping so PlayMusicLoop and PlayAmbientSFXLoop treat the source as free
                 // while it fades.
                 musicSource.stopping = true;
 
@@ -209,12 +271,22 @@ public class SoundManager : MonoBehaviour
         }
     }
 
-    public void PlayRandom(AudioClip[] clips, float volScale = 1f)
+    public static void PlayRandom(AudioClip[] clips, float volume = 1f)
     {
-        PlaySingle(clips[Random.Range(0, clips.Length)], volScale);
+        PlaySingle(clips[Random.Range(0, clips.Length)], volume);
     }
 
-    public void PlaySingle(AudioClip clip, float volScale = 1f, bool allowOverlap = false)
+    public static void PlayRandomWithPitch(AudioClip[] clips, float volume, float pitch)
+    {
+        PlaySingleWithPitch(clips[Random.Range(0, clips.Length)], volume, pitch);
+    }
+
+    public static void PlaySingle(AudioClip clip, float volume = 1f, bool allowOverlap = false)
+    {
+        Instance.PlayOneShot(clip, volume, allowOverlap);
+    }
+
+    void PlayOneShot(AudioClip clip, float volScale, bool allowOverlap)
     {
         Debug.Log("Play sfx: " + clip.name);
 
@@ -236,7 +308,12 @@ public class SoundManager : MonoBehaviour
         }
     }
 
-    public void PlaySingleWithPitch(AudioClip clip, float volScale = 1f, float pitch = 1f)
+    public static void PlaySingleWithPitch(AudioClip clip, float volume = 1f, float pitch = 1f)
+    {
+        Instance.PlayOneShotWithPitch(clip, volume, pitch);
+    }
+
+    void PlayOneShotWithPitch(AudioClip clip, float volScale, float pitch)
     {
         Debug.Log("Play sfx with pitch: " + clip.name);
 
@@ -261,7 +338,15 @@ public class SoundManager : MonoBehaviour
         }
     }
 
-    public AmbientLoopSource PlaySFXLoop(AudioClip clip, float fadeTime, float volScale = 1f, float startTime = 0f)
+    /// <summary>
+    /// Starts a looping effect, fading it in from silence to defaultVolume.
+    /// </summary>
+    public static AmbientLoopSource PlayAmbientSFXLoop(AudioClip clip, float fadeTime = 0f, float defaultVolume = 1f, float defaultTime = 0f)
+    {
+        return Instance.StartSFXLoop(clip, fadeTime, defaultVolume, defaultTime);
+    }
+
+    AmbientLoopSource StartSFXLoop(AudioClip clip, float fadeTime, float volScale, float startTime)
     {
         if (ambientLoopSources[currentAmbientLoopIndex] == null || ambientLoopSources[currentAmbientLoopIndex].audioSource == null)
         {
@@ -303,7 +388,7 @@ public class SoundManager : MonoBehaviour
         IncrementAmbientLoopIndex();
         
         // The caller keeps this handle to stop the loop; the slot may be reused by a later
-        // PlaySFXLoop once it stops.
+        // PlayAmbientSFXLoop once it stops.
         return ambientSource;
     }
 
@@ -317,7 +402,12 @@ public class SoundManager : MonoBehaviour
         }
     }
 
-    public void StopSFXLoop(AmbientLoopSource sfxSource, float fadeTime)
+    public static void StopSFXLoop(AmbientLoopSource sfxSource, float fadeTime)
+    {
+        Instance.FadeOutSFXLoop(sfxSource, fadeTime);
+    }
+
+    void FadeOutSFXLoop(AmbientLoopSource sfxSource, float fadeTime)
     {
         if (sfxSource != null)
         {
@@ -342,19 +432,19 @@ public class SoundManager : MonoBehaviour
         }
     }
 
-    public void StopAllAmbient(float fadeTime)
+    public static void StopAllAmbient(float fadeTime = 0f)
     {
-        for (int i = 0; i < ambientLoopSources.Length; i++)
+        for (int i = 0; i < Instance.ambientLoopSources.Length; i++)
         {
-            StopSFXLoop(ambientLoopSources[i], fadeTime);
+            StopSFXLoop(Instance.ambientLoopSources[i], fadeTime);
         }
     }
 
-    void SetAmbientVolume(float volScale, AmbientLoopSource sfxSource)
+    public static void SetAmbientVolume(float volScale, AmbientLoopSource sfxSource)
     {
         if (sfxSource != null && sfxSource.audioSource != null)
         {
-            sfxSource.audioSource.volume = efxSource.volume * volScale;
+            sfxSource.audioSource.volume = Instance.efxSource.volume * volScale;
         }
     }
 }

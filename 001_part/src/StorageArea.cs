@@ -5,10 +5,106 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Places desk items into trays or the label slot according to item type.
+/// A location holding any number of items, which subclasses lay out in ReshufflePositions. The
+/// older desk storage also places desk items into trays or the label slot according to item type.
 /// </summary>
-public class StorageArea : MonoBehaviour
+public class StorageArea : ItemLocation
 {
+    public List<Item> items = new List<Item>();
+    /// <summary>
+    /// Added to every laid-out position.
+    /// </summary>
+    [SerializeField] protected Vector2 offset;
+
+    public RectTransform rectTransform => (RectTransform)transform;
+
+    public override void AddItem(Item item, bool instant = false, bool reshuffleItems = true, bool addingFromStart = false)
+    {
+        if (!items.Contains(item))
+        {
+            AddItemToArray(item);
+        }
+        ReparentToThisLocation(item);
+        item.OnAddedToLocation(this);
+
+        if (reshuffleItems)
+        {
+            ReshufflePositions(item, instant);
+            ConstrainWithinBounds(item, instant);
+        }
+    }
+
+    public override void RemoveItem(Item item, bool updateVisualsImmediately, bool updateScaleImmediately, bool bypassSavingCurrentLocationAsPrevLocation)
+    {
+        items.Remove(item);
+        item.OnRemovedFromLocation(this, updateVisualsImmediately, updateScaleImmediately, bypassSavingCurrentLocationAsPrevLocation);
+        ReshufflePositions(false);
+    }
+
+    protected virtual void AddItemToArray(Item item)
+    {
+        items.Add(item);
+    }
+
+    public virtual void ReshufflePositions(bool instant)
+    {
+        ReshufflePositions(null, instant);
+    }
+
+    /// <summary>
+    /// Lays the items out; the plain area leaves them where they are.
+    /// </summary>
+    public virtual void ReshufflePositions(Item itemThatWasJustAdded, bool instant)
+    {
+    }
+
+    /// <summary>
+    /// Keeps a newly added item inside the area; the plain area lets it be.
+    /// </summary>
+    protected virtual void ConstrainWithinBounds(Item item, bool instant)
+    {
+    }
+
+    public override void ReparentToThisLocation(Item item)
+    {
+        item.transform.SetParent(transform, true);
+    }
+
+    public override bool CanAddItem(ItemData itemData, bool addingFromStart = false)
+    {
+        return addingFromStart || !isLocked;
+    }
+
+    public override bool CanSaveAsPrevLocation()
+    {
+        return true;
+    }
+
+    public override float GetItemXRotation(ItemData itemData)
+    {
+        return 0f;
+    }
+
+    public override float GetItemZRotation()
+    {
+        return 0f;
+    }
+
+    public override float GetItemScale(ItemData itemData)
+    {
+        return itemData.smallScale;
+    }
+
+    public override StorageType GetStorageType()
+    {
+        return StorageType.None;
+    }
+
+    public override float GetDarkness()
+    {
+        return 0f;
+    }
+
     public DeskDrawer deskDrawer;
 
     public DeskItemTray tray_Notes;

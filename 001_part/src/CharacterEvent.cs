@@ -1,0 +1,98 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// A customer's visit: the character walks into the shop, then the visit's sequenced events play,
+/// with dialogue spoken in speech bubbles; when the sequence ends the character walks out and the
+/// visit is reported finished.
+/// </summary>
+public class CharacterEvent : CharacterAndMapEventBase
+{
+    [SerializeField] private SpeechHandler speechHandler;
+    [SerializeField] private CharacterAnimationHandler characterAnimationHandler;
+    [SerializeField] private EndingHandler endingHandler;
+
+    public event Action onVisitFinished;
+
+    private VisitData currentVisit;
+
+    public void StartVisit(VisitData visitData)
+    {
+        currentVisit = visitData;
+
+        characterAnimationHandler.onCharacterEntered += OnCharacterEntered;
+        characterAnimationHandler.EnterShop(visitData);
+        SoundManager.PlaySingle(SoundManager.Instance.sfx.characterEnter, 0.5f);
+    }
+
+    private void OnCharacterEntered()
+    {
+        characterAnimationHandler.onCharacterEntered -= OnCharacterEntered;
+        DisplayEvent(currentVisit.visitEvents);
+    }
+
+    public void Hide()
+    {
+        HideVisuals();
+    }
+
+    public void Show()
+    {
+        UnhideVisuals();
+    }
+
+    /// <summary>
+    /// An ending takes over the shop, so the visit's speech and panels are cleared away.
+    /// </summary>
+    public void OnEndingTriggered()
+    {
+        speechHandler.Clear();
+        HideVisuals();
+    }
+
+    protected override void HandleDialogueEvent(DialogueEvent dialogueEvent)
+    {
+        speechHandler.onFinishedSpeech += OnFinishedSpeech;
+        speechHandler.DisplaySpeech(dialogueEvent);
+    }
+
+    private void OnFinishedSpeech()
+    {
+        speechHandler.onFinishedSpeech -= OnFinishedSpeech;
+        HandleNextEvent();
+    }
+
+    protected override void HandleEndingEvent(EndingData endingData)
+    {
+        endingHandler.HandleEnding(endingData);
+    }
+
+    protected override void PauseEvent()
+    {
+        base.PauseEvent();
+        speechHandler.PauseEvent();
+    }
+
+    protected override void ResumeEvent()
+    {
+        speechHandler.ResumeEvent();
+        base.ResumeEvent();
+    }
+
+    protected override void ExitEvent()
+    {
+        base.ExitEvent();
+
+        speechHandler.Clear();
+        characterAnimationHandler.onCharacterExited += OnCharacterExited;
+        characterAnimationHandler.Exit();
+        SoundManager.PlaySingle(SoundManager.Instance.sfx.characterExit, 0.5f);
+    }
+
+    private void OnCharacterExited()
+    {
+        characterAnimationHandler.onCharacterExited -= OnCharacterExited;
+        currentVisit = null;
+        onVisitFinished?.Invoke();
+    }
+}

@@ -1,0 +1,10 @@
+/// <summary>
+/// A direction on screen, for navigation buttons.
+/// </summary>
+public enum Direction
+{
+    Up,
+    Down,
+    Left,
+    Right
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Own Unity helpers; ItemDragger imports the namespace.
+/// </summary>
+namespace UnityUtils
+{
+}

@@ -1,0 +1,10 @@
+namespace NormeRio.Localization
+{
+    /// <summary>
+    /// How the inspector shows a locale field.
+    /// </summary>
+    public enum LocalePropertyDrawMode
+    {
+        DropdownAndText
+    }
+}

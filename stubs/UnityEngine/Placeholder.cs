@@ -1,2 +1,0 @@
-// Stand-in for UnityEngine: placeholder until the core lands.
-namespace UnityEngine { }
