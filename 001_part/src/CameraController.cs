@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.InputSystem;
 using UnityEngine.Rendering.PostProcessing;
-using UnityEngine.UIElements;
 
 /// <summary>
 /// Moves and zooms all cameras together with LeanTween.

@@ -2,7 +2,7 @@ using Spine.Unity;
 using UnityEngine;
 
 /// <summary>
-/// Candle that blows out at day's end.
+/// Candle that blows out at day's end and when the screen transitions out.
 /// </summary>
 public class Candle : MonoBehaviour
 {
@@ -12,6 +12,11 @@ public class Candle : MonoBehaviour
     public SkeletonGraphic candle;
     
     public void OnEndOfDay()
+    {
+        BlowOut();
+    }
+
+    public void BlowOut()
     {
         candle.AnimationState.SetAnimation(0, blowOutAnim, false);
     }

@@ -90,6 +90,11 @@ public class Cat : MonoBehaviour {
     [SpineAnimation]
     public string pose_LookDown;
 
+    [SpineAnimation]
+    public string pose_Standing;
+
+    public CatPurrAnim purrAnim;
+
     public Transform pos_Left;
     public Transform pos_Right;
 
@@ -117,6 +122,24 @@ public class Cat : MonoBehaviour {
         track_LookLeft.Alpha = 0;
         track_LookUp.Alpha = 0;
         track_LookDown.Alpha = 0;
+    }
+
+    public void SetPose(CatPose pose) {
+        if (pose == CatPose.Standing) {
+            skeleton.AnimationState.SetAnimation(0, pose_Standing, true);
+        }
+    }
+
+    /// <summary>
+    /// Petting: the cat purrs once with its head tilted into the hand, and the pet is counted.
+    /// </summary>
+    public void DoPurrWithHeadTilt() {
+        skeleton.AnimationState.SetAnimation(2, purrAnim.anim_LiftHeadPurr, false);
+        skeleton.AnimationState.SetAnimation(3, purrAnim.anim_LiftHeadPurr_Eyes, false);
+        skeleton.AnimationState.AddEmptyAnimation(2, 0.25f, 0f);
+        skeleton.AnimationState.AddEmptyAnimation(3, 0.25f, 0f);
+        SoundManager.PlaySingle(SoundManager.Instance.sfx.catPurr2);
+        AchievementHandler.IncrementStat(AchievementHandler.statName_CatPets);
     }
 
     /// <summary>

@@ -4,9 +4,10 @@ using UnityEngine;
 /// <summary>
 /// A customer's visit: the character walks into the shop, then the visit's sequenced events play,
 /// with dialogue spoken in speech bubbles; when the sequence ends the character walks out and the
-/// visit is reported finished.
+/// visit is reported finished. Its name plate and buttons may show from the end of the entry
+/// animations until the visit exits.
 /// </summary>
-public class CharacterEvent : CharacterAndMapEventBase
+public class CharacterEvent : EventTemplate
 {
     [SerializeField] private SpeechHandler speechHandler;
     [SerializeField] private CharacterAnimationHandler characterAnimationHandler;
@@ -79,8 +80,17 @@ public class CharacterEvent : CharacterAndMapEventBase
         base.ResumeEvent();
     }
 
+    protected override void OnEntryAnimsCompleted()
+    {
+        base.OnEntryAnimsCompleted();
+        nameCanBeActive = true;
+        buttonsCanBeActive = true;
+    }
+
     protected override void ExitEvent()
     {
+        nameCanBeActive = false;
+        buttonsCanBeActive = false;
         base.ExitEvent();
 
         speechHandler.Clear();

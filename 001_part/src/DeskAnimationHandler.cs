@@ -1,7 +1,5 @@
 using Spine;
 using Spine.Unity;
-using SRF;
-using SRF.Helpers;
 using UnityEngine;
 
 

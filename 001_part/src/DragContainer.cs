@@ -1,9 +1,7 @@
 using UnityEngine;
 using UnityEngine.EventSystems;
-using SRF;
 using Spine.Unity;
 using Spine;
-using SRF.Components;
 
 /// <summary>
 /// Holds no code; it serves only as a component marker.

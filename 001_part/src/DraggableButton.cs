@@ -1,5 +1,4 @@
 using NaughtyAttributes;
-using SRF;
 using Spine;
 using Spine.Unity;
 using UnityEngine;

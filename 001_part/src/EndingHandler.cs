@@ -6,7 +6,11 @@ using UnityEngine;
 using UnityEngine.InputSystem;
 using UnityEngine.UI;
 
-// Token: 0x0200031C RID: 796
+/// <summary>
+/// The ending screen: shows an ending's entries one by one, advancing on click, and hides while
+/// the player finds the plants an entry asks for. An ending is started by HandleEnding (or by the
+/// older ShowEnding).
+/// </summary>
 public class EndingHandler : MonoBehaviour
 {
 	// Token: 0x06001D99 RID: 7577 RVA: 0x000D8BCA File Offset: 0x000D6DCA
@@ -41,11 +45,32 @@ public class EndingHandler : MonoBehaviour
 	{
 		// Main theme plays only outside epilogue days; the handler then hides itself until
 		// ShowEnding activates it.
-		if (!this.allVisits.days[PlayerData.instance.currentDayIndex].isEpilogue)
+		// The shop of the newer game starts its own music and has no allVisits here.
+		if (this.allVisits != null && !this.allVisits.days[PlayerData.instance.currentDayIndex].isEpilogue)
 		{
 			SoundManager.Instance.PlayMusicLoop(SoundManager.Instance.sfx.mainTheme, 0f, 1f, 0f, false);
 		}
 		base.gameObject.SetActive(false);
+	}
+
+	/// <summary>
+	/// Starts an ending in the shop: the visit gives way and the finale music starts.
+	/// </summary>
+	public void HandleEnding(EndingData _endingData)
+	{
+		this.characterEvent.OnEndingTriggered();
+		SoundManager.StopAllMusic(1f);
+		SoundManager.PlayMusicLoop(SoundManager.Instance.sfx.finaleLoop, 1f, 1f, 2f, false);
+		this.ShowEnding(_endingData, true);
+	}
+
+	/// <summary>
+	/// Brings the screen back, at the entry it was left on.
+	/// </summary>
+	public void ReOpen()
+	{
+		base.gameObject.SetActive(true);
+		this.AnimateIn();
 	}
 
 	// Token: 0x06001D9D RID: 7581 RVA: 0x000D8C94 File Offset: 0x000D6E94
@@ -319,6 +344,12 @@ public class EndingHandler : MonoBehaviour
 
 	// Token: 0x04001AAD RID: 6829
 	public EndingWithStartedTrigger[] endingStartedTriggers;
+
+	/// <summary>
+	/// The panel of an ending asking for several items at once while one shows; the endings here
+	/// ask for plants through the slot handlers, so none does.
+	/// </summary>
+	public ItemsRequiredPanel itemsRequiredPanel { get; private set; }
 
 	// Token: 0x04001AAE RID: 6830
 	public AllCharacterVisits allVisits;

@@ -22,6 +22,20 @@ public static class ExtensionMethods
         return new Rect(min, max - min);
     }
 
+    /// <summary>
+    /// Copies the render texture's pixels into a new readable texture of the same size.
+    /// </summary>
+    public static Texture2D ToTexture2D(this RenderTexture renderTexture)
+    {
+        Texture2D texture = new Texture2D(renderTexture.width, renderTexture.height);
+        RenderTexture previous = RenderTexture.active;
+        RenderTexture.active = renderTexture;
+        texture.ReadPixels(new Rect(0, 0, renderTexture.width, renderTexture.height), 0, 0);
+        texture.Apply();
+        RenderTexture.active = previous;
+        return texture;
+    }
+
     public static void DestroyAllChildren(this Transform transform)
     {
         foreach (Transform child in transform)

@@ -209,7 +209,7 @@ public class ItemDragger : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndD
             // The visual update runs only when the hovered location changes, not every frame.
             if (overItemLocation != prevOverItemLocation) 
             {
-                item.visualsUpdater.UpdateVisualBasedOnLocation(overItemLocation, overrideSorting: true, animate: true);
+                item.visualsUpdater.UpdateVisualBasedOnLocation(overItemLocation, updateScaleImmediately: false, beforeAddingToLocation: true);
             }
             prevOverItemLocation = overItemLocation;
 

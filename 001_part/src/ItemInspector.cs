@@ -81,7 +81,7 @@ public class ItemInspector : MonoBehaviour, IPointerDownHandler, IPointerClickHa
             // sits outside any Shelf or Drawer.
             if (ModeTracker.ModeIs(Mode.Default) && InputManager.currentControlScheme == ControlScheme.gamepadScheme && item.returnablePrevLocation != null && itemDragger.isDragging == false && item.currentLocation is Shelf == false && item.currentLocation is Drawer == false)
             {
-                item.RemoveFromCurrentLocation(instant: true);
+                item.RemoveFromCurrentLocation(updateVisualsImmediately: true, updateScaleImmediately: true);
                 item.ReturnToWhereItWas(true, true, false, true);
             }
         }

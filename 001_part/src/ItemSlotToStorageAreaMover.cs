@@ -23,8 +23,7 @@ public class ItemSlotToStorageAreaMover : MonoBehaviour
         Item item = itemSlot.currentItem;
         item.RemoveFromCurrentLocation();
 
-        // Always inserts at the start, whatever addingFromStart says, and suppresses the storage
-        // area's callbacks.
-        storageArea.AddItem(item, addFromStart: true, true, invokeCallbacks: false);
+        // Always adds as from the start, whatever addingFromStart says.
+        storageArea.AddItem(item, false, true, addingFromStart: true);
     }
 }

@@ -1,12 +1,35 @@
+using System;
 using UnityEngine;
 using UnityEngine.EventSystems;
 
 /// <summary>
-/// Maps the pointer onto a 33 x 17 grid of squares. Hovering shows an indicator and tooltip for the
-/// square, and clicking explores it or folds the map.
+/// A map to explore. The map item's map is chosen by MapSelector in Explore mode: it comes to the
+/// desk centre open, and clicking one of its MapHighlights shows that location's event. The older
+/// grid map on the desk (the one with a mapDeskItem) maps the pointer onto a 33 x 17 grid of
+/// squares; hovering shows an indicator and tooltip for the square, and clicking explores it or
+/// folds the map.
 /// </summary>
 public class Map : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler
 {
+    public static event Action<Map> OnAddedMap;
+
+    public LocationTooltip locationTooltip;
+    /// <summary>
+    /// Tells the map event which picture of the maps to show with the location.
+    /// </summary>
+    [SerializeField] private int mapSpriteIndex;
+    [SerializeField] private GameObject highlights;
+    [SerializeField] private float tweenTime = 0.5f;
+    [SerializeField] private float spacingOnDesk = 150f;
+
+    private Item item;
+    private MapEvent mapEvent;
+    private FlatSurface desk;
+    private DragContainer dragContainer;
+
+    private static readonly Vector3 offDeskLeft = new Vector3(-4000f, 0f);
+    private static readonly Vector3 offDeskRight = new Vector3(4000f, 0f);
+
     public Camera cam;
 
     public MapEvent mapEventObject;
@@ -45,8 +68,106 @@ public class Map : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler
         rt = GetComponent<RectTransform>();
     }
 
+    public void SetItem(Item _item)
+    {
+        item = _item;
+    }
+
+    /// <summary>
+    /// Lists the map for the selector, which calls Init when it takes it.
+    /// </summary>
+    public void RegisterSelf()
+    {
+        MapSelector.AddMapToList(this);
+        OnAddedMap?.Invoke(this);
+    }
+
+    public void Init(MapEvent _mapEvent, FlatSurface _desk, DragContainer _dragContainer)
+    {
+        mapEvent = _mapEvent;
+        desk = _desk;
+        dragContainer = _dragContainer;
+        if (highlights != null) highlights.SetActive(false);
+    }
+
+    /// <summary>
+    /// The map comes onto the desk centre, open, with its locations clickable.
+    /// </summary>
+    public void BeginExplore()
+    {
+        MoveOnDesk(Vector3.zero, false);
+        OpenCloseAnimator openClose = item.GetComponentInChildren<OpenCloseAnimator>(true);
+        if (openClose != null) openClose.Open();
+        if (highlights != null) highlights.SetActive(true);
+    }
+
+    /// <summary>
+    /// Explore mode is over: the map stays where it is, open, and its locations are put away.
+    /// </summary>
+    public void EndExplore()
+    {
+        OnExitExploreMode();
+    }
+
+    public void OnExitExploreMode()
+    {
+        if (highlights != null) highlights.SetActive(false);
+        if (locationTooltip != null) locationTooltip.Hide();
+    }
+
+    /// <summary>
+    /// Puts the map off the desk to the right, from where BeginExplore brings it in.
+    /// </summary>
+    public void PrepareToTweenIn()
+    {
+        MoveOnDesk(offDeskRight, true);
+    }
+
+    public void TweenOut()
+    {
+        OnExitExploreMode();
+        MoveOnDesk(offDeskLeft, false);
+    }
+
+    /// <summary>
+    /// Lines the maps used while exploring up side by side around the desk centre.
+    /// </summary>
+    public void PlaceInCentreOfDesk(int index, int count)
+    {
+        MoveOnDesk(new Vector3((index - (count - 1) * 0.5f) * spacingOnDesk, 0f), false);
+    }
+
+    public void SetClosed()
+    {
+        OpenCloseAnimator openClose = item.GetComponentInChildren<OpenCloseAnimator>(true);
+        if (openClose != null) openClose.Close();
+    }
+
+    /// <summary>
+    /// Clicking a location ends exploring and shows the location's event.
+    /// </summary>
+    public void ExploreLocation(MapLocationData locationData, Transform highlight)
+    {
+        FindObjectOfType<ModeTracker>().SetMode(Mode.Default);
+        mapEvent.DisplayEvent(locationData, highlight, mapSpriteIndex);
+    }
+
+    private void MoveOnDesk(Vector3 localPos, bool instant)
+    {
+        if (item.currentLocation != desk)
+        {
+            item.RemoveFromCurrentLocation();
+            desk.AddItem(item, true, false);
+        }
+        if (instant) item.itemMover.MoveLocal(localPos, false, true, MovementType.NoSound);
+        else item.itemMover.MoveLocal(localPos, false, tweenTime, MovementType.Reshuffle);
+    }
+
     private void OnEnable()
     {
+        // Only the older grid map on the desk has a desk item and a grid indicator.
+        if (mapDeskItem == null) return;
+
         mapDeskItem.onClickedCallback += OnClicked;
 
        // UpdateIndicator below reads rt, so it is fetched here too if still unset.
@@ -58,7 +179,10 @@ public class Map : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler
         UpdateIndicator();
     }
 
-    private void OnDisable() => mapDeskItem.onClickedCallback -= OnClicked;
+    private void OnDisable()
+    {
+        if (mapDeskItem != null) mapDeskItem.onClickedCallback -= OnClicked;
+    }
 
     private void OnClicked(GameObject objectClicked)
     {
@@ -98,7 +222,7 @@ public class Map : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler
 
     private void Update()
     {
-        UpdateIndicator();
+        if (mapDeskItem != null) UpdateIndicator();
     }
 
     private void UpdateIndicator()

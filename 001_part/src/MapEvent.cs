@@ -1,13 +1,37 @@
+using System;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
 using NormeRio.Localization;
 
 /// <summary>
-/// Shows the event for a map entry and tracks which SingleMapEntry variant is active.
+/// Shows the event of a map location: the location's sequenced events whose triggers are set, as
+/// texts and pictures down the event panel, with the item panels and OK button of
+/// CharacterAndMapEventBase. The older grid map shows the event for a map entry here too, and
+/// tracks which SingleMapEntry variant is active.
 /// </summary>
-public class MapEvent : EventTemplate
+public class MapEvent : CharacterAndMapEventBase
 {
+    /// <summary>
+    /// Raised with the world position of the clicked location.
+    /// </summary>
+    public static event Action<Vector3> onStartedMapEvent;
+    public static event Action onExitedMapEvent;
+
+    [SerializeField] private CameraMover cameraMover;
+    [SerializeField] private TextMeshProUGUI text_LocationName;
+    [SerializeField] private Image image_Map;
+    [SerializeField] private Sprite[] mapSprites;
+    [SerializeField] private RectTransform eventContainer;
+    [SerializeField] private TextLayout prefab_TextLayout;
+    [SerializeField] private ImageLayout prefab_ImageLayout;
+    [SerializeField] private ClockPuzzleSolutionEntry prefab_ClockPuzzleSolution;
+
+    public GameEvent resetHintActionEvent;
+    public Button btn_Leave;
+    public bool nameCanBeActive { get; private set; }
+    public bool buttonsCanBeActive { get; private set; }
+
     public Scrollbar scrollbar;
 
     public Camera eventCamera;
@@ -54,6 +78,96 @@ public class MapEvent : EventTemplate
         return null;
     }
 
+    /// <summary>
+    /// Plays the last of the location's event lists whose triggers are all set; spriteIndex picks
+    /// the map picture. Nothing happens for a null location or when no list qualifies.
+    /// </summary>
+    public void DisplayEvent(MapLocationData locationData, Transform origin, int spriteIndex)
+    {
+        if (locationData == null) return;
+
+        LocationEventWithTriggers chosen = null;
+        for (int i = locationData.locationEventsWithTriggers.Length - 1; i >= 0 && chosen == null; i--)
+        {
+            if (PlayerData.currentSave.TriggersSet(locationData.locationEventsWithTriggers[i].requiredTriggers))
+            {
+                chosen = locationData.locationEventsWithTriggers[i];
+            }
+        }
+        if (chosen == null) return;
+
+        PlayerData.currentSave.mapEventIsActive = true;
+        PlayerData.currentSave.lastMapEventID = locationData.ID;
+        PlayerData.currentSave.mapSpriteIndex = spriteIndex;
+
+        text_LocationName.text = LocalizationHandler.GetLocalizedStringWhichIsAllowedToBeEmpty(locationData.locationName);
+        image_Map.sprite = mapSprites[spriteIndex];
+        eventContainer.DestroyAllChildren();
+        scrollbar.value = 1f;
+
+        cameraMover.SetCameraMode(CameraMode.Shop);
+        onStartedMapEvent?.Invoke(origin != null ? origin.position : transform.position);
+        SoundManager.PlaySingle(SoundManager.Instance.sfx.mapEventWhoosh);
+
+        DisplayEvent(chosen.locationEvents);
+    }
+
+    protected override void HandleTextEvent(TextEvent textEvent)
+    {
+        Instantiate(prefab_TextLayout, eventContainer).SetText(LocalizationHandler.GetLocalizedString(textEvent.text));
+        HandleNextEvent();
+    }
+
+    protected override void HandleImageEvent(ImageEvent imageEvent)
+    {
+        AddImage(imageEvent.sprite);
+        HandleNextEvent();
+    }
+
+    protected override void HandleLocalisedImageEvent(LocalisedImageEvent imageEvent)
+    {
+        AddImage(imageEvent.sprite.LoadAsset());
+        HandleNextEvent();
+    }
+
+    /// <summary>
+    /// A returning visit is set off from what came before by a divider.
+    /// </summary>
+    protected override void HandleRevisitLocationEvent(RevisitLocationEvent revisitLocationEvent)
+    {
+        AddImage(revisitLocationEvent.divider.sprite);
+        HandleNextEvent();
+    }
+
+    protected override void HandleClockPuzzleSolutionEvent(ClockPuzzleSolutionEvent solutionEvent)
+    {
+        Instantiate(prefab_ClockPuzzleSolution, eventContainer).SetData(solutionEvent);
+        HandleNextEvent();
+    }
+
+    protected override void HandleEndingEvent(EndingData endingData)
+    {
+        endingHandler.HandleEnding(endingData);
+    }
+
+    /// <summary>
+    /// The event is marked over before the base autosaves.
+    /// </summary>
+    protected override void ExitEvent()
+    {
+        PlayerData.currentSave.mapEventIsActive = false;
+        base.ExitEvent();
+
+        exploreEventTimer.Play();
+        SoundManager.PlaySingle(SoundManager.Instance.sfx.leaveArea);
+        onExitedMapEvent?.Invoke();
+    }
+
+    private void AddImage(Sprite sprite)
+    {
+        Instantiate(prefab_ImageLayout, eventContainer).SetImage(sprite);
+    }
+
     public void DisplayEvent(MapEntry _mapEntry)
     {
         mapEntry = _mapEntry;
@@ -80,14 +194,16 @@ public class MapEvent : EventTemplate
                 // This path returns early, so the explore timer is played here.
                 exploreEventTimer.Play();
 
-                resetHintActionEvent.Raise();
+                if (resetHintActionEvent != null) resetHintActionEvent.Raise();
 
                 return;
             }
         }
 
         // The title falls back to the grid ref when the entry has no name phrase.
-        DisplayEvent(string.IsNullOrEmpty(_mapEntry.phrase_locationName) ? _mapEntry.gridRef : LocalizationService.GetPhraseTranslation(_mapEntry.phrase_locationName), singleMapEntry.options);
+        gameObject.SetActive(true);
+        btn_Leave.onClick.AddListener(Exit);
+        text_LocationName.text = string.IsNullOrEmpty(_mapEntry.phrase_locationName) ? _mapEntry.gridRef : LocalizationService.GetPhraseTranslation(_mapEntry.phrase_locationName);
 
         // Stops a pending OnReadyToShowButtons from an earlier display, so it cannot enable this
         // event's buttons early.
@@ -183,35 +299,14 @@ public class MapEvent : EventTemplate
         return mapEntry.entry;
     }
 
-    public override void OnUsedRightPlant(Plant plant, EventOption option)
+    /// <summary>
+    /// Ends the older grid map's event: the panel animates out and the grid ref is cleared.
+    /// </summary>
+    public void Exit()
     {
-        base.OnUsedRightPlant(plant, option);
-
-        GameObject plantPopup = Instantiate(identifiedPlantDisplayPrefab);
-        plantPopup.GetComponent<SuccessfulIdentificationPopup>().Init(plant, option);
-    }
-
-    public override void OnUsedWrongPlant()
-    {
-        base.OnUsedWrongPlant();
-        wrongPlantHandler.OnWrongPlantUsed(plantSlot, singleMapEntry.options, LocalizationService.GetPhraseTranslation("narration_prepared"));
-        plantSlot.ReleaseCurrentPlant();
-    }
-
-    public override void ResolveOption(EventOption option)
-    {
-        base.ResolveOption(option);
-        if (option.setMapAreaVisitedAfterThisOption)
-        {
-            // The area is ticked off only when the chosen option says so.
-            PlayerData.instance.TickOffArea(mapEntry.gridRef);
-            desk.OnVisitedGridRef(mapEntry.gridRef, true);
-        }
-    }
-
-    public override void Exit(bool dismissed = false)
-    {
-        base.Exit(dismissed);
+        btn_Leave.onClick.RemoveListener(Exit);
+        nameCanBeActive = false;
+        buttonsCanBeActive = false;
         exploreEventTimer.Play();
         PrepareToAnimate();
         anim.AnimateOut(OnAnimatedOut);

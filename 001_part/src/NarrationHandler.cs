@@ -3,6 +3,9 @@ using System.Collections.Generic;
 using System.Linq.Expressions;
 using UnityEngine;
 
+/// <summary>
+/// Shows narration lines one after another, each for a time that grows with its length.
+/// </summary>
 public class NarrationHandler : MonoBehaviour
 {
     /// <summary>
@@ -32,15 +35,19 @@ public class NarrationHandler : MonoBehaviour
         queue = new List<string>();
     }
 
-    public static void AddNarration(string text)
+    /// <summary>
+    /// allowRepeat lets a line through again while it is still on screen, as for feedback on each
+    /// try.
+    /// </summary>
+    public static void AddNarration(string text, bool allowRepeat = false)
     {
-        Instance.DoAddNarration(text);
+        Instance.DoAddNarration(text, allowRepeat);
     }
 
-    void DoAddNarration (string text)
+    void DoAddNarration (string text, bool allowRepeat)
     {
         // Drops a line already queued or still on screen, so repeated triggers do not stack it.
-        if(!queue.Contains(text) && currentNarration != text) 
+        if(!queue.Contains(text) && (allowRepeat || currentNarration != text)) 
         {
             queue.Add(text);
         } 

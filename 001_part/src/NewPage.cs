@@ -12,6 +12,9 @@ public class NewPage : MonoBehaviour
 
     int i;
 
+    public event System.Action onExited;
+    BackgroundBlurSetter backgroundBlur;
+
 
     PlayerInput playerInput;
     InputAction clickAction;
@@ -73,6 +76,17 @@ public class NewPage : MonoBehaviour
         LeanTween.delayedCall(delay, PlaySFX);
     }
 
+    /// <summary>
+    /// Shows the first of the item book pages over a blurred background; closing sends it to the
+    /// item book.
+    /// </summary>
+    public void Init(BackgroundBlurSetter _backgroundBlur, ItemData[] itemsData, Item itemBook)
+    {
+        backgroundBlur = _backgroundBlur;
+        backgroundBlur.Blur();
+        Init(1, 0, itemsData[0].sketch, itemBook.transform);
+    }
+
     void PlaySFX()
     {
         SoundManager.Instance.PlaySingleWithPitch(SoundManager.Instance.sfx.GetPageTurn(), 1, Random.Range(0.8f, 1.2f));
@@ -105,6 +119,8 @@ public class NewPage : MonoBehaviour
             LeanTween.moveX(gameObject, plantBook.position.x, animTime).setEase(LeanTweenType.easeInCubic).setDelay(delay);
             LeanTween.moveY(gameObject, plantBook.position.y, animTime).setEase(LeanTweenType.easeInOutCubic).setDelay(delay).setOnComplete( () =>
             {
+                if (backgroundBlur != null) backgroundBlur.Unblur();
+                onExited?.Invoke();
                 Destroy(gameObject);
             });
             SoundManager.Instance.PlaySingleWithPitch(SoundManager.Instance.sfx.GetPageTurn(), 1, Random.Range(0.8f, 1.2f));

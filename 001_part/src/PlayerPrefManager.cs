@@ -1,10 +1,11 @@
 using System;
 using UnityEngine;
 using UnityEngine.Localization;
+using UnityEngine.Localization.Settings;
 
 /// <summary>
-/// Reads the player's settings from PlayerPrefs once, and writes each change back at once, keyed by
-/// PlayerPrefSetting. Bools are stored as 0 or 1.
+/// Reads the player's settings from PlayerPrefs once (selecting the saved language again), and
+/// writes each change back at once, keyed by PlayerPrefSetting. Bools are stored as 0 or 1.
 /// </summary>
 public class PlayerPrefManager
 {
@@ -32,6 +33,12 @@ public class PlayerPrefManager
             cursorAcceleration = GetInt(PlayerPrefSetting.CursorAcceleration, 50),
             locale = PlayerPrefs.GetString(PlayerPrefSetting.Locale.ToString(), "")
         };
+
+        // The language chosen in an earlier session is selected again.
+        if (playerPrefData.locale != "")
+        {
+            LocalizationSettings.SelectedLocale = LocalizationHandler.GetLocaleFromString(playerPrefData.locale);
+        }
     }
 
     public void SaveMusicVolume(int value) => SetInt(PlayerPrefSetting.MusicVolume, playerPrefData.musicVolume = value);

@@ -18,6 +18,11 @@ public class SavedItem : System.IEquatable<SavedItem>
     public string prevLocationID;
     public SavedLabel label;
     public bool identified;
+    /// <summary>
+    /// Set once the player has seen the item in the light; only found items are restored in the
+    /// shop.
+    /// </summary>
+    public bool found;
 
     public SavedItem(string ID)
     {

@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class SettingsTabs : MonoBehaviour
 {
-    public Color selectedColour = Color.white;
+    [SerializeField] private Color selectedColour = Color.white;
     public Color unselectedColour = Color.gray;
 
     [SerializeField] private SettingsTabButton[] tabButtons;

@@ -108,6 +108,19 @@ public abstract class SimpleAnimation : AnimatableObject
     }
 
     /// <summary>
+    /// Stops the animations on the object and its children and puts each back at its start, so it
+    /// animates in from the start next time.
+    /// </summary>
+    public static void DisableScaleDown(GameObject obj)
+    {
+        foreach (SimpleAnimation anim in obj.GetComponentsInChildren<SimpleAnimation>(true))
+        {
+            anim.Cancel();
+            anim.GoToStart();
+        }
+    }
+
+    /// <summary>
     /// Inactive members jump to their end state at once instead of tweening.
     /// </summary>
     public static void AnimateGroupIn(AnimatableObject[] anims, Action onComplete = null, bool log = false)

@@ -56,7 +56,13 @@ public class SoundManager : MonoBehaviour
         ambientLoopSources = new AmbientLoopSource[10];
 
         clipsPlaying = new List<string>();
+    }
 
+    /// <summary>
+    /// Starts at the saved volumes.
+    /// </summary>
+    private void Start()
+    {
         SetSFXVolume(PlayerPrefManager.Instance.playerPrefData.sfxVolume);
         SetMusicVolume(PlayerPrefManager.Instance.playerPrefData.musicVolume);
     }
@@ -402,7 +408,7 @@ public class SoundManager : MonoBehaviour
         }
     }
 
-    public static void StopSFXLoop(AmbientLoopSource sfxSource, float fadeTime)
+    public static void StopSFXLoop(AmbientLoopSource sfxSource, float fadeTime = 0f)
     {
         Instance.FadeOutSFXLoop(sfxSource, fadeTime);
     }

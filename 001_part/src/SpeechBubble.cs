@@ -2,12 +2,31 @@ using UnityEngine;
 using NormeRio.Localization;
 using TMPro;
 
+/// <summary>
+/// One line of a character's speech in a bubble.
+/// </summary>
 public class SpeechBubble : MonoBehaviour
 {
+    /// <summary>
+    /// A line stays up long enough to read at this pace, and never less than minDisplayTime.
+    /// </summary>
+    private const float charactersPerSecond = 12f;
+    private const float minDisplayTime = 3f;
+
     public TextMeshProUGUI text;
 
     private string phrase;
     private VisitData visit;
+
+    /// <summary>
+    /// Shows the line and returns how many seconds it should stay before the next one.
+    /// </summary>
+    public float DisplaySpeech(string speech)
+    {
+        text.text = speech;
+        SoundManager.PlaySingle(SoundManager.Instance.sfx.newSpeechBubble, 1f);
+        return Mathf.Max(minDisplayTime, speech.Length / charactersPerSecond);
+    }
 
     public void DisplaySpeech(string _phrase, VisitData _visit)
     {

@@ -15,14 +15,6 @@ public class WrongPlantHandler : MonoBehaviour
         OnMistake(plantSlot.transform, narration);
     }
 
-    /// <summary>
-    /// A map or visit event's options are passed too; a mistake costs the same whatever they are.
-    /// </summary>
-    public void OnWrongPlantUsed(PlantSlot plantSlot, EventOption[] options, string narration)
-    {
-        OnMistake(plantSlot.transform, narration);
-    }
-
     public void OnWrongRecipe(Transform dreadPosition)
     {
         OnMistake(dreadPosition, LocalizationService.GetPhraseTranslation("narration_mistake"));

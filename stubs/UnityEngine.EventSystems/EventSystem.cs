@@ -1,5 +1,6 @@
 // Stand-in for UnityEngine.EventSystems: the EventSystem holds the selection; its static methods let the host deliver pointer and navigation events.
 using System.Collections.Generic;
+using UnityEngine.UI;
 
 namespace UnityEngine.EventSystems
 {
@@ -9,6 +10,7 @@ namespace UnityEngine.EventSystems
         private static readonly List<GameObject> hovered = new List<GameObject>();
         private static PointerEventData pointer;
         private static GameObject lastPress;
+        private static GameObject[] objectsUnderPointer = new GameObject[0];
 
         private GameObject selected;
 
@@ -45,6 +47,89 @@ namespace UnityEngine.EventSystems
                 ExecuteEvents.Execute(selected, data, ExecuteEvents.selectHandler);
             }
             alreadySelecting = false;
+        }
+
+        /// <summary>Host: fixes what RaycastAll answers (topmost first); with none given, RaycastAll hit-tests the UI rects again.</summary>
+        public static void SetObjectsUnderPointer(params GameObject[] topmostFirst)
+        {
+            objectsUnderPointer = topmostFirst ?? new GameObject[0];
+        }
+
+        /// <summary>
+        /// The objects under eventData.position, topmost first: the host's list when set, else every raycast-target
+        /// Graphic whose rect contains the point and whose canvas has an enabled GraphicRaycaster, ordered as drawn.
+        /// </summary>
+        public void RaycastAll(PointerEventData eventData, List<RaycastResult> raycastResults)
+        {
+            raycastResults.Clear();
+            if (objectsUnderPointer.Length > 0)
+            {
+                foreach (GameObject go in objectsUnderPointer)
+                {
+                    if (go != null && go.activeInHierarchy)
+                    {
+                        raycastResults.Add(new RaycastResult { gameObject = go });
+                    }
+                }
+                return;
+            }
+            List<KeyValuePair<string, GameObject>> hits = new List<KeyValuePair<string, GameObject>>();
+            foreach (Graphic graphic in FindObjectsOfType<Graphic>())
+            {
+                Canvas canvas = graphic.GetComponentInParent<Canvas>();
+                GraphicRaycaster raycaster = canvas != null ? canvas.GetComponent<GraphicRaycaster>() : null;
+                if (!graphic.isActiveAndEnabled || !graphic.raycastTarget || raycaster == null || !raycaster.isActiveAndEnabled || !BlocksRaycasts(graphic.transform))
+                {
+                    continue;
+                }
+                Canvas root = canvas;
+                for (Transform t = canvas.transform.parent; t != null; t = t.parent)
+                {
+                    root = t.GetComponent<Canvas>() ?? root;
+                }
+                Camera cam = root.renderMode == RenderMode.ScreenSpaceOverlay ? null : root.worldCamera;
+                Vector2 local;
+                if (RectTransformUtility.ScreenPointToLocalPointInRectangle(graphic.rectTransform, eventData.position, cam, out local) && graphic.rectTransform.rect.Contains(local))
+                {
+                    Canvas sorting = canvas.overrideSorting ? canvas : root;
+                    string key = (cam == null ? "1" : "0") + (sorting.sortingOrder + 100000).ToString("D6") + DrawOrder(graphic.transform);
+                    hits.Add(new KeyValuePair<string, GameObject>(key, graphic.gameObject));
+                }
+            }
+            hits.Sort((a, b) => string.CompareOrdinal(b.Key, a.Key));
+            foreach (KeyValuePair<string, GameObject> hit in hits)
+            {
+                raycastResults.Add(new RaycastResult { gameObject = hit.Value });
+            }
+        }
+
+        private static bool BlocksRaycasts(Transform t)
+        {
+            for (; t != null; t = t.parent)
+            {
+                foreach (CanvasGroup group in t.GetComponents<CanvasGroup>())
+                {
+                    if (group.enabled && !group.blocksRaycasts)
+                    {
+                        return false;
+                    }
+                    if (group.enabled && group.ignoreParentGroups)
+                    {
+                        return true;
+                    }
+                }
+            }
+            return true;
+        }
+
+        private static string DrawOrder(Transform t)
+        {
+            string order = "";
+            for (; t.parent != null; t = t.parent)
+            {
+                order = "." + t.GetSiblingIndex().ToString("D5") + order;
+            }
+            return order;
         }
 
         private static PointerEventData Pointer()

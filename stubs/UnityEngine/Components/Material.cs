@@ -46,9 +46,6 @@ namespace UnityEngine
             textures = new Dictionary<int, Texture>(source.textures);
         }
 
-        public Color color { get => GetColor("_Color"); set => SetColor("_Color", value); }
-        public Texture mainTexture { get => GetTexture("_MainTex"); set => SetTexture("_MainTex", value); }
-
         public void SetFloat(string name, float value) => floats[Shader.PropertyToID(name)] = value;
         public float GetFloat(string name) => floats.TryGetValue(Shader.PropertyToID(name), out float v) ? v : 0f;
         public void SetColor(string name, Color value) => colors[Shader.PropertyToID(name)] = value;

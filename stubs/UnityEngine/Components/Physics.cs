@@ -52,7 +52,6 @@ namespace UnityEngine
 
         public float mass { get; set; } = 1f;
         public float drag { get; set; }
-        public float angularDrag { get; set; } = 0.05f;
         public bool isKinematic { get; set; }
         public CollisionDetectionMode collisionDetectionMode { get; set; }
         [NonSerialized] internal Vector3 angularVelocity, force, torque;
@@ -133,7 +132,7 @@ namespace UnityEngine
                 if (b.sleeping) continue;
                 float m = Math.Max(b.mass, 1e-4f);
                 Vector3 v = (b.velocity + b.force / m * dt) * (1f / (1f + b.drag * dt));
-                b.angularVelocity = (b.angularVelocity + b.torque / (m * Inertia(b)) * dt) * (1f / (1f + b.angularDrag * dt));
+                b.angularVelocity = (b.angularVelocity + b.torque / (m * Inertia(b)) * dt) * (1f / (1f + 0.05f * dt));
                 b.force = b.torque = Vector3.zero;
                 b.transform.position += v * dt;
                 float w = b.angularVelocity.magnitude;

@@ -10,12 +10,6 @@ namespace UnityEngine
         public string sortingLayerName { get; set; } = "Default";
         public int sortingOrder { get; set; }
 
-        public Material sharedMaterial
-        {
-            get => shared;
-            set { shared = value; ownsMaterial = false; }
-        }
-
         public Material material
         {
             get

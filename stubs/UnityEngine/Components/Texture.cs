@@ -11,18 +11,32 @@ namespace UnityEngine
 
     public class Texture2D : Texture
     {
-        private readonly Color[] pixels;
+        private Color[] pixels;
 
         public Texture2D(int width, int height)
         {
             base.width = width;
             base.height = height;
-            pixels = new Color[width * height];
         }
 
-        public Color GetPixel(int x, int y) => pixels[Index(x, y)];
-        public void SetPixel(int x, int y, Color color) => pixels[Index(x, y)] = color;
+        public Color GetPixel(int x, int y) => pixels == null ? default : pixels[Index(x, y)];
+
+        public void SetPixel(int x, int y, Color color)
+        {
+            if (pixels == null) pixels = new Color[width * height];
+            pixels[Index(x, y)] = color;
+        }
+
         public void Apply() { }
+
+        /// <summary>Copies from the active render texture; nothing is ever drawn there, so the area read becomes clear.</summary>
+        public void ReadPixels(Rect source, int destX, int destY)
+        {
+            if (pixels == null) return;
+            for (int y = 0; y < (int)source.height; y++)
+                for (int x = 0; x < (int)source.width; x++)
+                    if (destX + x < width && destY + y < height) pixels[Index(destX + x, destY + y)] = default;
+        }
 
         private int Index(int x, int y)
             => Math.Clamp(y, 0, height - 1) * width + Math.Clamp(x, 0, width - 1);
@@ -35,7 +49,6 @@ namespace UnityEngine
         public static RenderTexture active { get; set; }
 
         public int depth { get; set; }
-        public RenderTextureFormat format { get; set; }
         public bool autoGenerateMips { get; set; } = true;
         public bool useMipMap { get; set; }
         public uint updateCount { get; private set; }
@@ -47,7 +60,6 @@ namespace UnityEngine
             base.width = width;
             base.height = height;
             this.depth = depth;
-            this.format = format;
         }
 
         public void IncrementUpdateCount() => updateCount++;

@@ -108,6 +108,7 @@ namespace UnityEngine
         private static Object Clone(Object original, Transform parent, Action<Transform> place = null)
         {
             if (!Alive(original)) throw new ArgumentException("The Object you want to instantiate is null.");
+            if (original is Material material) return new Material(material) { name = material.name + "(Clone)" };
             Dictionary<object, object> map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
             ScriptableObject so = original as ScriptableObject;
             if (so != null)

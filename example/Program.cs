@@ -1,0 +1,21 @@
+using System;
+using System.IO;
+using UnityEngine;
+
+namespace Example
+{
+    /// <summary>Starts the game and feeds it the player's commands from standard input, one a line, printing what follows.</summary>
+    public static class Program
+    {
+        public static void Main()
+        {
+            Console.Write(GameHost.Start(Path.Combine(AppContext.BaseDirectory, "data")));
+            string line;
+            while (!Application.QuitRequested && (line = Console.ReadLine()) != null && line.Trim() != "quit")
+            {
+                Console.WriteLine("> " + line);
+                Console.Write(GameHost.Command(line));
+            }
+        }
+    }
+}

@@ -1,0 +1,19 @@
+using UnityEngine;
+using static Example.SceneKit;
+
+namespace Example.Scenes
+{
+    /// <summary>The title menu ("Titles", also loaded as "Scene_TitleMenu"): new game / load, settings, credits, quit, wishlist.</summary>
+    public static class Titles
+    {
+        public static void Build()
+        {
+            GameObject canvas = Common.Canvas("TitleMenu");
+            Text("Title", canvas, L("UI/title"));
+            ScreenTransition transition = Common.Transition(canvas);
+            Add<LogoSFXHandler>(canvas);
+            Add<StartGameButton>(Button("StartGameButton", canvas, L("UI/start")), "screenTransition", transition, "loadGameTitle", "UI/loadGame");
+            Add<SteamWishlistButton>(Button("SteamWishlistButton", canvas, L("UI/wishlist")));
+        }
+    }
+}
