@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Text;
+using System.Text.RegularExpressions;
 using Example.Scenes;
 using TMPro;
 using UnityEngine;
@@ -62,7 +62,7 @@ namespace Example
                         break;
                     case "drag":
                         GameObject item = Find(w[1]), to = Find(w[2]);
-                        if (item != null && to != null) EventSystem.Drag(item, item.transform.position, to.transform.position, to);
+                        if (item != null && to != null) Drag(item, to);
                         break;
                     case "key":
                         Key(w[1]);
@@ -96,6 +96,26 @@ namespace Example
             Keyboard.current[key].Release();
         }
 
+        /// <summary>The mouse presses on the item, moves over the location for a few frames and lets go there.</summary>
+        static void Drag(GameObject item, GameObject to)
+        {
+            Vector2 from = ScreenPos(item), dest = ScreenPos(to);
+            Mouse.current.position.Set(from);
+            Mouse.current.leftButton.Press();
+            EventSystem.BeginDrag(item, from);
+            Engine.Step(1f / 60f);
+            Mouse.current.position.Set(dest);
+            EventSystem.DragTo(dest);
+            Engine.Run(0.2f);
+            Mouse.current.leftButton.Release();
+            EventSystem.EndDrag(to, dest);
+        }
+
+        static Vector2 ScreenPos(GameObject go)
+        {
+            return Camera.main != null ? (Vector2)Camera.main.WorldToScreenPoint(go.transform.position) : (Vector2)go.transform.position;
+        }
+
         static GameObject Find(string name)
         {
             foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>())
@@ -108,17 +128,28 @@ namespace Example
         {
             Console.WriteLine("Scene: " + SceneManager.GetActiveScene().name);
             foreach (KeyValuePair<Component, string> t in Texts())
-                if (t.Value.Length > 0) Console.WriteLine("  " + t.Key.name + ": " + t.Value);
+                if (t.Value.Length > 0 && t.Key.GetComponentInParent<Button>() == null) Console.WriteLine("  " + t.Key.name + ": " + t.Value);
             foreach (Button b in UnityEngine.Object.FindObjectsOfType<Button>())
-                if (b.interactable) Console.WriteLine("  [" + b.name + "]");
+            {
+                TMP_Text label = b.GetComponentInChildren<TMP_Text>();
+                if (b.interactable) Console.WriteLine("  [" + b.name + "]" + (label != null ? " " + Visible(label.text) : ""));
+            }
+            foreach (Item i in UnityEngine.Object.FindObjectsOfType<Item>())
+                Console.WriteLine("  item " + i.name + (i.currentLocation != null ? " on " + i.currentLocation.name : ""));
         }
 
         static List<KeyValuePair<Component, string>> Texts()
         {
             List<KeyValuePair<Component, string>> texts = new List<KeyValuePair<Component, string>>();
-            foreach (TMP_Text t in UnityEngine.Object.FindObjectsOfType<TMP_Text>()) texts.Add(new KeyValuePair<Component, string>(t, t.text));
-            foreach (Text t in UnityEngine.Object.FindObjectsOfType<Text>()) texts.Add(new KeyValuePair<Component, string>(t, t.text));
+            foreach (TMP_Text t in UnityEngine.Object.FindObjectsOfType<TMP_Text>()) texts.Add(new KeyValuePair<Component, string>(t, Visible(t.text)));
+            foreach (Text t in UnityEngine.Object.FindObjectsOfType<Text>()) texts.Add(new KeyValuePair<Component, string>(t, Visible(t.text)));
             return texts;
+        }
+
+        /// <summary>The text as shown, without its rich-text tags.</summary>
+        static string Visible(string text)
+        {
+            return Regex.Replace(text, "<[^>]*>", "");
         }
 
         /// <summary>Runs the work with the console captured (the game's Debug logs), then adds the texts on screen that changed.</summary>

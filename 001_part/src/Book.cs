@@ -33,7 +33,7 @@ public abstract class Book : MonoBehaviour
         pageTurner.Init(this);
 
         int savedPage = PlayerData.currentSave.GetCurrentPage(bookID);
-        if (savedPage > 1 && savedPage < GetTotalPages())
+        if (savedPage > 1 && savedPage <= GetTotalPages())
             pageTurner.GoToPageInstant(savedPage);
     }
 

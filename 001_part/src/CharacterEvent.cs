@@ -80,11 +80,15 @@ public class CharacterEvent : EventTemplate
         base.ResumeEvent();
     }
 
+    /// <summary>
+    /// The sequence starts once the visit's panels have animated in.
+    /// </summary>
     protected override void OnEntryAnimsCompleted()
     {
         base.OnEntryAnimsCompleted();
         nameCanBeActive = true;
         buttonsCanBeActive = true;
+        HandleNextEvent();
     }
 
     protected override void ExitEvent()

@@ -10,6 +10,7 @@ public class CharacterVisitHandler : MonoBehaviour
     [SerializeField] private DaysData allVisits;
     [SerializeField] private CharacterEvent characterEvent;
     [SerializeField] private float delayBeforeVisit = 2f;
+    [SerializeField] private CharacterBiosButton biosButton;
 
     public CharacterData currentCharacter { get; private set; }
 
@@ -69,6 +70,15 @@ public class CharacterVisitHandler : MonoBehaviour
         PlayerData.currentSave.currentVisitIndex = visitIndex;
         PlayerData.currentSave.visitIsActive = true;
         currentCharacter = visit.character;
+
+        // Meeting a character for the first time adds their card to the bios and shows the bios button.
+        bool firstMeeting = !PlayerData.currentSave.HasEncounteredCharacter(visit.character);
+        PlayerData.currentSave.EncounterCharacter(visit.character);
+        if (firstMeeting)
+        {
+            biosButton.gameObject.SetActive(true);
+            biosButton.OnNewCharacterBioAvailable();
+        }
 
         characterEvent.StartVisit(visit);
     }

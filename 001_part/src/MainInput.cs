@@ -52,6 +52,7 @@ public class @MainInput
         m_Gameplay_LeftShoulder = m_Gameplay.AddAction("LeftShoulder", InputActionType.Button, "<Gamepad>/leftShoulder", groups: Gamepad);
         m_Gameplay_RightShoulder = m_Gameplay.AddAction("RightShoulder", InputActionType.Button, "<Gamepad>/rightShoulder", groups: Gamepad);
         m_Gameplay_MovePointer = m_Gameplay.AddAction("MovePointer", InputActionType.Value, "<Gamepad>/leftStick", groups: Gamepad);
+        m_Gameplay_MovePointer.AddBinding("<Mouse>/delta", groups: KeyboardMouse);
         m_Gameplay_MoveView = m_Gameplay.AddAction("MoveView", InputActionType.Value, "<Gamepad>/rightStick", groups: Gamepad);
         m_Gameplay_Select1 = m_Gameplay.AddAction("Select1", InputActionType.Button, "<Keyboard>/1", groups: KeyboardMouse);
         m_Gameplay_Select2 = m_Gameplay.AddAction("Select2", InputActionType.Button, "<Keyboard>/2", groups: KeyboardMouse);

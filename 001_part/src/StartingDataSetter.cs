@@ -117,7 +117,7 @@ public class StartingDataSetter : MonoBehaviour
                     if (!PlayerData.currentSave.ItemHasBeenUsed(itemsToUnlock[i].itemData))
                     {
                         PlayerData.currentSave.AddItem(itemsToUnlock[i].itemData.ID);
-                        itemGiver.AddItemObject(itemsToUnlock[i].itemData, itemsToUnlock[i].location, Vector3.zero, false).UpdateSaveData();
+                        itemGiver.AddItemObject(itemsToUnlock[i].itemData, itemsToUnlock[i].location, 0, 1, false).UpdateSaveData();
                     }
                 }
             }

@@ -28,6 +28,25 @@ namespace Example.Scenes
             return Add<ScreenTransition>(go, "anims", group, "animsOut", group);
         }
 
+        /// <summary>The Continue button shown for mouse and keyboard (DynamicUIButton), and a fade group for it.</summary>
+        public static DynamicUIButton Continue(GameObject canvas, out AnimationGroup anims)
+        {
+            GameObject cont = Obj("Continue", canvas);
+            GameObject button = Button("Button_Continue", cont, L("UI/continue"));
+            anims = Group(cont, Fade(button, 0f, 1f));
+            ItemWithControlScheme<Button> mouse = new ItemWithControlScheme<Button> { item = button.GetComponent<Button>(), controlScheme = SystemSpecificControlScheme.MouseAndKeyboard };
+            return Add<DynamicUIButton>(cont, "items", new[] { mouse });
+        }
+
+        /// <summary>Where narration lines appear: NarrationHandler and its line prefab.</summary>
+        public static NarrationHandler Narration(GameObject canvas)
+        {
+            GameObject line = Prefab("Narration");
+            GameObject box = Obj("Container", line);
+            Add<Narration>(line, "container", box, "text_Narration", Text("Text_Narration", box));
+            return Add<NarrationHandler>("NarrationHandler", canvas, "container", Obj("Narrations", canvas).transform, "narrationPrefab", line);
+        }
+
         public static GameObject Canvas(string name)
         {
             GameObject go = Obj(name);

@@ -1,14 +1,34 @@
 using UnityEngine;
+using UnityEngine.InputSystem;
 using static Example.SceneKit;
 
 namespace Example.Scenes
 {
-    /// <summary>The scene "EndOfGame".</summary>
+    /// <summary>Older end of game: the ending's title, text and plant, the characters' fates, then the credits. Built inactive and woken at the end.</summary>
     public static class EndOfGame
     {
         public static void Build()
         {
             GameObject canvas = Common.Canvas("EndOfGame");
+            canvas.SetActive(false);
+            Older.Phrases(canvas);
+            Older.PlantModels();
+            GameObject fade = Obj("Fade", canvas, false);
+            GameObject credits = Obj("Credits", canvas);
+            Text("Text_Credits", credits, "Credits");
+            CharacterData[] characters = { GameData.Get<CharacterData>("Wren") };
+            global::EndOfGame end = Add<global::EndOfGame>(canvas, "credits", credits, "fadeAnim", Older.Fade(fade, 1f),
+                "allEndings", GameData.Get<AllEndingSnippetData>("AllEndings"), "text_EndingTitle", Text("Text_EndingTitle", canvas),
+                "plantContainer", Obj("Plants", canvas).transform, "text_Ending", Text("Text_Ending", canvas), "text_EndingName", Text("Text_EndingName", canvas),
+                "charactersToDisplay", characters, "characters", new[] { Character(canvas, 0) }, "playerInput", Object.FindObjectOfType<PlayerInput>());
+            Set(end.btnContinue, "button_Standalone", Older.Button("Button_Continue", canvas, L("UI/continue")));
+            canvas.SetActive(true);
+        }
+
+        static CharacterEnd Character(GameObject canvas, int index)
+        {
+            GameObject go = Obj("Character_" + index, canvas);
+            return Add<CharacterEnd>(go, "text_Name", Text("Text_Name", go), "skeletonGraphic", Older.Skeleton(Obj("Skeleton", go)), "entryAnim", Older.Fade(go, 0.5f));
         }
     }
 }

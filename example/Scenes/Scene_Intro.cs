@@ -20,13 +20,11 @@ namespace Example.Scenes
                     "segment1", "Intro/segment" + (i + 1) + "a", "segment2", "Intro/segment" + (i + 1) + "b",
                     "text_Segment1", Text("Text_Segment1", go), "text_Segment2", Text("Text_Segment2", go), "entryAnims", anims, "exitAnims", anims);
             }
-            GameObject cont = Obj("Continue", canvas);
-            GameObject button = Button("Button_Continue", cont, L("UI/continue"));
-            ItemWithControlScheme<Button> mouse = new ItemWithControlScheme<Button> { item = button.GetComponent<Button>(), controlScheme = SystemSpecificControlScheme.MouseAndKeyboard };
+            AnimationGroup continueAnims;
+            DynamicUIButton cont = Common.Continue(canvas, out continueAnims);
             GameObject darkness = Obj("Darkness", canvas);
-            Add<IntroHandler>(canvas, "transition", transition, "introSegments", segments,
-                "button_Continue", Add<DynamicUIButton>(cont, "items", new[] { mouse }),
-                "continueButtonAnims", Common.Group(cont, Common.Fade(button, 0f, 1f)), "darknessAnims", Common.Group(darkness, Common.Fade(darkness, 0f, 1f)));
+            Add<IntroHandler>(canvas, "transition", transition, "introSegments", segments, "button_Continue", cont,
+                "continueButtonAnims", continueAnims, "darknessAnims", Common.Group(darkness, Common.Fade(darkness, 0f, 1f)));
         }
     }
 }

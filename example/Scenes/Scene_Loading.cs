@@ -30,6 +30,7 @@ namespace Example.Scenes
 
             Add<CursorManager>("CursorManager", null);
             Add<AchievementHandler>("AchievementHandler", null);
+            Scene_Loading_Days.Build();
 
             GameObject splash = Common.Canvas("SplashScreen");
             GameObject iceberg = Obj("Logo_Iceberg", splash);

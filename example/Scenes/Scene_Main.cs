@@ -36,7 +36,10 @@ namespace Example.Scenes
             ItemUnlockOnDay letter = new ItemUnlockOnDay { itemData = GameData.Get<ItemData>("Letter_Welcome"), location = desk, day = 1 };
             Add<StartingDataSetter>("StartingDataSetter", canvas, "allItems", GameData.Get<AllItems>("AllItems"), "startingData", GameData.Get<StartingData>("StartingData"),
                 "itemsToUnlock", new[] { letter }, "itemGiver", giver, "deskArea", desk, "archives", new List<Drawer> { archive });
+            Scene_Main_Shop.Build(cam, canvas, wrapper, counter, shelf, desk);
             Common.Transition(canvas);
+            Scene_Main_Visits.Build(canvas, desk, counter, drag, wrapper, giver);
+            Scene_Main_Days.Build(canvas);
         }
 
         static T Location<T>(string id, GameObject parent, float x, float y, float width, float height) where T : StorageArea

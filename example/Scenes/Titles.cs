@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.Localization.Settings;
 using static Example.SceneKit;
 
 namespace Example.Scenes
@@ -14,6 +15,14 @@ namespace Example.Scenes
             Add<LogoSFXHandler>(canvas);
             Add<StartGameButton>(Button("StartGameButton", canvas, L("UI/start")), "screenTransition", transition, "loadGameTitle", "UI/loadGame");
             Add<SteamWishlistButton>(Button("SteamWishlistButton", canvas, L("UI/wishlist")));
+            Language(canvas, "Button_English", "UI/english", "en");
+            Language(canvas, "Button_French", "UI/french", "fr");
+        }
+
+        static void Language(GameObject canvas, string name, string label, string code)
+        {
+            GameObject button = Button(name, canvas, L(label));
+            Add<ChooseLanguageButton>(button, "selected", Obj("Selected", button), "locale", LocalizationSettings.AvailableLocales.GetLocale(code));
         }
     }
 }

@@ -12,6 +12,7 @@ public static class LeanTween
     static LeanTween()
     {
         Engine.Tick += Update;
+        Engine.Resetting += cancelAll;
     }
 
     private static void Update()

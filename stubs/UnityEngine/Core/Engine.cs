@@ -17,6 +17,8 @@ namespace UnityEngine
 
         /// <summary>Raised once per frame after Time is advanced and before the Updates.</summary>
         public static event Action Tick;
+        /// <summary>Raised by Reset, so that plug-ins drop their own pending work.</summary>
+        public static event Action Resetting;
 
         /// <summary>Runs one frame: Time, Tick, Start, FixedUpdate, Update, coroutines, LateUpdate, scene loading, end of frame.</summary>
         public static void Step(float deltaTime)
@@ -63,6 +65,7 @@ namespace UnityEngine
         /// <summary>Destroys every object (kept ones too), drops coroutines and pending work, and sets time back to zero.</summary>
         public static void Reset()
         {
+            Resetting?.Invoke();
             foreach (GameObject go in objects.ToArray())
                 if (Object.Alive(go) && go.transform.parent == null) Object.DestroyNow(go);
             objects.Clear();

@@ -1,0 +1,270 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using Example;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.InputSystem;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+[Collection("Engine")]
+public class DayTests : IDisposable
+{
+    readonly string dir = Path.Combine(Path.GetTempPath(), "days-test-" + Guid.NewGuid().ToString("N"));
+
+    public DayTests()
+    {
+        Environment.SetEnvironmentVariable("GAME_DATA_PATH", dir);
+        PlayerData.Load(new PlayerData());
+    }
+
+    public void Dispose()
+    {
+        Environment.SetEnvironmentVariable("GAME_DATA_PATH", null);
+        if (Directory.Exists(dir)) Directory.Delete(dir, true);
+    }
+
+    /// <summary>Starts the game and goes straight to a scene, as loading a save in it would.</summary>
+    static void StartIn(string scene)
+    {
+        GameHost.Start(Path.Combine(AppContext.BaseDirectory, "data"));
+        LoadingScreen.LoadScene(scene);
+        Engine.Run(1f);
+        Assert.Equal(scene, SceneManager.GetActiveScene().name);
+    }
+
+    static GameObject On(string name)
+    {
+        foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>())
+            if (t.name == name && t.gameObject.activeInHierarchy) return t.gameObject;
+        return null;
+    }
+
+    static void Click(string name)
+    {
+        GameObject go = On(name);
+        Assert.True(go != null, name + " is not on screen");
+        EventSystem.Click(go);
+    }
+
+    /// <summary>Runs frames until the condition holds (at most the given seconds).</summary>
+    static bool RunUntil(Func<bool> done, float seconds)
+    {
+        for (float t = 0f; t < seconds; t += 0.1f)
+        {
+            if (done()) return true;
+            Engine.Run(0.1f);
+        }
+        return done();
+    }
+
+    // ---------------------------------------------------------------- 29 Dread and game over
+
+    /// <summary>Rolls until the roll settles; true when the dice game is lost.</summary>
+    static bool RollOnce()
+    {
+        Click("RollButton");
+        Assert.True(RunUntil(() => On("RollButton") != null || On("ResetButton") != null || On("ContinueButton") != null, 60f), "the dice never settled");
+        return On("ResetButton") != null;
+    }
+
+    [Fact]
+    public void DiceGameLostByRollingOnlyRaisesTheDifficultyAndCanBeReset()
+    {
+        PlayerData.currentSave.miniGameDifficultyModifier = 1;
+        StartIn("Scene_GameOver");
+        int rolls = 0;
+        while (!RollOnce()) Assert.True(++rolls < 200, "never lost");
+        Assert.Equal(2, PlayerData.currentSave.miniGameDifficultyModifier);
+
+        Click("ResetButton");
+        Engine.Run(1f);
+        Assert.NotNull(On("RollButton"));
+        Assert.Null(On("ResetButton"));
+    }
+
+    /// <summary>The player claims every seal target the dice reach and banks them.</summary>
+    static void ClaimAndBank()
+    {
+        foreach (SealTarget target in UnityEngine.Object.FindObjectsOfType<SealTarget>())
+        {
+            GameObject claim = target.GetComponentsInChildren<Button>(true)[0].gameObject;
+            if (claim.activeInHierarchy && !target.isSelected) EventSystem.Click(claim);
+        }
+        if (On("BankButton") != null) Click("BankButton");
+    }
+
+    [Fact]
+    public void DiceGameWonByClaimingTheSealRestoresTheShop()
+    {
+        PlayerData.currentSave.miniGameDifficultyModifier = 1;
+        PlayerData.currentSave.currentDread = 40f;
+        PlayerData.currentSave.currentScene = "Scene_GameOver";
+        StartIn("Scene_GameOver");
+        int modifier = 1;
+        for (int rolls = 0; PlayerData.currentSave.currentScene != "Scene_Main"; rolls++)
+        {
+            Assert.True(rolls < 500, "never won");
+            if (RollOnce())
+            {
+                Click("ResetButton");
+                Engine.Run(1f);
+                modifier = PlayerData.currentSave.miniGameDifficultyModifier;
+                continue;
+            }
+            ClaimAndBank();
+            Engine.Run(0.5f);
+        }
+        Assert.Equal(0f, PlayerData.currentSave.currentDread);
+        Assert.Equal(Math.Max(0, modifier - 1), PlayerData.currentSave.miniGameDifficultyModifier);
+        Assert.Equal("Scene_Main", PlayerData.GetSlotAutosave(PlayerData.currentSave.slotID).currentScene);
+
+        Assert.True(RunUntil(() => On("ContinueButton") != null, 10f));
+        Click("ContinueButton");
+        Assert.True(RunUntil(() => SceneManager.GetActiveScene().name == "Scene_Main", 5f));
+    }
+
+    [Fact]
+    public void DreadPastTheMeterEndsInGameOverAndSavedDreadCountsAfterReload()
+    {
+        PlayerData.currentSave.currentDread = 30f;
+        StartIn("Scene_Main");
+        DreadHandler dread = UnityEngine.Object.FindObjectOfType<DreadHandler>();
+        dread.EarnDread(8, Vector3.zero);
+        Engine.Run(2f);
+        Assert.Equal("Scene_Main", SceneManager.GetActiveScene().name);
+        Assert.Equal(38f, PlayerData.currentSave.currentDread);
+
+        dread.EarnDread(8, Vector3.zero);
+        Assert.True(RunUntil(() => SceneManager.GetActiveScene().name == "Scene_GameOver", 5f));
+        Assert.Equal(1, PlayerData.currentSave.totalGameOvers);
+        Assert.Equal("Scene_GameOver", PlayerData.GetSlotAutosave(PlayerData.currentSave.slotID).currentScene);
+    }
+
+    // ---------------------------------------------------------------- 30 End the day
+
+    /// <summary>The player moves the mouse onto the start of the path and traces it round once and a bit.</summary>
+    static void TraceClue(PathCreation.VertexPath path)
+    {
+        Camera cam = Camera.main;
+        Vector2 at = cam.WorldToScreenPoint(path.GetPointAtDistance(0f));
+        Mouse.current.position.Set(at);
+        Engine.Step(1f / 60f);
+        for (float d = 0.2f; d < path.length * 1.2f; d += 0.2f)
+        {
+            Vector2 next = cam.WorldToScreenPoint(path.GetPointAtDistance(d));
+            Mouse.current.position.Set(next);
+            Mouse.current.delta.Set(next - at);
+            at = next;
+            Engine.Step(1f / 60f);
+        }
+        Mouse.current.delta.Set(Vector2.zero);
+    }
+
+    [Fact]
+    public void EndingTheDayTracesTheClueAndStartsTheNextDayInTheShop()
+    {
+        StartIn("Scene_Main");
+        Click("EndDayButton");
+        Assert.True(RunUntil(() => SceneManager.GetActiveScene().name == "Scene_EndOfDay", 5f));
+        Assert.Equal("Day 1\nMonday", On("Text_Day").GetComponent<TMPro.TMP_Text>().text);
+        Assert.True(RunUntil(() => On("Button_Continue") != null, 6f));
+        Click("Button_Continue");
+        Engine.Run(3f);
+        TraceClue(GameData.Get<DaysData>("DaysData").days[0].clueAtEndOfDay.prefab_Path.path);
+        Assert.True(RunUntil(() => On("Button_Continue") != null, 12f), "the card never turned");
+
+        Click("Button_Continue");
+        Assert.True(RunUntil(() => SceneManager.GetActiveScene().name == "Scene_Main", 5f));
+        PlayerData save = PlayerData.currentSave;
+        Assert.Equal(1, save.currentDayIndex);
+        Assert.False(save.dayHasEnded);
+        Assert.True(save.ItemIsOwned(GameData.Get<ItemData>("ClueCard_Moon")));
+        PlayerData daySave = Assert.Single(PlayerData.GetSlotDays(save.slotID));
+        Assert.Equal(1, daySave.currentDayIndex);
+        Assert.Equal("Scene_Main", daySave.currentScene);
+    }
+
+    [Fact]
+    public void DayCannotEndBeforeItsTriggersAreSet()
+    {
+        PlayerData.currentSave.NewDay();
+        StartIn("Scene_Main");
+        Click("EndDayButton");
+        Engine.Run(2f);
+        Assert.Equal("Scene_Main", SceneManager.GetActiveScene().name);
+        Assert.Contains("Someone is still expected today.", Texts());
+
+        PlayerData.currentSave.SetNamedTrigger(GameData.Get<NamedTrigger>("Day2_VisitsDone"));
+        Click("EndDayButton");
+        Assert.True(RunUntil(() => SceneManager.GetActiveScene().name == "Scene_EndOfDay", 5f));
+    }
+
+    static string Texts()
+    {
+        string all = "";
+        foreach (TMPro.TMP_Text t in UnityEngine.Object.FindObjectsOfType<TMPro.TMP_Text>()) all += t.text + "\n";
+        return all;
+    }
+
+    // ---------------------------------------------------------------- 31 Endings
+
+    [Fact]
+    public void EndDayWithAnEndingTriggerPlaysTheEndingThenTheDiary()
+    {
+        StartIn("Scene_Main");
+        PlayerData.currentSave.SetNamedTrigger(GameData.Get<NamedTrigger>("CasketOpened"));
+        Click("EndDayButton");
+        Engine.Run(1f);
+        Assert.Equal("ending_casket_title", On("Text_Title").GetComponent<TMPro.TMP_Text>().text);
+        Assert.False(PlayerData.currentSave.dayHasEnded);
+        Assert.True(RunUntil(() => On("ClickToContinue") != null, 8f));
+        Assert.Contains("ending_casket_text", Texts());
+
+        Mouse.current.leftButton.Press();
+        Engine.Step(1f / 60f);
+        Mouse.current.leftButton.Release();
+        Assert.True(RunUntil(() => SceneManager.GetActiveScene().name == "EndOfGame_Diary", 5f));
+    }
+
+    [Fact]
+    public void DiaryLeadsToTheSummaryAndCreditsThenToTheShopOnTheNextDay()
+    {
+        PlayerData.currentSave.dayHasEnded = true;
+        PlayerData.currentSave.AddItem("NaleanCasket");
+        StartIn("Scene_Diary");
+        Assert.Contains("I kept the shop, and the shop kept me.", Texts());
+        Assert.True(RunUntil(() => On("Button_Continue") != null, 6f));
+        Click("Button_Continue");
+        Assert.True(RunUntil(() => SceneManager.GetActiveScene().name == "Scene_EndGameSummary", 5f));
+        Assert.Equal("I", On("Text_Numeral").GetComponent<TMPro.TMP_Text>().text);
+        Assert.Equal(1, PlayerData.currentSave.currentDayIndex);
+        Assert.False(PlayerData.currentSave.ItemIsOwned("NaleanCasket"));
+
+        Assert.True(RunUntil(() => On("Button_Continue") != null, 6f));
+        Click("Button_Continue");
+        Assert.True(RunUntil(() => On("Text_Credits") != null && On("Button_Continue") != null, 8f));
+        Click("Button_Continue");
+        Assert.True(RunUntil(() => SceneManager.GetActiveScene().name == "Scene_Main", 5f));
+    }
+
+    [Fact]
+    public void HeartOfTheShopEndingGoesBackToTheTitleAndIsNotSeenAgain()
+    {
+        GameHost.Start(Path.Combine(AppContext.BaseDirectory, "data"));
+        NamedTrigger heart = GameData.Get<NamedTrigger>("HeartOfTheShop");
+        PlayerData.currentSave.SetNamedTrigger(heart);
+        LoadingScreen.LoadScene("Scene_EndGameSummary");
+        Engine.Run(1f);
+        Assert.False(heart.IsSet());
+        Assert.Equal(0, PlayerData.currentSave.currentDayIndex);
+        for (int i = 0; i < 2; i++)
+        {
+            Assert.True(RunUntil(() => On("Button_Continue") != null, 8f));
+            Click("Button_Continue");
+        }
+        Assert.True(RunUntil(() => SceneManager.GetActiveScene().name == "Scene_TitleMenu", 5f));
+    }
+}
