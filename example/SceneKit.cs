@@ -41,7 +41,11 @@ namespace Example
         /// <summary>A prefab: an object under the scene's inactive "Prefabs" root, so it never wakes; Instantiate makes active copies.</summary>
         public static GameObject Prefab(string name)
         {
-            if (prefabs == null) prefabs = Obj("Prefabs", null, false);
+            if (prefabs == null)
+            {
+                prefabs = Obj("Prefabs", null, false);
+                UnityEngine.Object.MarkAsPrefab(prefabs);
+            }
             return Obj(name, prefabs);
         }
 

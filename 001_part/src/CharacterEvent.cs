@@ -68,6 +68,16 @@ public class CharacterEvent : EventTemplate
         endingHandler.HandleEnding(endingData);
     }
 
+    /// <summary>
+    /// The visit goes on once every slot of the special panel holds its item; wrong items cost dread.
+    /// </summary>
+    public override void HandleItemsRequiredSpecialEvent(ItemsRequiredSpecialEvent itemsRequiredSpecialEvent)
+    {
+        base.HandleItemsRequiredSpecialEvent(itemsRequiredSpecialEvent);
+        itemsRequiredPanel.onUsedCorrectItem += HandleNextEvent;
+        itemsRequiredPanel.onUsedIncorrectItem += OnUsedIncorrectItem;
+    }
+
     protected override void PauseEvent()
     {
         base.PauseEvent();

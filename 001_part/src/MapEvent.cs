@@ -151,6 +151,15 @@ public class MapEvent : CharacterAndMapEventBase
     }
 
     /// <summary>
+    /// The location's events start once the event panel has animated in.
+    /// </summary>
+    protected override void OnEntryAnimsCompleted()
+    {
+        base.OnEntryAnimsCompleted();
+        HandleNextEvent();
+    }
+
+    /// <summary>
     /// The event is marked over before the base autosaves.
     /// </summary>
     protected override void ExitEvent()

@@ -75,9 +75,12 @@ public class StorageArea : ItemLocation
         return addingFromStart || !isLocked;
     }
 
+    /// <summary>
+    /// A temporary area (one that is not saved as a place, like the explore tray) is never a place to return to.
+    /// </summary>
     public override bool CanSaveAsPrevLocation()
     {
-        return true;
+        return canSaveLocationHere;
     }
 
     public override float GetItemXRotation(ItemData itemData)

@@ -13,21 +13,22 @@ namespace Example.Scenes
             canvas.SetActive(false);
             Older.Phrases(canvas);
             Older.PlantModels();
-            GameObject fade = Obj("Fade", canvas, false);
+            GameObject screen = Obj("EndScreen", canvas);
             GameObject credits = Obj("Credits", canvas);
             Text("Text_Credits", credits, "Credits");
+            GameObject fade = Obj("Fade", canvas, false);
             CharacterData[] characters = { GameData.Get<CharacterData>("Wren") };
-            global::EndOfGame end = Add<global::EndOfGame>(canvas, "credits", credits, "fadeAnim", Older.Fade(fade, 1f),
-                "allEndings", GameData.Get<AllEndingSnippetData>("AllEndings"), "text_EndingTitle", Text("Text_EndingTitle", canvas),
-                "plantContainer", Obj("Plants", canvas).transform, "text_Ending", Text("Text_Ending", canvas), "text_EndingName", Text("Text_EndingName", canvas),
-                "charactersToDisplay", characters, "characters", new[] { Character(canvas, 0) }, "playerInput", Object.FindObjectOfType<PlayerInput>());
-            Set(end.btnContinue, "button_Standalone", Older.Button("Button_Continue", canvas, L("UI/continue")));
+            global::EndOfGame end = Add<global::EndOfGame>(screen, "credits", credits, "fadeAnim", Older.Fade(fade, 1f),
+                "allEndings", GameData.Get<AllEndingSnippetData>("AllEndings"), "text_EndingTitle", Text("Text_EndingTitle", screen),
+                "plantContainer", Obj("Plants", screen).transform, "text_Ending", Text("Text_Ending", screen), "text_EndingName", Text("Text_EndingName", screen),
+                "charactersToDisplay", characters, "characters", new[] { Character(screen, 0) }, "playerInput", Object.FindObjectOfType<PlayerInput>());
+            Set(end.btnContinue, "button_Standalone", Older.Button("Button_Continue", screen, L("UI/continue")));
             canvas.SetActive(true);
         }
 
-        static CharacterEnd Character(GameObject canvas, int index)
+        static CharacterEnd Character(GameObject screen, int index)
         {
-            GameObject go = Obj("Character_" + index, canvas);
+            GameObject go = Obj("Character_" + index, screen);
             return Add<CharacterEnd>(go, "text_Name", Text("Text_Name", go), "skeletonGraphic", Older.Skeleton(Obj("Skeleton", go)), "entryAnim", Older.Fade(go, 0.5f));
         }
     }

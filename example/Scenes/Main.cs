@@ -67,7 +67,7 @@ namespace Example.Scenes
             RawImage image = Add<RawImage>("Image_RT", go);
             image.material = Older.Material("Dissolve");
             GameObject rays = Obj("PlantAndRays", main);
-            GameObject plants = Obj("Plants", rays);
+            GameObject plants = Obj("Plants", main);
             NewPlantAcquired display = Add<NewPlantAcquired>(go, "text_Acquired", Text("Text_Acquired", main), "mainContainer", main, "image_RT", image,
                 "image_Plant", Add<Image>("Image_Plant", plants), "plantAndRayContainer", rays, "plantContainer", plants);
             Set(display.button_OK, "button_Standalone", Older.Button("Button_NewPlantOK", main, "OK"));

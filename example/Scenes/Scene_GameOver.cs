@@ -11,7 +11,7 @@ namespace Example.Scenes
     /// </summary>
     public static class Scene_GameOver
     {
-        public const int FloorLayer = 8;
+        const int FloorLayer = 8;
 
         public static void Build()
         {
@@ -21,7 +21,7 @@ namespace Example.Scenes
             DiceFaceData faces = Asset<DiceFaceData>("DiceFaces", "faces", new[] { Face(), Face(), Face(), Face(), Face(), Face() }, "anyFace", Face());
             TooltipData diceTooltip = GameData.Get<TooltipData>("Tooltip_Dice");
 
-            DiceRoller roller = DiceTray(canvas, diceTooltip);
+            DiceRoller roller = DiceTray(diceTooltip);
             GameObject pieces = Obj("Pieces", canvas);
             GameObject sealGo = Obj("Seal", pieces);
             SealTarget[] targets = new SealTarget[5];
@@ -32,13 +32,13 @@ namespace Example.Scenes
             GameOverSideBar[] bars = new GameOverSideBar[3];
             for (int i = 0; i < bars.Length; i++) bars[i] = SideBar(pieces, i);
 
-            GameObject pawGo = Obj("JupitersPaw", canvas);
+            GameObject pawGo = Obj("CatPaw", canvas);
             JupitersPawAnimator paw = Add<JupitersPawAnimator>(pawGo, "skeletonGraphic", Add<SkeletonGraphic>(pawGo), "anim_MoveInOut", Common.Fade(pawGo, 0f, 1f, 0.3f), "anim_PawSwipe", "swipe");
             GameObject planchette = Obj("Planchette", pieces);
 
-            GameObject roll = Button("RollButton", canvas, L("UI/roll"));
+            GameObject roll = Selectable(Button("RollButton", canvas, L("UI/roll")));
             Add<RollButton>(roll, "diceRoller", roller);
-            GameObject bank = Button("BankButton", canvas, L("UI/bank"));
+            GameObject bank = Selectable(Button("BankButton", canvas, L("UI/bank")));
             GameObject cont = Button("ContinueButton", canvas, L("UI/continue"));
             Add<GotoNewSceneButton>(cont, "sceneName", "Scene_Main", "screenTransition", transition, "stopAllMusic", true);
             GameObject reset = Button("ResetButton", canvas, L("UI/reset"));
@@ -56,6 +56,17 @@ namespace Example.Scenes
             Add<ResetButton>(reset, "diceGame", game);
         }
 
+        /// <summary>A button that shows when it is the selection (gamepad navigation, or the mouse over it): highlight, flourishes, label colour.</summary>
+        static GameObject Selectable(GameObject button)
+        {
+            GameObject highlight = Obj("Highlight", button);
+            TMPro.TextMeshProUGUI label = button.GetComponentInChildren<TMPro.TextMeshProUGUI>();
+            Add<ButtonSelectHandler>(button, "leftAndRightFlourishes", Obj("Flourishes", button), "background", Obj("Background", button), "highlight", highlight,
+                "highlightAnim", Common.Fade(highlight, 0f, 1f, 0.2f), "text_ButtonLabel", label, "textAnim", Common.Fade(label.gameObject, 0.6f, 1f, 0.2f),
+                "color_Unselected", new Color(0.6f, 0.55f, 0.5f), "color_Selected", Color.white);
+            return button;
+        }
+
         /// <summary>Narration lines and tooltips of this scene.</summary>
         static void Hints(GameObject canvas)
         {
@@ -65,8 +76,8 @@ namespace Example.Scenes
             Add<TooltipHandler>("TooltipHandler", canvas, "prefab_Tooltip", t);
         }
 
-        /// <summary>The floor the dice land on (along +z, away from the camera) and five dice above it.</summary>
-        static DiceRoller DiceTray(GameObject canvas, TooltipData tooltip)
+        /// <summary>The tray: its floor (along +z, away from the camera), its four sides, and five dice above the floor.</summary>
+        static DiceRoller DiceTray(TooltipData tooltip)
         {
             GameObject tray = new GameObject("DiceTray");
             GameObject floor = new GameObject("Floor");
@@ -75,6 +86,10 @@ namespace Example.Scenes
             floor.layer = FloorLayer;
             floor.transform.position = new Vector3(0f, 0f, 5.8f);
             floor.AddComponent<BoxCollider>().size = new Vector3(200f, 200f, 10f);
+            Wall(tray, new Vector3(-15f, 0f, -40f), new Vector3(2f, 40f, 90f));
+            Wall(tray, new Vector3(15f, 0f, -40f), new Vector3(2f, 40f, 90f));
+            Wall(tray, new Vector3(0f, -11f, -40f), new Vector3(40f, 2f, 90f));
+            Wall(tray, new Vector3(0f, 11f, -40f), new Vector3(40f, 2f, 90f));
             Transform container = new GameObject("DiceContainer").transform;
             container.SetParent(tray.transform, false);
             Material material = new Material(Shader.Find("Universal Render Pipeline/Lit"));
@@ -86,7 +101,9 @@ namespace Example.Scenes
                 go.transform.position = new Vector3((i - 2) * 2.5f, -6f, 0f);
                 go.tag = "Dice";
                 go.AddComponent<BoxCollider>().size = Vector3.one * 1.6f;
-                Add<Rigidbody>(go).mass = 10f;
+                Rigidbody body = Add<Rigidbody>(go);
+                body.mass = 10f;
+                body.drag = 1f;
                 GameObject mesh = new GameObject("Mesh");
                 mesh.transform.SetParent(go.transform, false);
                 MeshRenderer renderer = Add<MeshRenderer>(mesh);
@@ -97,6 +114,15 @@ namespace Example.Scenes
                     "container", container, "floorLayer", (LayerMask)(1 << FloorLayer), "diceLayer", (LayerMask)1, "canvasTransform", label.transform, "meshRenderer", renderer);
             }
             return Add<DiceRoller>(tray, "dice3D", dice);
+        }
+
+        /// <summary>A side of the tray that keeps the dice in.</summary>
+        static void Wall(GameObject tray, Vector3 position, Vector3 size)
+        {
+            GameObject wall = new GameObject("Wall");
+            wall.transform.SetParent(tray.transform, false);
+            wall.transform.position = position;
+            wall.AddComponent<BoxCollider>().size = size;
         }
 
         /// <summary>A seal target: its claim button, highlights, the symbols of the dice it asks for, and its claim animations.</summary>

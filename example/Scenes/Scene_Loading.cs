@@ -31,6 +31,7 @@ namespace Example.Scenes
             Add<CursorManager>("CursorManager", null);
             Add<AchievementHandler>("AchievementHandler", null);
             Scene_Loading_Days.Build();
+            Older.Phrases(null);
 
             GameObject splash = Common.Canvas("SplashScreen");
             GameObject iceberg = Obj("Logo_Iceberg", splash);

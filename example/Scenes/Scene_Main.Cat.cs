@@ -36,6 +36,8 @@ namespace Example.Scenes
             skeleton.raycastTarget = false;
             GameObject sitting = Button("TouchArea_Sitting", go, "");
             GameObject sleeping = Button("TouchArea_Sleeping", go, "");
+            Place(sitting, x, y, 160, 60);
+            Place(sleeping, x, y, 160, 60);
             sleeping.GetComponent<Button>().onClick.AddListener(controller.OnClick);
             GameObject swat = Obj("SwatArea", go);
             Place(swat, x, y, 320, 220);

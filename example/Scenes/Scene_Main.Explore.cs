@@ -14,8 +14,6 @@ namespace Example.Scenes
         {
             GameObject timers = Obj("Timers", canvas);
             EventTimer explore = Add<EventTimer>("ExploreTimer", timers, "tokensRequired", 10f, "image_Fill", Add<Image>("Fill", timers));
-            EventTimer dread = Add<EventTimer>("DreadTimer", timers, "tokensRequired", 10f);
-            Add<TokenTracker>(timers, "dread", dread, "explore", explore);
 
             GameObject layout = Prefab("EventText");
             GameObject image = Prefab("EventImage");
@@ -54,8 +52,10 @@ namespace Example.Scenes
 
             GameObject tray = Obj("ExploreTray", canvas);
             GameObject trayVisuals = Obj("Visuals", tray);
+            FlatSurface trayArea = Scene_Main_Visits.Location<FlatSurface>("ExploreTrayArea", trayVisuals, 200, 500, 300, 600);
+            trayArea.canSaveLocationHere = false;
             Add<ExploreTray>(tray, "visuals", trayVisuals, "anim", Common.Fade(trayVisuals, 0f, 1f, 0.3f),
-                "storageArea", Scene_Main_Visits.Location<FlatSurface>("ExploreTrayArea", trayVisuals, 200, 500, 300, 600), "archives", new System.Collections.Generic.List<ItemLocation>());
+                "storageArea", trayArea, "archives", new System.Collections.Generic.List<ItemLocation>());
 
             GameObject exit = Scene_Main_Visits.DynamicButton("Button_ExitExplore", canvas, "Leave");
             Add<ExploreHandler>("ExploreHandler", canvas, "allLocationData", GameData.All<MapLocationData>().ToArray(), "mapEvent", mapEvent, "modeTracker", modeTracker,

@@ -15,15 +15,17 @@ namespace Example.Scenes
         public static void Build(GameObject canvas)
         {
             GameObject bar = Obj("GameplayTooltip", canvas);
-            GameObject tip = Obj("Tooltip", bar);
+            GameObject tip = Obj("TooltipBar", bar);
             Place(tip, 960, 320, 800, 40);
             TextMeshProUGUI tipText = Text("Text_Tooltips", tip);
             tipText.raycastTarget = false;
             Add<GameplayTooltipHandler>(bar, "tooltipObj", tip, "tooltipAnims", Common.Group(tip, Common.Fade(tip, 0f, 1f, 0.2f)), "text_Tooltips", tipText);
 
             GameObject tooltip = Prefab("Tooltip");
-            Add<Tooltip>(tooltip, "text_Tooltip", Text("Text_Tooltip", tooltip), "image_Icon", Add<Image>("Icon", tooltip));
-            Place(Add<TooltipHandler>("TooltipHandler", canvas, "prefab_Tooltip", tooltip.GetComponent<Tooltip>()).gameObject, 960, 360, 10, 10);
+            Image icon = Add<Image>("Icon", tooltip);
+            Tooltip shown = Add<Tooltip>(tooltip, "text_Tooltip", Text("Text_Tooltip", tooltip), "image_Icon", icon);
+            shown.text_Tooltip.raycastTarget = icon.raycastTarget = false;
+            Place(Add<TooltipHandler>("TooltipHandler", canvas, "prefab_Tooltip", shown).gameObject, 960, 360, 10, 10);
 
             if (Object.FindObjectOfType<NarrationHandler>() == null) Common.Narration(canvas);
 
@@ -34,11 +36,10 @@ namespace Example.Scenes
 
             GameObject arrows = Obj("ArrowKeysAnimation", canvas);
             GameObject notification = Obj("DrawerNotification", canvas);
-            DrawerToggleHandler drawer = Object.FindObjectOfType<DrawerToggleHandler>();
             Add<ShopNavigationTooltipHandler>("ShopNavigationTooltipHandler", canvas, "arrowKeysAnimation", arrows,
                 "tooltipEvent", GameData.Get<ShowTooltipEvent>("Tooltip_Navigation"), "trigger_UsedNavigation", GameData.Get<NamedTrigger>("Trigger_UsedNavigation"),
                 "tooltip_Drawers", GameData.Get<ShowTooltipEvent>("Tooltip_Drawers"), "anims_DrawerNotifications", new[] { notification },
-                "drawers", drawer != null ? new[] { drawer } : new DrawerToggleHandler[0], "anims", Common.Group(arrows, Common.Fade(arrows, 0f, 1f, 0.3f)));
+                "drawers", Object.FindObjectsOfType<DrawerToggleHandler>(true), "anims", Common.Group(arrows, Common.Fade(arrows, 0f, 1f, 0.3f)));
         }
 
         /// <summary>A hover target that lists its hints in the gameplay tooltip bar; hidden while exploring or at the desk.</summary>

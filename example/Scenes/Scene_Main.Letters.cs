@@ -66,11 +66,11 @@ namespace Example.Scenes
             GameObject model = Obj("EnvelopeModel", go), letter = Obj("LetterModel", go);
             GameObject slide = Obj("LetterSlide", letter);
             Add<EnvelopeOpenAnimator>(go, "image_ClosedTop", Add<Image>("Top", closed), "image_ClosedMiddle", Add<Image>("Middle", closed),
-                "renderer_Top", Add<SkinnedMeshRenderer>("Top", model), "renderer_TopBack", Add<SkinnedMeshRenderer>("TopBack", model),
-                "renderer_Middle", Add<MeshRenderer>("Middle", model), "renderer_Back", Add<MeshRenderer>("Back", model), "itemWrapperPrefab", wrapper,
+                "renderer_Top", Scene_Main_Visits.Model<SkinnedMeshRenderer>("Top", model), "renderer_TopBack", Scene_Main_Visits.Model<SkinnedMeshRenderer>("TopBack", model),
+                "renderer_Middle", Scene_Main_Visits.Model<MeshRenderer>("Middle", model), "renderer_Back", Scene_Main_Visits.Model<MeshRenderer>("Back", model), "itemWrapperPrefab", wrapper,
                 "closedState", closed, "envelopeAnimator", Add<AnimancerComponent>(model), "clip_OpenEnvelope", Scene_Main_Visits.Clip("envelopeOpen", 0.6f),
                 "letterAnimator", Add<AnimancerComponent>(letter), "clip_OpenLetter", Scene_Main_Visits.Clip("letterOpen", 0.6f),
-                "paperRenderer", Add<SkinnedMeshRenderer>("Paper", letter), "paperBackRenderer", Add<SkinnedMeshRenderer>("PaperBack", letter),
+                "paperRenderer", Scene_Main_Visits.Model<SkinnedMeshRenderer>("Paper", letter), "paperBackRenderer", Scene_Main_Visits.Model<SkinnedMeshRenderer>("PaperBack", letter),
                 "letterMoveAnim", Common.Fade(slide, 0f, 1f, 0.4f), "simpleAnims", new SimpleAnimation[] { Common.Fade(model, 1f, 0f, 0.8f) });
             return go;
         }

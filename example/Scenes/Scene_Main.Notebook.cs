@@ -52,7 +52,7 @@ namespace Example.Scenes
             GameObject leftClose = Button("Button_PageLeftClose", open, "x"), rightClose = Button("Button_PageRightClose", open, "x");
             BookPageTurner turner = Add<BookPageTurner>(open, "bookOpenClose", openClose, "pages", pages, "pageButton_Left", left, "pageButton_Left_Close", leftClose,
                 "pageButton_Right", right, "pageButton_Right_Close", rightClose, "pageTurnAnim", Add<AnimancerComponent>(turn), "clip_pageTurn", Scene_Main_Visits.Clip("pageTurn", 1f),
-                "page1", Add<MeshRenderer>("Page1", turn), "page2", Add<SkinnedMeshRenderer>("Page2", turn), "page4", Add<MeshRenderer>("Page4", turn));
+                "page1", Scene_Main_Visits.Model<MeshRenderer>("Page1", turn), "page2", Scene_Main_Visits.Model<SkinnedMeshRenderer>("Page2", turn), "page4", Scene_Main_Visits.Model<MeshRenderer>("Page4", turn));
             left.GetComponent<Button>().onClick.AddListener(turner.TurnLeft);
             right.GetComponent<Button>().onClick.AddListener(turner.TurnRight);
             Add<CloseBookButton>(leftClose, "bookOpenClose", openClose);

@@ -29,7 +29,7 @@ namespace Example.Scenes
             GameObject container = Prefab("VerticalLabelContainer");
             Add<LabelContainer>(container, "actualContainer", Obj("Container", container).transform);
             Add<AnimationGroup>(container);
-            foreach (Item item in Object.FindObjectsOfType<Item>(true))
+            foreach (Item item in new List<Item>(Object.FindObjectsOfType<Item>(true)) { wrapper })
                 Set(item, "labelPrefab", labelPrefab, "verticalLabelContainerPrefab", container);
 
             GameData.Get<ItemData>("Jar_Chamomile").prefab = JarVisual(Prefab("JarVisual"));
@@ -54,24 +54,24 @@ namespace Example.Scenes
             Add<Image>(drawerButton);
             Add<DrawerButton>(drawerButton, "drawerToggleHandler", toggle, "drawerArrowRotateAnim", Common.Fade(Obj("Arrow", drawerButton), 0f, 1f, 0.3f));
 
-            Navigation(cam, canvas, shelving.GetComponent<ShelvingAreaMover>(), usedNavigation);
+            Navigation(cam, shelving.GetComponent<ShelvingAreaMover>(), usedNavigation);
             Inspector(inspected, labels);
         }
 
-        static void Navigation(GameObject cam, GameObject canvas, ShelvingAreaMover shelving, NamedTrigger usedNavigation)
+        /// <summary>The camera's positions, and on screen the edge buttons and the magnifier.</summary>
+        static void Navigation(GameObject cam, ShelvingAreaMover shelving, NamedTrigger usedNavigation)
         {
-            Add<CameraMover>(cam, "cameraPositions", new[] { CameraPos("CameraPosition_Shop", CameraMode.Shop, 540), CameraPos("CameraPosition_Desk", CameraMode.Desk, 140) });
-            CameraMover mover = cam.GetComponent<CameraMover>();
-            string[] names = { "Nav_Up", "Nav_Down", "Nav_Left", "Nav_Right" };
+            CameraMover mover = Add<CameraMover>(cam, "cameraPositions", new[] { CameraPos("CameraPosition_Shop", CameraMode.Shop, 540), CameraPos("CameraPosition_Desk", CameraMode.Desk, 140) });
+            GameObject canvas = Common.Canvas("Navigation");
+            Direction[] directions = { Direction.Up, Direction.Down, Direction.Left, Direction.Right };
             Vector2[] places = { new Vector2(960, 1050), new Vector2(60, 40), new Vector2(30, 540), new Vector2(1890, 540) };
-            for (int i = 0; i < names.Length; i++)
+            for (int i = 0; i < directions.Length; i++)
             {
-                GameObject go = Obj(names[i], canvas);
+                GameObject go = Obj("Nav_" + directions[i], canvas);
                 Place(go, places[i].x, places[i].y, 60, 60);
                 GameObject fillBack = Obj("FillBarBack", go, false);
                 Add<Image>(go);
-                Add<Button>(go);
-                Add<NavButton>(go, "cameraMover", mover, "shelvingAreaMover", shelving, "direction", (Direction)System.Enum.Parse(typeof(Direction), names[i].Substring(4)),
+                Add<NavButton>(go, "cameraMover", mover, "shelvingAreaMover", shelving, "direction", directions[i],
                     "fillBarBack", fillBack, "fillBar", Add<Image>("FillBar", fillBack), "trigger_UsedNavigation", usedNavigation);
             }
 

@@ -1,5 +1,4 @@
 using Spine.Unity;
-using TMPro;
 using UnityEngine;
 using UnityEngine.Rendering;
 using UnityEngine.Rendering.Universal;
@@ -19,7 +18,7 @@ namespace Example.Scenes
         {
             ScreenTransition transition = Object.FindObjectOfType<ScreenTransition>();
             if (Object.FindObjectOfType<NarrationHandler>() == null) Common.Narration(canvas);
-            Shelf rightOfBell = Location<Shelf>("Shelf_RightOfBell", canvas, 1700, 300, 300, 200);
+            Shelf rightOfBell = Location<Shelf>("Shelf_RightOfBell", canvas, 210, 420, 260, 180);
             GameObject overlays = Obj("Overlays", canvas);
             BackgroundBlurSetter blur = Blur(canvas);
             GameObject characters = Obj("Characters", canvas);
@@ -33,6 +32,8 @@ namespace Example.Scenes
             CameraMover cameraMover = Object.FindObjectOfType<CameraMover>();
 
             CharacterBios bios = Bios(canvas, animations);
+            ItemsRequiredPanel itemsRequired = ItemsRequiredPrefab();
+            foreach (ItemsRequiredSpecialEvent e in GameData.All<ItemsRequiredSpecialEvent>()) e.itemsRequiredPrefab = itemsRequired;
             GameObject eventRoot = Obj("CharacterEvent", canvas);
             GameObject speech = Obj("Speech", eventRoot);
             SpeechHandler speechHandler = Add<SpeechHandler>("SpeechHandler", canvas, "characterAnimationHandler", animations,
@@ -59,15 +60,15 @@ namespace Example.Scenes
             GameObject panel = Obj("Panel", root);
             GameObject buttons = Obj("Buttons", panel);
             GameObject ok = Button("Button_OK", buttons, "OK");
-            ok.transform.position = new Vector3(1500, 1000, 0);
+            ok.transform.position = new Vector3(1750, 540, 0);
             GameObject required = Obj("ItemRequiredPanel", panel);
             GameObject slot = Obj("ItemSlot", required);
             RectTransform slotRect = (RectTransform)slot.transform;
-            slotRect.position = new Vector3(300, 950, 0);
+            slotRect.position = new Vector3(1750, 700, 0);
             slotRect.sizeDelta = new Vector2(240, 240);
             Add<Image>(slot);
             GameObject use = Button("Button_UseItem", required, "Use");
-            use.transform.position = new Vector3(300, 800, 0);
+            use.transform.position = new Vector3(1750, 540, 0);
             Add<ItemRequiredPanel>(required, "itemSlot", Add<ItemSlot>(slot, "uniqueID", Add<UniqueID>(slot, "id", root.name + "_ItemSlot")),
                 "button_UseItem", use.GetComponent<Button>(), "label1", Label("Label1", required), "label2", Label("Label2", required),
                 "mainEnterAnims", Common.Group(required, Common.Fade(required, 0f, 1f, 0.3f)), "buttonEnterAnims", Common.Group(use, Common.Fade(use, 0f, 1f, 0.3f)),
@@ -81,13 +82,31 @@ namespace Example.Scenes
                 "event_OnExitedEvent", GameData.Get<GameEvent>("OnExitedEvent") };
         }
 
+        /// <summary>The special panel that asks for several items at once, one slot each, with a use button once all are filled.</summary>
+        static ItemsRequiredPanel ItemsRequiredPrefab()
+        {
+            GameObject go = Prefab("ItemsRequiredPanel");
+            ItemSlot[] slots = new ItemSlot[2];
+            AnimationGroup[] anims = new AnimationGroup[slots.Length];
+            for (int i = 0; i < slots.Length; i++)
+            {
+                slots[i] = Location<ItemSlot>("ItemsRequiredSlot" + (i + 1), go, 700 + 200 * i, 160, 160, 160);
+                anims[i] = Common.Group(slots[i].gameObject, Common.Fade(slots[i].gameObject, 1f, 0f, 0.3f));
+            }
+            GameObject use = Button("Button_UseItems", go, "Use");
+            use.transform.localPosition = new Vector3(800, 0, 0);
+            return Add<ItemsRequiredPanel>(go, "narration_WrongItems_AllCorrectButWrongPlaces", "Narration/wrong_places", "narration_WrongItems_1", "Narration/wrong_items_1",
+                "narration_WrongItems_2", "Narration/wrong_items_2", "narration_WrongItems_Many", "Narration/wrong_items_many", "itemSlots", slots,
+                "button_UseItem", use.GetComponent<Button>(), "itemSlotAnims", anims, "buttonEnterAnims", Common.Group(use, Common.Fade(use, 0f, 1f, 0.3f)));
+        }
+
         static ItemRequiredLabel Label(string name, GameObject parent)
         {
             GameObject go = Obj(name, parent);
             return Add<ItemRequiredLabel>(go, "text_ItemName", Text("Text_ItemName", go));
         }
 
-        /// <summary>The customers' skeletons, one per body type; each character's data names the one that draws it.</summary>
+        /// <summary>The customers' skeletons, one per body type; the characters of the data are drawn by the first.</summary>
         static CharacterAnimationHandler Characters(GameObject parent)
         {
             string[] bodies = { "F01", "F02", "F03", "M01", "M02", "M03", "Cat" };
@@ -257,6 +276,14 @@ namespace Example.Scenes
         public static Sprite Picture(int width, int height)
         {
             return UnityEngine.Sprite.Create(new Texture2D(width, height), new Rect(0, 0, width, height), new Vector2(0.5f, 0.5f));
+        }
+
+        /// <summary>A renderer of the given type with its own material.</summary>
+        public static T Model<T>(string name, GameObject parent) where T : Renderer
+        {
+            T renderer = Add<T>(name, parent);
+            renderer.material = new Material(Shader.Find("Universal Render Pipeline/Lit")) { name = name };
+            return renderer;
         }
 
         public static AnimationClip Clip(string name, float length)

@@ -38,8 +38,11 @@ namespace Example.Scenes
                 "itemsToUnlock", new[] { letter }, "itemGiver", giver, "deskArea", desk, "archives", new List<Drawer> { archive });
             Scene_Main_Shop.Build(cam, canvas, wrapper, counter, shelf, desk);
             Common.Transition(canvas);
+            Scene_Main_Settings.Build(canvas);
             Scene_Main_Visits.Build(canvas, desk, counter, drag, wrapper, giver);
             Scene_Main_Days.Build(canvas);
+            Scene_Main_Puzzles.Build(canvas, wrapper, desk);
+            Scene_Main_Validator.Build(canvas);
         }
 
         static T Location<T>(string id, GameObject parent, float x, float y, float width, float height) where T : StorageArea

@@ -6,8 +6,7 @@ namespace Example.Scenes
 {
     /// <summary>
     /// The story-data viewer ("StoryViewer"), a tool scene of the older data: every day with its prologue and visits, the plants and
-    /// pages each visit needs or gives and where they come from, the map events items lead to, the starting plants, pages and items;
-    /// and the DataValidator that replays the newer story data.
+    /// pages each visit needs or gives and where they come from, the map events items lead to, the starting plants, pages and items.
     /// </summary>
     public static class StoryViewer
     {
@@ -46,16 +45,14 @@ namespace Example.Scenes
             Add<MyEditor_StartingPlants>("StartingPlants", root, "plantPrefab", plant, "startingData", starting);
             Add<MyEditor_StartingPages>("StartingPages", root, "pagePrefab", page, "startingData", starting);
             Add<MyEditor_StartingItems>("StartingItems", root, "deskItemPrefab", deskItem, "startingData", starting);
-            Add<DataValidator>("DataValidator", root, "allItems", GameData.Get<AllItems>("AllItems"), "allVisits", GameData.Get<DaysData>("DaysData"),
-                "allLocations", new[] { GameData.Get<MapLocationData>("Marshwick") }, "startingData", GameData.Get<StartingData>("StartingData"), "itemToSearchFor", GameData.Get<ItemData>("Mandrake"));
             root.SetActive(true);
         }
 
-        /// <summary>A line of text; with its button it also serves as a plant's name in the plant selector.</summary>
-        static GameObject Label()
+        /// <summary>A line of text; with a button, a plant's name in the plant selector.</summary>
+        static GameObject Label(string name = "Label", bool button = false)
         {
-            GameObject go = Prefab("Label");
-            Add<Button>(go);
+            GameObject go = Prefab(name);
+            if (button) Add<Button>(go);
             Add<MyEditor_Label>(go, "text", Add<Text>(go));
             return go;
         }
@@ -64,7 +61,7 @@ namespace Example.Scenes
         static GameObject Plant(StartingData starting, AllCharacterVisits visits, AllMapEntries mapEntries, GameObject label)
         {
             GameObject selector = Prefab("PlantSelector");
-            Add<MyEditor_PlantSelector>(selector, "container", Obj("Plants", selector).transform, "plantButtonPrefab", label, "allPlantData", GameData.Get<AllPlantData>("AllPlants"));
+            Add<MyEditor_PlantSelector>(selector, "container", Obj("Plants", selector).transform, "plantButtonPrefab", Label("PlantButton", true), "allPlantData", GameData.Get<AllPlantData>("AllPlants"));
             GameObject go = Prefab("Plant");
             GameObject name = Obj("Button_PlantName", go);
             return Add<MyEditor_Plant>(go, "startingData", starting, "allVisits", visits, "allMapEntries", mapEntries, "container", Obj("Model", go).transform,

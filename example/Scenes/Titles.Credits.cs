@@ -5,12 +5,12 @@ using static Example.SceneKit;
 namespace Example.Scenes
 {
     /// <summary>The credits: the title menu's credits module, and the scrolling credits that the end of the game shows.</summary>
-    public static class TitlesCredits
+    public static class Titles_Credits
     {
         public static CreditsMenuModule Module()
         {
             GameObject go = Prefab("CreditsModule");
-            return TitlesMenus.Module<CreditsMenuModule>(go, true, "creditsContainer", Obj("Credits", go).transform, "prefab_CreditEntry", Entry("CreditEntry"),
+            return Titles_Menus.Module<CreditsMenuModule>(go, true, "creditsContainer", Obj("Credits", go).transform, "prefab_CreditEntry", Entry("CreditEntry"),
                 "prefab_CreditTitle", Entry("CreditTitle"), "creditsData", GameData.Get<CreditsData>("CreditsData"), "prefab_Divider", Prefab("CreditDivider"));
         }
 

@@ -5,7 +5,7 @@ using static Example.SceneKit;
 namespace Example.Scenes
 {
     /// <summary>The load game module (continue row, a row per save slot with its clear button) and the day chooser it opens.</summary>
-    public static class TitlesLoadGame
+    public static class Titles_LoadGame
     {
         const int Slots = 3;
 
@@ -17,12 +17,12 @@ namespace Example.Scenes
             ClearSaveButton[] clears = new ClearSaveButton[Slots];
             for (int i = 0; i < Slots; i++)
             {
-                GameObject row = Obj("Entry_Slot" + (i + 1), go);
-                clears[i] = Add<ClearSaveButton>(Button("Button_ClearSave" + (i + 1), row, "X"), "areYouSureTitle", "UI/deleteSave",
+                entries[i] = Entry(Obj("Entry_Slot" + (i + 1), go), overlay, chooseDay);
+                clears[i] = Add<ClearSaveButton>(Button("Button_ClearSave" + (i + 1), entries[i].gameObject, "X"), "areYouSureTitle", "UI/deleteSave",
                     "prefab_MenuOverlay", overlay, "prefab_AreYouSure", areYouSure);
-                entries[i] = Entry(row, overlay, chooseDay, "button_ClearSave", clears[i]);
+                Set(entries[i], "button_ClearSave", clears[i]);
             }
-            return TitlesMenus.Module<LoadGameMenuModule>(go, true, "loadGame_Continue", Entry(Obj("Entry_Continue", go), overlay, chooseDay),
+            return Titles_Menus.Module<LoadGameMenuModule>(go, true, "loadGame_Continue", Entry(Obj("Entry_Continue", go), overlay, chooseDay),
                 "loadGameEntries", entries, "clearSaveButtons", clears);
         }
 
@@ -34,20 +34,18 @@ namespace Example.Scenes
             LoadGameEntry day = Entry(row, overlay, null);
 
             GameObject go = Prefab("LoadGameChooseDayModule");
-            return TitlesMenus.Module<LoadGameChooseDayMenuModule>(go, true, "flourishHandler", Add<FlourishHandler>(go, "flourishes", Obj("Flourish", go)),
+            return Titles_Menus.Module<LoadGameChooseDayMenuModule>(go, true, "flourishHandler", Add<FlourishHandler>(go, "flourishes", Obj("Flourish", go)),
                 "loadGame_Continue", Entry(Obj("Entry_Continue", go), overlay, null), "prefab_LoadGame", day, "loadGameContainer", Obj("Days", go).transform);
         }
 
         /// <summary>A load row: a button with its number, day and time stamp texts.</summary>
-        static LoadGameEntry Entry(GameObject go, MenuOverlayContainer overlay, LoadGameChooseDayMenuModule chooseDay, params object[] more)
+        static LoadGameEntry Entry(GameObject go, MenuOverlayContainer overlay, LoadGameChooseDayMenuModule chooseDay)
         {
             Add<Image>(go);
             Add<Button>(go);
-            LoadGameEntry entry = Add<LoadGameEntry>(go, "newGame", "UI/newGame", "dayOfTheWeekData", GameData.Get<DayOfTheWeek>("DayOfTheWeek"),
+            return Add<LoadGameEntry>(go, "newGame", "UI/newGame", "dayOfTheWeekData", GameData.Get<DayOfTheWeek>("DayOfTheWeek"),
                 "prefab_MenuOverlay", overlay, "prefab_LoadGameChooseDay", chooseDay, "saveSlotTitle", "UI/saveSlot", "file", "UI/file", "files", "UI/files",
                 "text_EntryNumber", Text("Text_Number", go), "text_Day", Text("Text_Day", go), "text_TimeStamp", Text("Text_TimeStamp", go));
-            Set(entry, more);
-            return entry;
         }
     }
 }

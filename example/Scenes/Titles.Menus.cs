@@ -5,17 +5,19 @@ using static Example.SceneKit;
 namespace Example.Scenes
 {
     /// <summary>The title menu's overlays: load game, settings, credits, and the older title panel.</summary>
-    public static class TitlesMenus
+    public static class Titles_Menus
     {
         public static void Build(GameObject canvas)
         {
             MenuOverlayContainer overlay = Overlay();
             AreYouSure areYouSure = AreYouSure();
-            Set(canvas.GetComponentInChildren<StartGameButton>(), "prefab_MenuOverlay", overlay, "prefab_LoadGame", TitlesLoadGame.Module(overlay, areYouSure));
-            Add<SettingsToggleButton>(Button("Button_Settings", canvas, L("UI/settings")), "settingsManager", TitlesSettings.Build(canvas, overlay, areYouSure));
+            Set(canvas.GetComponentInChildren<StartGameButton>(), "prefab_MenuOverlay", overlay, "prefab_LoadGame", Titles_LoadGame.Module(overlay, areYouSure));
+            Add<SettingsToggleButton>(Button("Button_Settings", canvas, L("UI/settings")), "settingsManager", Titles_Settings.Build(canvas, overlay, areYouSure));
             Add<CreditsButton>(Button("Button_Credits", canvas, L("UI/credits")), "creditsTitle", "UI/credits", "prefab_MenuOverlay", overlay,
-                "prefab_Credits", TitlesCredits.Module());
-            TitlesOlder.Build(canvas);
+                "prefab_Credits", Titles_Credits.Module());
+            foreach (TMPro.TextMeshProUGUI text in canvas.GetComponentsInChildren<TMPro.TextMeshProUGUI>())
+                if (text.name == "Title") Add<FontMapper>(text.gameObject, "fontMap", Titles_Settings.FontMap());
+            Titles_Older.Build(canvas);
         }
 
         /// <summary>The overlay prefab: a title bar with a back button over a container that takes one module.</summary>

@@ -1,14 +1,13 @@
 using System;
+using TMPro;
 using UnityEngine;
-using UnityEngine.Localization;
-using UnityEngine.Localization.Settings;
 using UnityEngine.UI;
 using static Example.SceneKit;
 
 namespace Example.Scenes
 {
-    /// <summary>The settings overlay: SettingsManager and its module, with the sound, visuals, gameplay and language tabs and the quit button.</summary>
-    public static class TitlesSettings
+    /// <summary>The settings overlay: SettingsManager and its module, with the sound, visuals and gameplay tabs and the quit button.</summary>
+    public static class Titles_Settings
     {
         public static SettingsManager Build(GameObject canvas, MenuOverlayContainer overlay, AreYouSure areYouSure)
         {
@@ -17,13 +16,21 @@ namespace Example.Scenes
             GameObject bar = Obj("Tabs", go);
             SettingsTabButton[] buttons =
             {
-                Tab("Sound", bar, go, tabs, Sound), Tab("Visuals", bar, go, tabs, Visuals), Tab("Gameplay", bar, go, tabs, Gameplay), Tab("Language", bar, go, tabs, Language)
+                Tab("Sound", bar, go, tabs, Sound), Tab("Visuals", bar, go, tabs, Visuals), Tab("Gameplay", bar, go, tabs, Gameplay)
             };
             Set(tabs, "tabButtons", buttons, "entryAnims", Common.Group(bar, Common.Fade(bar, 0f, 1f, 0.3f)));
             Add<ExitGameButton>(Button("Button_Quit", go, L("UI/quit")), "areYouSureTitle", "UI/quit", "subtitleText", "UI/quitSubtitle", "prefab_AreYouSure", areYouSure,
                 "prefabReference_MenuOverlay", Asset<MenuOverlayContainerPrefabReference>("MenuOverlayReference", "prefab_MenuOverlay", overlay));
-            SettingsMenuModule module = TitlesMenus.Module<SettingsMenuModule>(go, true, "settingsTabs", tabs);
+            SettingsMenuModule module = Titles_Menus.Module<SettingsMenuModule>(go, true, "settingsTabs", tabs);
             return Add<SettingsManager>("SettingsManager", canvas, "settingsTitle", "UI/settings", "prefab_MenuOverlay", overlay, "prefab_SettingsModule", module);
+        }
+
+        /// <summary>The fonts of every locale: the default one, and a simplified one with its own line spacing.</summary>
+        public static FontMapData FontMap()
+        {
+            FontWithSimplified fonts = new FontWithSimplified { font_Default = Asset<TMP_FontAsset>("Font_Default"), font_Simplified = Asset<TMP_FontAsset>("Font_Simplified"),
+                simplifiedDisplayData = new FontDisplayData { setLineSpacing = true, lineSpacing = 20f } };
+            return Asset<FontMapData>("FontMap", "defaultFonts", fonts);
         }
 
         /// <summary>A tab header and its page; the page's own CanvasGroupManager is switched by the tab, not by the active canvas.</summary>
@@ -55,15 +62,6 @@ namespace Example.Scenes
                 "controllerSensitivity", Slider("Slider_Sensitivity", page), "cursorAcceleration", Slider("Slider_Acceleration", page));
         }
 
-        static void Language(GameObject page)
-        {
-            foreach (Locale locale in LocalizationSettings.AvailableLocales.Locales)
-            {
-                GameObject go = Button("Button_Language_" + locale.Identifier.Code, page, locale.LocaleName);
-                Add<ChooseLanguageButton>(go, "selected", Obj("Selected", go), "locale", locale);
-            }
-        }
-
         static SliderSettingHandler Slider(string name, GameObject page)
         {
             GameObject go = Obj(name, page);
@@ -80,7 +78,9 @@ namespace Example.Scenes
         /// <summary>A button that steps through its options, a filled circle per option.</summary>
         static MultiToggleSettingHandler Multi(string name, GameObject page, params string[] options)
         {
-            GameObject go = Button(name, page, "");
+            GameObject go = Obj(name, page);
+            Add<Image>(go);
+            Add<Button>(go);
             MultiToggleDisplay[] displays = new MultiToggleDisplay[options.Length];
             InputDependentString[] strings = new InputDependentString[options.Length];
             for (int i = 0; i < options.Length; i++)

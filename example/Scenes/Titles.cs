@@ -17,6 +17,7 @@ namespace Example.Scenes
             Add<SteamWishlistButton>(Button("SteamWishlistButton", canvas, L("UI/wishlist")));
             Language(canvas, "Button_English", "UI/english", "en");
             Language(canvas, "Button_French", "UI/french", "fr");
+            Titles_Menus.Build(canvas);
         }
 
         static void Language(GameObject canvas, string name, string label, string code)

@@ -35,6 +35,14 @@ public class DayTests : IDisposable
         Assert.Equal(scene, SceneManager.GetActiveScene().name);
     }
 
+    /// <summary>Opens the shop after the day's visit, with Wren helped: the day can end.</summary>
+    static void StartInShopAfterTheVisit()
+    {
+        PlayerData.currentSave.currentVisitIndex = 0;
+        StartIn("Scene_Main");
+        PlayerData.currentSave.SetNamedTrigger(GameData.Get<NamedTrigger>("Trigger_HelpedWren"));
+    }
+
     static GameObject On(string name)
     {
         foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>())
@@ -47,6 +55,17 @@ public class DayTests : IDisposable
         GameObject go = On(name);
         Assert.True(go != null, name + " is not on screen");
         EventSystem.Click(go);
+    }
+
+    /// <summary>The player's mouse (not the software cursor's virtual one).</summary>
+    static Mouse RealMouse
+    {
+        get
+        {
+            foreach (InputDevice d in InputSystem.devices)
+                if (d is Mouse m && d.name != "VirtualMouse") return m;
+            return null;
+        }
     }
 
     /// <summary>Runs frames until the condition holds (at most the given seconds).</summary>
@@ -66,17 +85,27 @@ public class DayTests : IDisposable
     static bool RollOnce()
     {
         Click("RollButton");
-        Assert.True(RunUntil(() => On("RollButton") != null || On("ResetButton") != null || On("ContinueButton") != null, 60f), "the dice never settled");
+        bool ok = RunUntil(() => On("RollButton") != null || On("ResetButton") != null || On("ContinueButton") != null, 60f);
+        string faces = "";
+        foreach (Dice d in UnityEngine.Object.FindObjectsOfType<Dice>()) faces += d.currentFaceIndex + (d.isRolling ? "R" : "") + "@" + d.transform.position + d.transform.rotation.eulerAngles + " v" + d.GetComponent<Rigidbody>().velocity + (d.GetComponent<Rigidbody>().IsSleeping() ? "S" : "") + (d.GetComponent<Rigidbody>().isKinematic ? "K" : "") + "\n";
+        Assert.True(ok, "the dice never settled " + faces);
         return On("ResetButton") != null;
     }
 
     [Fact]
     public void DiceGameLostByRollingOnlyRaisesTheDifficultyAndCanBeReset()
     {
-        PlayerData.currentSave.miniGameDifficultyModifier = 1;
-        StartIn("Scene_GameOver");
         int rolls = 0;
-        while (!RollOnce()) Assert.True(++rolls < 200, "never lost");
+        do
+        {
+            Assert.True(rolls++ < 200, "never lost");
+            if (rolls == 1 || On("ContinueButton") != null) // five of a kind wins at once: play a new game
+            {
+                PlayerData.currentSave.miniGameDifficultyModifier = 1;
+                StartIn("Scene_GameOver");
+            }
+        }
+        while (!RollOnce());
         Assert.Equal(2, PlayerData.currentSave.miniGameDifficultyModifier);
 
         Click("ResetButton");
@@ -126,18 +155,26 @@ public class DayTests : IDisposable
         Assert.True(RunUntil(() => SceneManager.GetActiveScene().name == "Scene_Main", 5f));
     }
 
+    /// <summary>The customer waits for her plant: the player looks up at the counter and gives her one.</summary>
+    static void GiveCustomer(string item)
+    {
+        GameHost.Command("drag ItemWrapper_" + item + " ItemSlot");
+        GameHost.Command("click Button_UseItem");
+    }
+
     [Fact]
-    public void DreadPastTheMeterEndsInGameOverAndSavedDreadCountsAfterReload()
+    public void WrongItemsPastTheDreadMeterEndInGameOverCountingTheSavedDread()
     {
         PlayerData.currentSave.currentDread = 30f;
         StartIn("Scene_Main");
-        DreadHandler dread = UnityEngine.Object.FindObjectOfType<DreadHandler>();
-        dread.EarnDread(8, Vector3.zero);
+        GameHost.Command("wait 10");
+        GameHost.Command("click Nav_Up");
+        GiveCustomer("Mandrake");
         Engine.Run(2f);
         Assert.Equal("Scene_Main", SceneManager.GetActiveScene().name);
         Assert.Equal(38f, PlayerData.currentSave.currentDread);
 
-        dread.EarnDread(8, Vector3.zero);
+        GiveCustomer("Mandrake");
         Assert.True(RunUntil(() => SceneManager.GetActiveScene().name == "Scene_GameOver", 5f));
         Assert.Equal(1, PlayerData.currentSave.totalGameOvers);
         Assert.Equal("Scene_GameOver", PlayerData.GetSlotAutosave(PlayerData.currentSave.slotID).currentScene);
@@ -150,23 +187,23 @@ public class DayTests : IDisposable
     {
         Camera cam = Camera.main;
         Vector2 at = cam.WorldToScreenPoint(path.GetPointAtDistance(0f));
-        Mouse.current.position.Set(at);
+        RealMouse.position.Set(at);
         Engine.Step(1f / 60f);
         for (float d = 0.2f; d < path.length * 1.2f; d += 0.2f)
         {
             Vector2 next = cam.WorldToScreenPoint(path.GetPointAtDistance(d));
-            Mouse.current.position.Set(next);
-            Mouse.current.delta.Set(next - at);
+            RealMouse.position.Set(next);
+            RealMouse.delta.Set(next - at);
             at = next;
             Engine.Step(1f / 60f);
         }
-        Mouse.current.delta.Set(Vector2.zero);
+        RealMouse.delta.Set(Vector2.zero);
     }
 
     [Fact]
     public void EndingTheDayTracesTheClueAndStartsTheNextDayInTheShop()
     {
-        StartIn("Scene_Main");
+        StartInShopAfterTheVisit();
         Click("EndDayButton");
         Assert.True(RunUntil(() => SceneManager.GetActiveScene().name == "Scene_EndOfDay", 5f));
         Assert.Equal("Day 1\nMonday", On("Text_Day").GetComponent<TMPro.TMP_Text>().text);
@@ -190,14 +227,14 @@ public class DayTests : IDisposable
     [Fact]
     public void DayCannotEndBeforeItsTriggersAreSet()
     {
-        PlayerData.currentSave.NewDay();
+        PlayerData.currentSave.currentVisitIndex = 0;
         StartIn("Scene_Main");
         Click("EndDayButton");
         Engine.Run(2f);
         Assert.Equal("Scene_Main", SceneManager.GetActiveScene().name);
         Assert.Contains("Someone is still expected today.", Texts());
 
-        PlayerData.currentSave.SetNamedTrigger(GameData.Get<NamedTrigger>("Day2_VisitsDone"));
+        PlayerData.currentSave.SetNamedTrigger(GameData.Get<NamedTrigger>("Trigger_HelpedWren"));
         Click("EndDayButton");
         Assert.True(RunUntil(() => SceneManager.GetActiveScene().name == "Scene_EndOfDay", 5f));
     }
@@ -214,7 +251,7 @@ public class DayTests : IDisposable
     [Fact]
     public void EndDayWithAnEndingTriggerPlaysTheEndingThenTheDiary()
     {
-        StartIn("Scene_Main");
+        StartInShopAfterTheVisit();
         PlayerData.currentSave.SetNamedTrigger(GameData.Get<NamedTrigger>("CasketOpened"));
         Click("EndDayButton");
         Engine.Run(1f);
@@ -223,9 +260,9 @@ public class DayTests : IDisposable
         Assert.True(RunUntil(() => On("ClickToContinue") != null, 8f));
         Assert.Contains("ending_casket_text", Texts());
 
-        Mouse.current.leftButton.Press();
+        RealMouse.leftButton.Press();
         Engine.Step(1f / 60f);
-        Mouse.current.leftButton.Release();
+        RealMouse.leftButton.Release();
         Assert.True(RunUntil(() => SceneManager.GetActiveScene().name == "EndOfGame_Diary", 5f));
     }
 
@@ -266,5 +303,152 @@ public class DayTests : IDisposable
             Click("Button_Continue");
         }
         Assert.True(RunUntil(() => SceneManager.GetActiveScene().name == "Scene_TitleMenu", 5f));
+    }
+
+    // ---------------------------------------------------------------- 32 Save and autosave
+
+    [Fact]
+    public void AutosaveOfTheEndOfDayIsListedAndLoadsBackIntoThatScene()
+    {
+        StartInShopAfterTheVisit();
+        Click("EndDayButton");
+        Assert.True(RunUntil(() => SceneManager.GetActiveScene().name == "Scene_EndOfDay", 5f));
+
+        PlayerData.Load(null);
+        GameHost.Start(Path.Combine(AppContext.BaseDirectory, "data"));
+        PlayerData slot = PlayerData.GetSaveSlots()[0];
+        Assert.Equal(1, slot.numberOfSaves);
+        Assert.True(slot.dayHasEnded);
+        PlayerData.Load(slot);
+        LoadingScreen.LoadScene(PlayerData.currentSave.currentScene);
+        Engine.Run(1f);
+        Assert.Equal("Scene_EndOfDay", SceneManager.GetActiveScene().name);
+        Assert.Contains("Day 1", Texts());
+    }
+
+    // ---------------------------------------------------------------- 33 Achievements and stats
+
+    [Fact]
+    public void AchievementsAndStatsReachGalaxyOnlyOnceItHasAnswered()
+    {
+        GameHost.Start(Path.Combine(AppContext.BaseDirectory, "data"));
+        AchievementHandler.AwardAchievement("thisIsTheEnd");
+        Assert.False(Unlocked("thisIsTheEnd"));
+
+        AchievementHandler.StartGOG();
+        UnityEngine.Object.FindObjectOfType<SteamAchievements>().StartGOG();
+        Engine.Step(1f / 60f);
+        LoadingScreen.LoadScene("Scene_Diary");
+        Engine.Run(1f);
+        Assert.True(Unlocked("thisIsTheEnd"));
+        Assert.True(Unlocked("masterThaumaturge"));
+
+        for (int i = 0; i < 30; i++) AchievementHandler.IncrementStat(AchievementHandler.statName_CatPets);
+        Assert.Equal(30, Galaxy.Api.GalaxyInstance.Stats().GetStatInt("catPets"));
+        Assert.True(Unlocked("felinePriorities"));
+        SteamAchievements.UpdateStat("plantsIdentified", 10);
+        Assert.True(Unlocked("Apprentice"));
+        Assert.False(Unlocked("ExperiencedHorticulturist"));
+    }
+
+    static bool Unlocked(string id)
+    {
+        bool unlocked = false;
+        uint time = 0;
+        Galaxy.Api.GalaxyInstance.Stats().GetAchievement(id, ref unlocked, ref time);
+        return unlocked;
+    }
+
+    // ---------------------------------------------------------------- 34 Weather and sound
+
+    static List<AudioSource> Playing()
+    {
+        return new List<AudioSource>(SoundManager.Instance.GetComponents<AudioSource>()).FindAll(a => a.isPlaying && a.clip != null);
+    }
+
+    [Fact]
+    public void RainyDayRainsOutsideWithItsAmbienceAndMusicFadesWhenTheDayEnds()
+    {
+        StartInShopAfterTheVisit();
+        Assert.Equal("LightRain", On("Outside").GetComponent<RawImage>().material.name);
+        Assert.NotNull(On("Rain"));
+        Assert.Null(On("Sunbeams"));
+        Assert.Contains(Playing(), a => a.clip.name == "ambience_LightRain" && a.loop);
+        Assert.Contains(Playing(), a => a.clip.name.StartsWith("mainTheme"));
+
+        Click("EndDayButton");
+        Engine.Run(2.5f);
+        Assert.DoesNotContain(Playing(), a => a.clip.name.StartsWith("mainTheme") || a.clip.name == "ambience_LightRain");
+    }
+
+    [Fact]
+    public void MainThemesTakeTurnsEachTimeTheShopOpens()
+    {
+        List<string> themes = new List<string>();
+        StartIn("Scene_Main");
+        for (int i = 0; i < 3; i++)
+        {
+            themes.Add(Playing().Find(a => a.clip.name.StartsWith("mainTheme")).clip.name);
+            Engine.Run(3f);
+            LoadingScreen.LoadScene("Scene_Main");
+            Engine.Run(1f);
+        }
+        Assert.NotEqual(themes[0], themes[1]);
+        Assert.Equal(themes[0], themes[2]);
+    }
+
+    [Fact]
+    public void ClearDayShowsNoRain()
+    {
+        PlayerData.currentSave.NewDay();
+        StartIn("Scene_Main");
+        Assert.Null(On("Rain"));
+        Assert.NotNull(On("Sunbeams"));
+        Assert.DoesNotContain(Playing(), a => a.clip.name.StartsWith("ambience_"));
+    }
+
+    // ---------------------------------------------------------------- 35 Input schemes
+
+    [Fact]
+    public void GamepadSwapsTheCursorAndButtonPromptsAndItsButtonContinues()
+    {
+        StartIn("Scene_EndOfDay");
+        Assert.True(RunUntil(() => On("Button_Continue") != null, 6f));
+        Assert.True(Cursor.visible);
+        Assert.Null(On("SoftwareCursor"));
+
+        Gamepad pad = InputSystem.AddDevice<Gamepad>();
+        pad.buttonSouth.Press();
+        Engine.Step(1f / 60f);
+        pad.buttonSouth.Release();
+        Engine.Step(1f / 60f);
+        Assert.Equal(ControlScheme.gamepadScheme, InputManager.currentControlScheme);
+        Assert.False(Cursor.visible);
+        Assert.NotNull(On("SoftwareCursor"));
+        Assert.Null(On("Button_Continue"));
+        Assert.NotNull(On("Button_Continue_Gamepad"));
+
+        pad.buttonEast.Press();
+        Engine.Step(1f / 60f);
+        pad.buttonEast.Release();
+        Engine.Run(1f);
+        Assert.Null(On("Button_Continue_Gamepad"));
+
+        RealMouse.position.Set(new Vector2(100f, 100f));
+        Engine.Step(1f / 60f);
+        Assert.Equal(ControlScheme.mouseScheme, InputManager.currentControlScheme);
+        Assert.True(Cursor.visible);
+        InputSystem.RemoveDevice(pad);
+    }
+
+    [Fact]
+    public void MouseOverAButtonSelectsItAndLightsItUp()
+    {
+        StartIn("Scene_GameOver");
+        GameObject roll = On("RollButton");
+        EventSystem.PointerEnter(roll);
+        Engine.Run(0.5f);
+        Assert.Same(roll, EventSystem.current.currentSelectedGameObject);
+        Assert.Equal(Color.white, roll.GetComponentInChildren<TMPro.TMP_Text>().color);
     }
 }

@@ -220,7 +220,7 @@ public class ShopTests : IDisposable
     }
 
     [Fact]
-    public void TheDeskDrawerLightsUpWhenOpenedAndIsStillOpenAfterAReload()
+    public void TheDeskDrawerLightsUpWhenOpenedAndKeepsItsItemsAfterAReload()
     {
         OpenShop(new PlayerData());
         Drawer drawer = Find("Drawer_Desk").GetComponent<Drawer>();
@@ -229,10 +229,12 @@ public class ShopTests : IDisposable
         GameHost.Command("click Nav_Down");
         GameHost.Command("click Button_Drawer");
         Assert.Equal(0f, drawer.GetDarkness());
+        GameHost.Command("drag ItemWrapper_DeskBell Drawer_Desk");
 
         ReloadFromAutosave();
-        Assert.True(UnityEngine.Object.FindObjectOfType<DrawerToggleHandler>().isOpen);
+        Assert.True(Find("DrawerToggleHandler").GetComponent<DrawerToggleHandler>().isOpen);
         Assert.Equal(0f, Find("Drawer_Desk").GetComponent<Drawer>().GetDarkness());
+        Assert.Equal("Drawer_Desk", ItemOf("DeskBell").currentLocation.name);
     }
 
     [Fact]

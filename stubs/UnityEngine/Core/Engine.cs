@@ -15,7 +15,7 @@ namespace UnityEngine
         internal static int deferDepth;
         internal static readonly List<ScriptableObject> deferredAssets = new List<ScriptableObject>();
 
-        /// <summary>Raised once per frame after Time is advanced and before the Updates.</summary>
+        /// <summary>Raised once per frame after Time is advanced and before the Updates; a handler that throws is logged and the frame goes on, as with an Update.</summary>
         public static event Action Tick;
         /// <summary>Raised by Reset, so that plug-ins drop their own pending work.</summary>
         public static event Action Resetting;
@@ -27,7 +27,12 @@ namespace UnityEngine
             try
             {
                 Time.Advance(deltaTime);
-                if (Tick != null) Tick();
+                if (Tick != null)
+                    foreach (Action tick in Tick.GetInvocationList())
+                    {
+                        try { tick(); }
+                        catch (Exception e) { Debug.LogException(e); }
+                    }
                 behaviours.RemoveAll(b => b.destroyed);
                 MonoBehaviour[] live = behaviours.ToArray();
                 foreach (MonoBehaviour mb in live)
@@ -62,12 +67,13 @@ namespace UnityEngine
             for (int i = 0; i < frames; i++) Step(dt);
         }
 
-        /// <summary>Destroys every object (kept ones too), drops coroutines and pending work, and sets time back to zero.</summary>
+        /// <summary>Destroys every object (the scene's first, then the kept ones), drops coroutines and pending work, and sets time back to zero.</summary>
         public static void Reset()
         {
             Resetting?.Invoke();
-            foreach (GameObject go in objects.ToArray())
-                if (Object.Alive(go) && go.transform.parent == null) Object.DestroyNow(go);
+            foreach (bool kept in new[] { false, true })
+                foreach (GameObject go in objects.ToArray())
+                    if (Object.Alive(go) && go.transform.parent == null && (go.scene.name == SceneManager.dontDestroyScene.name) == kept) Object.DestroyNow(go);
             objects.Clear();
             behaviours.Clear();
             coroutines.Clear();

@@ -73,11 +73,22 @@ namespace UnityEngine
             foreach (Object o in FindAll(typeof(T), includeInactive)) found.Add((T)o);
             return found.ToArray();
         }
+        /// <summary>Host call: the hierarchy under this object stands for prefab assets, which the Find methods never return, as in Unity.</summary>
+        public static void MarkAsPrefab(GameObject root) { prefabRoots.Add(root); }
+        private static readonly HashSet<GameObject> prefabRoots = new HashSet<GameObject>();
+
+        private static bool InPrefab(GameObject go)
+        {
+            for (Transform t = go.transform; t != null; t = t.parent)
+                if (prefabRoots.Contains(t.gameObject)) return true;
+            return false;
+        }
+
         internal static IEnumerable<Object> FindAll(Type type, bool includeInactive)
         {
             foreach (GameObject go in Engine.objects.ToArray())
             {
-                if (!Alive(go) || !(includeInactive || go.activeInHierarchy)) continue;
+                if (!Alive(go) || !(includeInactive || go.activeInHierarchy) || InPrefab(go)) continue;
                 if (type == typeof(GameObject)) { yield return go; continue; }
                 foreach (Component c in go.components.ToArray())
                     if (Alive(c) && type.IsInstanceOfType(c)) yield return c;
