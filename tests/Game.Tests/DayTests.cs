@@ -85,16 +85,14 @@ public class DayTests : IDisposable
     static bool RollOnce()
     {
         Click("RollButton");
-        bool ok = RunUntil(() => On("RollButton") != null || On("ResetButton") != null || On("ContinueButton") != null, 60f);
-        string faces = "";
-        foreach (Dice d in UnityEngine.Object.FindObjectsOfType<Dice>()) faces += d.currentFaceIndex + (d.isRolling ? "R" : "") + "@" + d.transform.position + d.transform.rotation.eulerAngles + " v" + d.GetComponent<Rigidbody>().velocity + (d.GetComponent<Rigidbody>().IsSleeping() ? "S" : "") + (d.GetComponent<Rigidbody>().isKinematic ? "K" : "") + "\n";
-        Assert.True(ok, "the dice never settled " + faces);
+        Assert.True(RunUntil(() => On("RollButton") != null || On("ResetButton") != null || On("ContinueButton") != null, 60f), "the dice never settled");
         return On("ResetButton") != null;
     }
 
     [Fact]
     public void DiceGameLostByRollingOnlyRaisesTheDifficultyAndCanBeReset()
     {
+        UnityEngine.Random.InitState(7);
         int rolls = 0;
         do
         {
@@ -128,6 +126,7 @@ public class DayTests : IDisposable
     [Fact]
     public void DiceGameWonByClaimingTheSealRestoresTheShop()
     {
+        UnityEngine.Random.InitState(7);
         PlayerData.currentSave.miniGameDifficultyModifier = 1;
         PlayerData.currentSave.currentDread = 40f;
         PlayerData.currentSave.currentScene = "Scene_GameOver";

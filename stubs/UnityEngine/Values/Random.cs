@@ -9,8 +9,12 @@ namespace UnityEngine
 
         static Random()
         {
-            uint seed = (uint)Environment.TickCount;
-            s0 = seed; s1 = s0 * 1812433253u + 1u; s2 = s1 * 1812433253u + 1u; s3 = s2 * 1812433253u + 1u;
+            InitState(Environment.TickCount);
+        }
+
+        public static void InitState(int seed)
+        {
+            s0 = (uint)seed; s1 = s0 * 1812433253u + 1u; s2 = s1 * 1812433253u + 1u; s3 = s2 * 1812433253u + 1u;
             if ((s0 | s1 | s2 | s3) == 0u) s3 = 1u;
         }
 
