@@ -47,7 +47,7 @@ namespace Example
             });
         }
 
-        /// <summary>One player command: click NAME, drag ITEM LOCATION, key ACTION, wait SECONDS, look.</summary>
+        /// <summary>One player command: click NAME, drag ITEM LOCATION, key ACTION, move X Y, wait SECONDS, look.</summary>
         public static string Command(string line)
         {
             return Capture(() =>
@@ -67,6 +67,9 @@ namespace Example
                     case "key":
                         Key(w[1]);
                         break;
+                    case "move":
+                        Move(new Vector2(float.Parse(w[1], System.Globalization.CultureInfo.InvariantCulture), float.Parse(w[2], System.Globalization.CultureInfo.InvariantCulture)));
+                        break;
                     case "wait":
                         Engine.Run(float.Parse(w[1], System.Globalization.CultureInfo.InvariantCulture));
                         break;
@@ -74,7 +77,7 @@ namespace Example
                         Look();
                         return;
                     default:
-                        Console.WriteLine("Commands: click NAME, drag ITEM LOCATION, key ACTION, wait SECONDS, look, quit");
+                        Console.WriteLine("Commands: click NAME, drag ITEM LOCATION, key ACTION, move X Y, wait SECONDS, look, quit");
                         return;
                 }
                 Engine.Run(Pause);
@@ -94,6 +97,20 @@ namespace Example
             Keyboard.current[key].Press();
             Engine.Step(1f / 60f);
             Keyboard.current[key].Release();
+        }
+
+        /// <summary>The mouse moves to a screen point over ten frames, as a hand would.</summary>
+        static void Move(Vector2 to)
+        {
+            Vector2 from = Mouse.current.position.ReadValue();
+            for (int i = 1; i <= 10; i++)
+            {
+                Vector2 at = from + (to - from) * (i / 10f);
+                Mouse.current.delta.Set(at - Mouse.current.position.ReadValue());
+                Mouse.current.position.Set(at);
+                Engine.Step(1f / 60f);
+            }
+            Mouse.current.delta.Set(Vector2.zero);
         }
 
         /// <summary>The mouse presses on the item, moves over the location for a few frames and lets go there.</summary>

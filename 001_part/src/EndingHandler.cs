@@ -6,6 +6,7 @@ using UnityEngine;
 using UnityEngine.InputSystem;
 using UnityEngine.UI;
 
+// Token: 0x0200031C RID: 796
 /// <summary>
 /// The ending screen: shows an ending's entries one by one, advancing on click, and hides while
 /// the player finds the plants an entry asks for. An ending is started by HandleEnding (or by the

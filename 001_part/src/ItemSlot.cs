@@ -55,8 +55,16 @@ public class ItemSlot : ItemLocation
 
     public override void AddItem(Item item, bool instant = false, bool reshuffleItems = true, bool addingFromStart = false)
     {
+        // A slot keeps one item; the old one is released first so its visuals reset before the new
+        // item is taken.
+        if (currentItem != null)
+        {
+            ReleaseCurrentPlant();
+        }
+
         currentItem = item;
 
+        // reparent plant to this
         ReparentToThisLocation(item);
         item.OnAddedToLocation(this);
         item.itemMover.MoveLocal(GetItemRestingLocalPos(item), true, instant, instant ? MovementType.NoSound : MovementType.Standard);

@@ -10,7 +10,7 @@ using NormeRio.Localization;
 /// CharacterAndMapEventBase. The older grid map shows the event for a map entry here too, and
 /// tracks which SingleMapEntry variant is active.
 /// </summary>
-public class MapEvent : CharacterAndMapEventBase
+public class MapEvent : EventTemplate
 {
     /// <summary>
     /// Raised with the world position of the clicked location.
@@ -29,8 +29,6 @@ public class MapEvent : CharacterAndMapEventBase
 
     public GameEvent resetHintActionEvent;
     public Button btn_Leave;
-    public bool nameCanBeActive { get; private set; }
-    public bool buttonsCanBeActive { get; private set; }
 
     public Scrollbar scrollbar;
 
@@ -203,7 +201,7 @@ public class MapEvent : CharacterAndMapEventBase
                 // This path returns early, so the explore timer is played here.
                 exploreEventTimer.Play();
 
-                if (resetHintActionEvent != null) resetHintActionEvent.Raise();
+                resetHintActionEvent.Raise();
 
                 return;
             }

@@ -8,9 +8,9 @@ using UnityEngine;
 /// <summary>
 /// The save game: everything the player has done, written with BinaryFormatter to files under
 /// Application.persistentDataPath. A save slot holds one file per day reached
-/// ("Slot{slot}_Day{day}.gd", written at the start of that day) and one autosave
-/// ("Slot{slot}_Autosave.gd", written whenever the game autosaves). currentSave (the older code calls
-/// it instance) is the save being played.
+/// ("Slot{slot}_Day{day}.gd", written at the start of that day, and "Slot{slot}_Day{day}_End.gd"
+/// from SaveUserDataDayEnd) and one autosave ("Slot{slot}_Autosave.gd", written whenever the game
+/// autosaves). currentSave (the older code calls it instance) is the save being played.
 /// </summary>
 [Serializable]
 public class PlayerData
@@ -20,118 +20,138 @@ public class PlayerData
 
     private static PlayerData _instance;
 
+    public const string Scene_Menu      = "Titles";
+    public const string Scene_Main      = "Main";
+    public const string Scene_EndOfDay  = "EndOfDay";
+    public const string Scene_Diary     = "EndOfGame_Diary";
+    public const string Scene_EndOfGame = "EndOfGame";
+    public const string Scene_GameOver  = "GameOver";
+
     /// <summary>
     /// Raised for each trigger that becomes set.
     /// </summary>
     public static event Action<NamedTrigger> onTriggerSet;
-
+    
+    public string currentGridRef = "";
+    public string currentScene = SceneNames.Main;
+    public string filePath;
     public int version;
     public long gameID;
     public int slotID;
     public DateTime timeStamp;
     /// <summary>
-    /// The file this save was read from; null for a save never read from disk.
-    /// </summary>
-    [NonSerialized] public string filePath;
-    /// <summary>
     /// How many files the slot holds; set only on the saves GetSaveSlots returns.
     /// </summary>
     [NonSerialized] public int numberOfSaves;
-
-    public string currentScene = SceneNames.Main;
-    public bool hasSeenIntro;
-    public int currentDayIndex { get; private set; }
-    public bool dayHasEnded;
+    
     public int prevVisitIndex = -1;
     public int currentVisitIndex = -1;
     public bool visitIsActive;
     public CameraMode currentCameraMode;
+    
+    public List<SavedPlant> plantsOwned { get; private set; }
+    public List<int> bookPagesOwned { get; private set; }
+    public List<SavedDeskItem> deskItemsOwned { get; private set; }
+    public List<SavedDeskItem> usedDeskItems { get; private set; }
+    public List<string> triggersSet { get; private set; }
+    public List<string> areasTickedOff { get; private set; }
+    public int currentDayIndex { get; private set; }
+    public PendingRewards pendingRewards;
 
-    public float currentDread;
-    public float currentExploreTokens;
-    public int totalGameOvers;
-    public int miniGameDifficultyModifier;
+    public List<SavedItem> itemsOwned { get; private set; } = new List<SavedItem>();
+    public List<SavedItem> usedItems { get; private set; } = new List<SavedItem>();
+    public List<string> itemBookPagesOwned { get; private set; } = new List<string>();
+    private List<string> tooltipsSeen = new List<string>();
+    private List<string> charactersEncountered = new List<string>();
+    private List<SavedPosition> savedPositions = new List<SavedPosition>();
+    private Dictionary<string, int> currentPages = new Dictionary<string, int>();
+    private Dictionary<string, VaultSetup> vaultSetups = new Dictionary<string, VaultSetup>();
+    
+    public bool acceptAnyPlantCheatEnabled;
+    public bool finalVisitHasOccurred;
+    public bool gameFinished;
+    public bool hasLabelled;
+    public bool hasStartedGame;
+    public bool postGameFinished;
+    public bool characterBiosAvailable;
+    public bool hasSeenIntro;
+    public bool dayHasEnded;
+
+    public bool exploreHasBeenActivated;
+    public bool drawerHasBeenOpened;
+    public bool viewingDeviceHasBeenActivated;
+    public bool boxHasBeenOpened;
+    public bool labHasBeenUnlocked;
+    public bool labHasBeenVisited;
 
     public bool exploreActivated;
     public bool mapEventIsActive;
     public string lastMapEventID;
     public int mapSpriteIndex;
+    
+    public float currentExploreTokens;
+    public float currentDreadTokens;
+    
+    public int totalPlantsIdentified;
+
+    public bool hasUsedHint;
+    
+    public int currentTipIndex;
+
+    public int timesFailed;
+    public bool gameOvered;
+    public int totalGameOvers;
+    public int miniGameDifficultyModifier;
 
     public int currentClockCycleIndex;
     public bool clockShowingFrontFace = true;
     public int clueCardsSolved;
     public bool hasNewCharacterInBios;
     public string mostRecentlyEncounteredCharacterID;
-    public bool hasUsedHint;
-
-    public List<SavedItem> itemsOwned { get; private set; } = new List<SavedItem>();
-    public List<SavedItem> usedItems { get; private set; } = new List<SavedItem>();
-    public List<string> itemBookPagesOwned { get; private set; } = new List<string>();
-    private List<string> triggersSet = new List<string>();
-    private List<string> tooltipsSeen = new List<string>();
-    private List<string> charactersEncountered = new List<string>();
-    private List<SavedPosition> savedPositions = new List<SavedPosition>();
-    private Dictionary<string, int> currentPages = new Dictionary<string, int>();
-    private Dictionary<string, VaultSetup> vaultSetups = new Dictionary<string, VaultSetup>();
-
-    public string currentGridRef = "";
-    public List<SavedPlant> plantsOwned { get; private set; } = new List<SavedPlant>();
-    public List<int> bookPagesOwned { get; private set; } = new List<int>();
-    private List<SavedDeskItem> deskItemsOwned = new List<SavedDeskItem>();
-    private List<SavedDeskItem> usedDeskItems = new List<SavedDeskItem>();
-    private List<string> areasTickedOff = new List<string>();
-    public PendingRewards pendingRewards;
-    public bool acceptAnyPlantCheatEnabled;
-    public bool gameFinished;
-    public bool hasLabelled;
-    public bool hasStartedGame;
-    public bool drawerHasBeenOpened;
-    public bool viewingDeviceHasBeenActivated;
-    public bool labHasBeenUnlocked;
-    public bool labHasBeenVisited;
-    public int totalPlantsIdentified;
-    public int currentTipIndex;
-    public int timesFailed;
 
     public PlayerData()
     {
-        version = GlobalReferences.version;
-        gameID = DateTime.Now.Ticks;
-    }
-
-    public static PlayerData currentSave => instance;
-
-    /// <summary>
-    /// Without a loaded save, a fresh one in the first empty slot is started.
-    /// </summary>
-    public static PlayerData instance
-    {
-        get
-        {
-            if (_instance == null) _instance = new PlayerData { slotID = FirstEmptySlot() };
-            return _instance;
-        }
+        SetInitialData();
     }
 
     /// <summary>
-    /// The older name of currentDread.
+    /// The newer name of currentDreadTokens.
     /// </summary>
-    public float currentDreadTokens
+    public float currentDread
     {
-        get => currentDread;
-        set => currentDread = value;
+        get => currentDreadTokens;
+        set => currentDreadTokens = value;
     }
-
-    // ---------------------------------------------------------------- Save files
 
     private static string SlotPrefix(int slotID) => "Slot" + slotID + "_";
-    private static string AutosavePath(int slotID) => Path.Combine(Application.persistentDataPath, SlotPrefix(slotID) + "Autosave" + fileExtension);
-    private static string DayPath(int slotID, int dayIndex) => Path.Combine(Application.persistentDataPath, SlotPrefix(slotID) + "Day" + (dayIndex + 1) + fileExtension);
 
     private static IEnumerable<string> SlotFiles(int slotID)
     {
-        if (!Directory.Exists(Application.persistentDataPath)) return Enumerable.Empty<string>();
         return Directory.EnumerateFiles(Application.persistentDataPath, SlotPrefix(slotID) + "*" + fileExtension);
+    }
+
+    private static string AutosaveFilePath(int slotID)
+    {
+        return Path.Combine(Application.persistentDataPath, SlotPrefix(slotID) + "Autosave" + fileExtension);
+    }
+
+    private static string NewFilePath()
+    {
+        return FilePathForDay(instance.currentDayIndex, instance.slotID);
+    }
+    private static string EndOfDayFilePath()
+    {
+        return FilePathForDayEnd((instance.currentDayIndex), instance.slotID);
+    }
+
+    private static string FilePathForDay(int dayIndex, int slotID)
+    {
+        return Path.Combine(Application.persistentDataPath, SlotPrefix(slotID) + "Day" + (dayIndex + 1) + fileExtension);
+    }
+
+    private static string FilePathForDayEnd(int dayIndex, int slotID)
+    {
+        return Path.Combine(Application.persistentDataPath, SlotPrefix(slotID) + "Day" + (dayIndex + 1) + "_End" + fileExtension);
     }
 
     /// <summary>
@@ -155,31 +175,6 @@ public class PlayerData
             Debug.Log("ERROR LOADING SAVE, IGNORING: " + path + " (" + e.Message + ")");
             return null;
         }
-    }
-
-    private static void Write(string path)
-    {
-        Debug.Log("Save data for game " + instance.gameID + " to " + path);
-        instance.timeStamp = DateTime.Now;
-        Directory.CreateDirectory(Application.persistentDataPath);
-        using (FileStream file = File.Create(path))
-        {
-            new BinaryFormatter().Serialize(file, instance);
-        }
-        instance.filePath = path;
-    }
-
-    public static void Autosave()
-    {
-        Write(AutosavePath(instance.slotID));
-    }
-
-    /// <summary>
-    /// Writes the day save of the current day, replacing an earlier one of the same day.
-    /// </summary>
-    public static void SaveUserData()
-    {
-        Write(DayPath(instance.slotID, instance.currentDayIndex));
     }
 
     public static bool SaveExists()
@@ -225,13 +220,13 @@ public class PlayerData
     /// </summary>
     public static List<PlayerData> GetSlotDays(int slotID)
     {
-        string autosave = AutosavePath(slotID);
+        string autosave = AutosaveFilePath(slotID);
         return SlotFiles(slotID).Where(x => x != autosave).Select(ReadSave).Where(x => x != null).ToList();
     }
 
     public static PlayerData GetSlotAutosave(int slotID)
     {
-        return ReadSave(AutosavePath(slotID));
+        return ReadSave(AutosaveFilePath(slotID));
     }
 
     /// <summary>
@@ -248,25 +243,62 @@ public class PlayerData
         return latest;
     }
 
-    /// <summary>
-    /// Every save of every slot.
-    /// </summary>
     public static List<PlayerData> GetAllUserSaves()
     {
-        List<PlayerData> saves = new List<PlayerData>();
-        for (int i = 0; i < totalSaveSlots; i++)
+        Debug.Log("Loading user data");
+        var saves = new List<PlayerData>();
+        var files = Directory.EnumerateFiles(Application.persistentDataPath, "*.gd");
+        BinaryFormatter bf = new BinaryFormatter();
+        foreach (var path in files)
         {
-            saves.AddRange(SlotFiles(i).Select(ReadSave).Where(x => x != null));
+            FileStream file = File.Open(path, FileMode.Open);
+            try
+            {
+                using (file)
+                {
+                    PlayerData data = (PlayerData)bf.Deserialize(file);
+                    data.filePath = path;
+                    if(!data.gameOvered && data.version >= GlobalReferences.minSaveVersion) saves.Add(data);
+                }
+            }
+            catch
+            {
+                Debug.Log("ERROR LOADING SAVE, IGNORING");
+            }
         }
+
         return saves;
     }
 
     /// <summary>
-    /// Continues from the latest autosave; with none the current save goes on.
+    /// Continues from the latest autosave of any slot; with none the current save goes on.
     /// </summary>
     public static void LoadLatestAutosave()
     {
-        Load(GetLatestAutosave() ?? instance);
+        var bf = new BinaryFormatter();
+        var newData = GetLatestAutosave() ?? instance;
+
+        if (newData.gameOvered)
+        {
+            // Revert to end of day
+            var day_EndPath = FilePathForDay(newData.currentDayIndex, newData.slotID);
+            Debug.Log("Autosave is game overed, loading "+day_EndPath+" instead");
+            if (File.Exists(day_EndPath))
+            {
+                var file = File.Open(day_EndPath, FileMode.Open);
+                using (file)
+                {
+                    newData = (PlayerData)bf.Deserialize(file);
+                    if (newData.version < GlobalReferences.minSaveVersion) newData = new PlayerData { slotID = newData.slotID };
+                }
+            }
+            else
+            {
+                newData = new PlayerData { slotID = newData.slotID };
+            }
+        }
+
+        Load(newData);
     }
 
     public static void Load(PlayerData data)
@@ -274,13 +306,59 @@ public class PlayerData
         _instance = data;
     }
 
+    public static void Autosave()
+    {
+        SaveUserData(AutosaveFilePath(instance.slotID));
+    }
+
     /// <summary>
-    /// A new game from the older title screen: a fresh save that begins in the older shop scene.
+    /// Writes the day save of the current day, replacing an earlier one of the same day; a
+    /// game-overed save is not written.
+    /// </summary>
+    public static void SaveUserData()
+    {
+        if (instance.gameOvered) return;
+        SaveUserData(NewFilePath());
+    }
+    
+    public static void SaveUserDataDayEnd()
+    {
+        SaveUserData(EndOfDayFilePath());
+    }
+
+    private static void SaveUserData(string filePath)
+    {
+        Debug.Log("Save data for game "+instance.gameID);
+        instance.timeStamp = DateTime.Now;
+        var bf = new BinaryFormatter();
+        FileStream file = File.Create(filePath);
+        bf.Serialize(file, instance);
+        file.Close();
+        Debug.Log("Saved locally");
+    }
+
+    public static PlayerData currentSave => instance;
+
+    /// <summary>
+    /// Without a loaded save, a fresh one in the first empty slot is started.
+    /// </summary>
+    public static PlayerData instance
+    {
+        get
+        {
+            if (_instance == null) _instance = new PlayerData { slotID = FirstEmptySlot() };
+            return _instance;
+        }
+    }
+
+    /// <summary>
+    /// A new game from the older title screen: a fresh save in the first empty slot that begins in
+    /// the older shop scene.
     /// </summary>
     public static void NewGame()
     {
         Debug.Log("________________________________________NEW GAME________________________________________");
-        _instance = new PlayerData { slotID = FirstEmptySlot(), currentScene = "Main" };
+        _instance = new PlayerData { slotID = FirstEmptySlot(), currentScene = Scene_Main };
     }
 
     /// <summary>
@@ -295,27 +373,262 @@ public class PlayerData
         return 0;
     }
 
-    // ---------------------------------------------------------------- Days
+    private void SetInitialData()
+    {
+        version = GlobalReferences.version;
+        gameID = DateTime.Now.Ticks;
+        plantsOwned = new List<SavedPlant>();
+        bookPagesOwned = new List<int>();
+        deskItemsOwned = new List<SavedDeskItem>();
+        usedDeskItems = new List<SavedDeskItem>();
+        triggersSet = new List<string>();
+        areasTickedOff = new List<string>();
+    }
+
+    public void ReorderBookPages(AllPlantData plantData)
+    {
+        bookPagesOwned = bookPagesOwned.OrderBy(o => plantData.GetPlantByID(o).localisedPlantName).ToList();
+    }
+
+    public void SetStartDay(int day)
+    {
+        if (currentDayIndex == 0)
+            currentDayIndex = day - 1;
+    }
 
     public void NewDay()
     {
-        currentDayIndex++;
         prevVisitIndex = -1;
         currentVisitIndex = -1;
+        currentDayIndex++;
         visitIsActive = false;
         dayHasEnded = false;
+
         currentExploreTokens = 10;
-        currentDread = 0;
+        currentDreadTokens = 0;
     }
 
-    // ---------------------------------------------------------------- Triggers
+    public bool PlantIsOwned(PlantData plant)
+    {
+        return PlantIsOwned(plant.plantID);
+    }
 
+    public bool PlantIsOwned(int plantIndex)
+    {
+        return plantsOwned.Contains(new SavedPlant(plantIndex), new PlantIDComparer());
+    }
+
+    public bool BookPageIsOwned(PlantData plant)
+    {
+        return BookPageIsOwned(plant.plantID);
+    }
+
+    public bool BookPageIsOwned(int plantIndex)
+    {
+        return bookPagesOwned.Contains(plantIndex);
+    }
+
+    /// <summary>
+    /// A desk item (itemID of 0 or more) is looked up among the desk items, any other item among
+    /// the items by ID.
+    /// </summary>
+    public bool ItemIsOwned(ItemData item)
+    {
+        return item.itemID >= 0 ? ItemIsOwned(item.itemID) : ItemIsOwned(item.ID);
+    }
+
+    public bool ItemIsOwned(int itemIndex)
+    {
+        return deskItemsOwned.Contains(new SavedDeskItem(itemIndex), new ItemIDComparer());
+    }
+
+    public bool ItemHasBeenUsed(ItemData item)
+    {
+        return item.itemID >= 0 ? ItemHasBeenUsed(item.itemID) : usedItems.Exists(x => x.ID == item.ID);
+    }
+
+    public bool ItemHasBeenUsed(int itemIndex)
+    {
+        return usedDeskItems.Contains(new SavedDeskItem(itemIndex), new ItemIDComparer());
+    }
+
+    public SavedDeskItem GetSavedItem(int itemID)
+    {
+        return deskItemsOwned.Find(x => x.ID == itemID);
+    }
+
+    public SavedPlant GetSavedPlant(int plantID)
+    {
+        return plantsOwned.Find(x => x.ID == plantID);
+    }
+
+    public void UpdatePlantInfo(int plantID, int shelfID, Vector3 localShelfPos)
+    {
+        var savedPlant = GetSavedPlant(plantID);
+        if (savedPlant != null)
+        {
+            savedPlant.shelfID = shelfID;
+            savedPlant.localShelfPos = new MyVec2(localShelfPos);
+        }
+    }
+
+    public void OnPlantIdentified(Plant plantUsed)
+    {
+        var plant = GetSavedPlant(plantUsed.plantData.plantID);
+        if (plant == null)
+        {
+            Debug.Log("OnPlantIdentified ERROR");
+            Debug.Log("Plant ID: " + plantUsed.plantData.plantID);
+        }
+        if (plantUsed.plantData is ElixirData == false && !plant.identified) totalPlantsIdentified++;
+        plant.identified = true;
+        if (PlayerPrefs.GetInt(PlayerPrefSetting.AutoLabel.ToString(), 0) == 1 && plantUsed != null)
+        {
+            plant.label = plantUsed.plantData.localisedPlantName;
+            plantUsed.OnUpdatedLabel();
+            hasLabelled = true;
+        }
+    }
+
+    public void SetPlantNOTIdentified_OnlyUseForOldSaves(PlantData plantData)
+    {
+        if (plantsOwned.Contains(new SavedPlant(plantData.plantID), new PlantIDComparer()))
+        {
+            GetSavedPlant(plantData.plantID).identified = false;
+        }
+    }
+    
+    public void SetPlantIdentified_OnlyUseForOldSaves(PlantData plantData)
+    {
+        var plant = GetSavedPlant(plantData.plantID);
+        if (plantData is ElixirData == false && !plant.identified) totalPlantsIdentified++;
+        plant.identified = true;
+    }
+
+    public bool PlantHasBeenIdentified(PlantData plant)
+    {
+        return PlantHasBeenIdentified(plant.plantID);
+    }
+
+    public bool PlantHasBeenIdentified(int plantID)
+    {
+        return plantsOwned.Contains(new SavedPlant(plantID), new PlantIDComparer()) && GetSavedPlant(plantID).identified;
+    }
+
+    public void UpdateItemInfo(int itemID, Vector2 localPos, int areaID)
+    {
+        var item = GetSavedItem(itemID);
+        if (item != null)
+        {
+            item.parentID = areaID;
+            item.localPos = new MyVec2(localPos);
+        }
+    }
+
+    public int GetOwnedBookPagePlantIndexAt(int pageIndex)
+    {
+        if(pageIndex >= 0 && pageIndex < bookPagesOwned.Count) return bookPagesOwned[pageIndex];
+        return -1;
+    }
+    
+    public int GetPageIndex(PlantData plantData)
+    {
+        return bookPagesOwned.FindIndex(x => x == plantData.plantID);
+    }
+
+    public void OnPlantCollected(int plantIndex)
+    {
+        var plant = new SavedPlant(plantIndex);
+        if (plantsOwned.Contains(plant, new PlantIDComparer()) == false)
+        {
+            plantsOwned.Add(plant);
+        }
+    }
+
+    public void OnBookPageCollected(int plantIndex, AllPlantData allPlants)
+    {
+        if(bookPagesOwned.Contains(plantIndex) == false)
+            bookPagesOwned.Add(plantIndex);
+        
+        ReorderBookPages(allPlants);
+    }
+
+    public void OnItemCollected(int itemIndex)
+    {
+        Debug.Log("Collected item "+itemIndex);
+        var item = new SavedDeskItem(itemIndex);
+        if (deskItemsOwned.Contains(item, new ItemIDComparer()) == false)
+            deskItemsOwned.Add(item);
+    }
+
+    public void OnItemUsedUp(int itemIndex)
+    {
+        var item = GetSavedItem(itemIndex);
+        if (item != null)
+        {
+            usedDeskItems.Add(item);
+            deskItemsOwned.Remove(item);
+        }
+    }
+
+    public void TickOffArea(string gridRef)
+    {
+        if(areasTickedOff == null) areasTickedOff = new List<string>();
+        
+        if(areasTickedOff.Contains(gridRef) == false)
+        {
+            areasTickedOff.Add(gridRef);
+        }
+    }
+
+    public bool ItemLeadsSomwhere(ItemData itemData)
+    {
+        if (!string.IsNullOrWhiteSpace(itemData.leadsToGridRef) ||
+            (itemData.secondaryGridRefs != null && itemData.secondaryGridRefs.Length > 0))
+        {
+            return true;
+        }
+        
+        return false;
+    }
+
+    public bool AreaHasBeenVisited(ItemData itemData)
+    {
+        if(areasTickedOff == null) areasTickedOff = new List<string>();
+        
+        if (!string.IsNullOrWhiteSpace(itemData.leadsToGridRef) &&
+            areasTickedOff.Contains(itemData.leadsToGridRef))
+        {
+            return true;
+        }
+
+        if (itemData.secondaryGridRefs != null)
+        {
+            for (int i = 0; i < itemData.secondaryGridRefs.Length; i++)
+            {
+                if (areasTickedOff.Contains(itemData.secondaryGridRefs[i]))
+                {
+                    return true;
+                }
+            }
+        }
+
+        return false;
+    }
+    
+    /// <summary>
+    /// Triggers are kept by name, so that the save can be written.
+    /// </summary>
     public void SetNamedTrigger(NamedTrigger namedTrigger)
     {
-        if (namedTrigger == null || triggersSet.Contains(namedTrigger.name)) return;
-        Debug.Log("Setting trigger: " + namedTrigger.name);
-        triggersSet.Add(namedTrigger.name);
-        onTriggerSet?.Invoke(namedTrigger);
+        if(triggersSet == null) triggersSet = new List<string>();
+        
+        Debug.Log("Setting trigger: "+namedTrigger);
+        if(namedTrigger != null && triggersSet.Contains(namedTrigger.name) == false)
+        {
+            triggersSet.Add(namedTrigger.name);
+            onTriggerSet?.Invoke(namedTrigger);
+        }
     }
 
     public void SetNamedTriggers(NamedTrigger[] namedTriggers)
@@ -331,44 +644,76 @@ public class PlayerData
         }
     }
 
-    public bool TriggerIsSet(NamedTrigger trigger)
-    {
-        return trigger != null && triggersSet.Contains(trigger.name);
-    }
-
-    /// <summary>
-    /// A plain Trigger asset checks the save by its triggerType; triggerMustNotBeSet inverts it.
-    /// </summary>
-    public bool TriggerIsSet(Trigger trigger)
-    {
-        if (trigger is NamedTrigger) return TriggerIsSet(trigger as NamedTrigger);
-
-        bool result;
-        switch (trigger.triggerType)
-        {
-            case TriggerType.NamedTrigger: result = TriggerIsSet(trigger.namedTrigger); break;
-            case TriggerType.PlantOwned: result = PlantIsOwned(trigger.plant); break;
-            case TriggerType.BookPageOwned: result = BookPageIsOwned(trigger.plant); break;
-            case TriggerType.ItemOwned: result = ItemIsOwned(trigger.item) || ItemHasBeenUsed(trigger.item); break;
-            case TriggerType.PlantIdentified: result = PlantHasBeenIdentified(trigger.plant.plantID); break;
-            default: result = false; break;
-        }
-        return result != trigger.triggerMustNotBeSet;
-    }
-
     public bool TriggersSet(Trigger[] triggers)
     {
-        return triggers == null || triggers.All(TriggerIsSet);
-    }
+        for (int i = 0; i < triggers.Length; i++)
+        {
+            Debug.Log("Checking trigger - "+triggers[i].namedTrigger);
+            if (!TriggerIsSet(triggers[i]))
+            {
+                Debug.Log("Trigger is not set");
+                return false;
+            }
+        }
 
+        return true;
+    }
+    
     public bool TriggersSet(NamedTrigger[] triggers)
     {
-        return triggers == null || triggers.All(TriggerIsSet);
+        for (int i = 0; i < triggers.Length; i++)
+        {
+            if (!TriggerIsSet(triggers[i]))
+            {
+                return false;
+            }
+        }
+
+        return true;
     }
 
     public bool TriggersSet(TriggerCheck[] checks)
     {
         return checks == null || checks.All(x => x.PassesCheck());
+    }
+
+    /// <summary>
+    /// A NamedTrigger is checked by name; a plain Trigger asset checks the save by its triggerType,
+    /// and triggerMustNotBeSet inverts it.
+    /// </summary>
+    public bool TriggerIsSet(Trigger trigger)
+    {
+        if (trigger is NamedTrigger) return TriggerIsSet(trigger as NamedTrigger);
+
+        if (trigger.triggerType == TriggerType.PlantOwned)
+        {
+            return (PlantIsOwned(trigger.plant)) != trigger.triggerMustNotBeSet;
+        }
+        else if (trigger.triggerType == TriggerType.BookPageOwned)
+        {
+            return (BookPageIsOwned(trigger.plant)) != trigger.triggerMustNotBeSet;
+        }
+        else if (trigger.triggerType == TriggerType.ItemOwned)
+        {
+            if(trigger.triggerMustNotBeSet)
+                return (ItemIsOwned(trigger.item)) != trigger.triggerMustNotBeSet;
+            else return (ItemIsOwned(trigger.item)) != trigger.triggerMustNotBeSet || (ItemHasBeenUsed(trigger.item) != trigger.triggerMustNotBeSet);
+        }
+        else if (trigger.triggerType == TriggerType.NamedTrigger)
+        {
+            return TriggerIsSet(trigger.namedTrigger) != trigger.triggerMustNotBeSet;
+        }
+        else if (trigger.triggerType == TriggerType.PlantIdentified)
+        {
+            return PlantHasBeenIdentified(trigger.plant) != trigger.triggerMustNotBeSet;
+        }
+
+        return false;
+    }
+
+    public bool TriggerIsSet(NamedTrigger trigger)
+    {
+        return trigger != null && triggersSet.Contains(trigger.name);
     }
 
     // ---------------------------------------------------------------- Items
@@ -414,13 +759,6 @@ public class PlayerData
     }
 
     public bool ItemIsOwned(string itemID) => itemsOwned.Exists(x => x.ID == itemID);
-
-    /// <summary>
-    /// A desk item (itemID of 0 or more) is looked up among the desk items.
-    /// </summary>
-    public bool ItemIsOwned(ItemData itemData) => itemData.itemID >= 0 ? ItemIsOwned(itemData.itemID) : ItemIsOwned(itemData.ID);
-
-    public bool ItemHasBeenUsed(ItemData itemData) => itemData.itemID >= 0 ? ItemHasBeenUsed(itemData.itemID) : usedItems.Exists(x => x.ID == itemData.ID);
 
     public bool ItemHasBeenFound(string itemID)
     {
@@ -517,142 +855,31 @@ public class PlayerData
         if (!HasEncounteredCharacter(characterData)) charactersEncountered.Add(characterData.ID);
     }
 
-    // ---------------------------------------------------------------- Older plants, pages and desk items
-
-    public bool PlantIsOwned(PlantData plant) => PlantIsOwned(plant.plantID);
-
-    public bool PlantIsOwned(int plantID) => plantsOwned.Exists(x => x.ID == plantID);
-
-    public SavedPlant GetSavedPlant(int plantID) => plantsOwned.Find(x => x.ID == plantID);
-
-    public void OnPlantCollected(int plantID)
-    {
-        if (!PlantIsOwned(plantID)) plantsOwned.Add(new SavedPlant(plantID));
-    }
-
-    public void UpdatePlantInfo(int plantID, int shelfID, Vector3 localShelfPos)
-    {
-        SavedPlant savedPlant = GetSavedPlant(plantID);
-        if (savedPlant == null) return;
-        savedPlant.shelfID = shelfID;
-        savedPlant.localShelfPos = new MyVec2(localShelfPos);
-    }
-
-    public bool PlantHasBeenIdentified(int plantID)
-    {
-        SavedPlant savedPlant = GetSavedPlant(plantID);
-        return savedPlant != null && savedPlant.identified;
-    }
-
-    /// <summary>
-    /// Elixirs are not counted among the plants identified. With auto-labelling on, the plant's
-    /// label gets its name.
-    /// </summary>
-    public void OnPlantIdentified(Plant plantUsed)
-    {
-        SavedPlant savedPlant = GetSavedPlant(plantUsed.plantData.plantID);
-        if (savedPlant == null)
-        {
-            Debug.Log("OnPlantIdentified ERROR, plant not owned: " + plantUsed.plantData.plantID);
-            return;
-        }
-        SetPlantIdentified_OnlyUseForOldSaves(plantUsed.plantData);
-        if (PlayerPrefManager.Instance.playerPrefData.autoLabelling)
-        {
-            savedPlant.label = plantUsed.plantData.localisedPlantName;
-            plantUsed.OnUpdatedLabel();
-            hasLabelled = true;
-        }
-    }
-
-    public void SetPlantIdentified_OnlyUseForOldSaves(PlantData plantData)
-    {
-        SavedPlant savedPlant = GetSavedPlant(plantData.plantID);
-        if (savedPlant == null) return;
-        if (!(plantData is ElixirData) && !savedPlant.identified) totalPlantsIdentified++;
-        savedPlant.identified = true;
-    }
-
-    public void SetPlantNOTIdentified_OnlyUseForOldSaves(PlantData plantData)
-    {
-        SavedPlant savedPlant = GetSavedPlant(plantData.plantID);
-        if (savedPlant != null) savedPlant.identified = false;
-    }
-
-    public bool BookPageIsOwned(PlantData plant) => bookPagesOwned.Contains(plant.plantID);
-
-    /// <summary>
-    /// Pages are kept in the alphabetical order of the plant names.
-    /// </summary>
-    public void OnBookPageCollected(int plantID, AllPlantData allPlants)
-    {
-        if (!bookPagesOwned.Contains(plantID)) bookPagesOwned.Add(plantID);
-        bookPagesOwned = bookPagesOwned.OrderBy(x => allPlants.GetPlantByID(x).localisedPlantName).ToList();
-    }
-
-    /// <summary>
-    /// -1 past the last page.
-    /// </summary>
-    public int GetOwnedBookPagePlantIndexAt(int pageIndex)
-    {
-        return pageIndex >= 0 && pageIndex < bookPagesOwned.Count ? bookPagesOwned[pageIndex] : -1;
-    }
-
-    public bool ItemIsOwned(int itemID) => deskItemsOwned.Exists(x => x.ID == itemID);
-
-    public bool ItemHasBeenUsed(int itemID) => usedDeskItems.Exists(x => x.ID == itemID);
-
-    public SavedDeskItem GetSavedItem(int itemID) => deskItemsOwned.Find(x => x.ID == itemID);
-
-    public void OnItemCollected(int itemID)
-    {
-        Debug.Log("Collected item " + itemID);
-        if (!ItemIsOwned(itemID)) deskItemsOwned.Add(new SavedDeskItem(itemID));
-    }
-
-    public void OnItemUsedUp(int itemID)
-    {
-        SavedDeskItem savedItem = GetSavedItem(itemID);
-        if (savedItem == null) return;
-        deskItemsOwned.Remove(savedItem);
-        usedDeskItems.Add(savedItem);
-    }
-
-    public void UpdateItemInfo(int itemID, Vector2 localPos, int areaID)
-    {
-        SavedDeskItem savedItem = GetSavedItem(itemID);
-        if (savedItem == null) return;
-        savedItem.parentID = areaID;
-        savedItem.localPos = new MyVec2(localPos);
-    }
-
-    public void TickOffArea(string gridRef)
-    {
-        if (!areasTickedOff.Contains(gridRef)) areasTickedOff.Add(gridRef);
-    }
-
-    public bool ItemLeadsSomwhere(ItemData itemData)
-    {
-        return !string.IsNullOrWhiteSpace(itemData.leadsToGridRef) || (itemData.secondaryGridRefs != null && itemData.secondaryGridRefs.Length > 0);
-    }
-
-    /// <summary>
-    /// True when the area the item leads to, or any of its secondary areas, is ticked off.
-    /// </summary>
-    public bool AreaHasBeenVisited(ItemData itemData)
-    {
-        if (!string.IsNullOrWhiteSpace(itemData.leadsToGridRef) && areasTickedOff.Contains(itemData.leadsToGridRef)) return true;
-        return itemData.secondaryGridRefs != null && itemData.secondaryGridRefs.Any(areasTickedOff.Contains);
-    }
-
     public void AddPendingRewards(EventOption option)
     {
         pendingRewards = new PendingRewards();
-        pendingRewards.plantIDs.AddRange(option.rewards.plants.Select(x => x.plantID));
-        pendingRewards.pageIDs.AddRange(option.rewards.plant_BookPages.Select(x => x.plantID));
-        pendingRewards.deskItemIDs.AddRange(option.rewards.deskItems.Select(x => x.itemID));
-        pendingRewards.triggersToSet.AddRange(option.triggersToSet.Select(x => x.name));
-        pendingRewards.unlockLab = option.rewards.unlockLab;
+        for (int i = 0; i < option.rewards.plants.Length; i++)
+        {
+            pendingRewards.plantIDs.Add(option.rewards.plants[i].plantID);
+        }
+        for (int i = 0; i < option.rewards.plant_BookPages.Length; i++)
+        {
+            pendingRewards.pageIDs.Add(option.rewards.plant_BookPages[i].plantID);
+        }
+        for (int i = 0; i < option.rewards.deskItems.Length; i++)
+        {
+            pendingRewards.deskItemIDs.Add(option.rewards.deskItems[i].itemID);
+        }
+
+        for (int i = 0; i < option.triggersToSet.Length; i++)
+        {
+            pendingRewards.triggersToSet.Add(option.triggersToSet[i].name);
+        }
+
+        if (option.rewards.unlockLab)
+        {
+            pendingRewards.unlockLab = true;
+        }
     }
 
     public void OnRewardsCollected()

@@ -261,7 +261,7 @@ public class SoundManager : MonoBehaviour
 
                 }).id;
 
-                // Marked as stopping so PlayMusicLoop and PlayAmbientSFXLoop treat the source as free
+                // Marked as stopping so PlayMusicLoop and PlaySFXLoop treat the source as free
                 // while it fades.
                 musicSource.stopping = true;
 
@@ -349,10 +349,10 @@ public class SoundManager : MonoBehaviour
     /// </summary>
     public static AmbientLoopSource PlayAmbientSFXLoop(AudioClip clip, float fadeTime = 0f, float defaultVolume = 1f, float defaultTime = 0f)
     {
-        return Instance.StartSFXLoop(clip, fadeTime, defaultVolume, defaultTime);
+        return Instance.PlaySFXLoop(clip, fadeTime, defaultVolume, defaultTime);
     }
 
-    AmbientLoopSource StartSFXLoop(AudioClip clip, float fadeTime, float volScale, float startTime)
+    public AmbientLoopSource PlaySFXLoop(AudioClip clip, float fadeTime, float volScale = 1f, float startTime = 0f)
     {
         if (ambientLoopSources[currentAmbientLoopIndex] == null || ambientLoopSources[currentAmbientLoopIndex].audioSource == null)
         {
@@ -394,7 +394,7 @@ public class SoundManager : MonoBehaviour
         IncrementAmbientLoopIndex();
         
         // The caller keeps this handle to stop the loop; the slot may be reused by a later
-        // PlayAmbientSFXLoop once it stops.
+        // PlaySFXLoop once it stops.
         return ambientSource;
     }
 
