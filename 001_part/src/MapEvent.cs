@@ -27,9 +27,6 @@ public class MapEvent : EventTemplate
     [SerializeField] private ImageLayout prefab_ImageLayout;
     [SerializeField] private ClockPuzzleSolutionEntry prefab_ClockPuzzleSolution;
 
-    public GameEvent resetHintActionEvent;
-    public Button btn_Leave;
-
     public Scrollbar scrollbar;
 
     public Camera eventCamera;
@@ -208,9 +205,7 @@ public class MapEvent : EventTemplate
         }
 
         // The title falls back to the grid ref when the entry has no name phrase.
-        gameObject.SetActive(true);
-        btn_Leave.onClick.AddListener(Exit);
-        text_LocationName.text = string.IsNullOrEmpty(_mapEntry.phrase_locationName) ? _mapEntry.gridRef : LocalizationService.GetPhraseTranslation(_mapEntry.phrase_locationName);
+        DisplayEvent(string.IsNullOrEmpty(_mapEntry.phrase_locationName) ? _mapEntry.gridRef : LocalizationService.GetPhraseTranslation(_mapEntry.phrase_locationName), singleMapEntry.options);
 
         // Stops a pending OnReadyToShowButtons from an earlier display, so it cannot enable this
         // event's buttons early.
@@ -306,14 +301,35 @@ public class MapEvent : EventTemplate
         return mapEntry.entry;
     }
 
-    /// <summary>
-    /// Ends the older grid map's event: the panel animates out and the grid ref is cleared.
-    /// </summary>
-    public void Exit()
+    public override void OnUsedRightPlant(Plant plant, EventOption option)
     {
-        btn_Leave.onClick.RemoveListener(Exit);
-        nameCanBeActive = false;
-        buttonsCanBeActive = false;
+        base.OnUsedRightPlant(plant, option);
+
+        GameObject plantPopup = Instantiate(identifiedPlantDisplayPrefab);
+        plantPopup.GetComponent<SuccessfulIdentificationPopup>().Init(plant, option);
+    }
+
+    public override void OnUsedWrongPlant()
+    {
+        base.OnUsedWrongPlant();
+        wrongPlantHandler.OnWrongPlantUsed(plantSlot, singleMapEntry.options, LocalizationService.GetPhraseTranslation("narration_prepared"));
+        plantSlot.ReleaseCurrentPlant();
+    }
+
+    public override void ResolveOption(EventOption option)
+    {
+        base.ResolveOption(option);
+        if (option.setMapAreaVisitedAfterThisOption)
+        {
+            // The area is ticked off only when the chosen option says so.
+            PlayerData.instance.TickOffArea(mapEntry.gridRef);
+            desk.OnVisitedGridRef(mapEntry.gridRef, true);
+        }
+    }
+
+    public override void Exit(bool dismissed = false)
+    {
+        base.Exit(dismissed);
         exploreEventTimer.Play();
         PrepareToAnimate();
         anim.AnimateOut(OnAnimatedOut);

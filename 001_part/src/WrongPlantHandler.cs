@@ -15,6 +15,20 @@ public class WrongPlantHandler : MonoBehaviour
         OnMistake(plantSlot.transform, narration);
     }
 
+    /// <summary>
+    /// The narration names the plant the first plant option needs, unless that option hides it.
+    /// </summary>
+    public void OnWrongPlantUsed(PlantSlot plantSlot, EventOption[] options, string narration)
+    {
+        for (int i = 0; i < options.Length; i++)
+        {
+            if (options[i].optionType != EventOptionType.PlantRequired) continue;
+            narration = narration.Replace("<PlantName>", options[i].displayPlantName ? options[i].plantRequired.localisedPlantName : "???");
+            break;
+        }
+        OnMistake(plantSlot.transform, narration);
+    }
+
     public void OnWrongRecipe(Transform dreadPosition)
     {
         OnMistake(dreadPosition, LocalizationService.GetPhraseTranslation("narration_mistake"));

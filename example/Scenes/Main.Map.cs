@@ -62,7 +62,10 @@ namespace Example.Scenes
             Older.Button("Button_Explore", root, "Explore").onClick.AddListener(mapOnDesk.OnClickExploreAction);
         }
 
-        /// <summary>The panel showing a map location's event: its name, text and sketch, over a reveal effect, with a Leave button.</summary>
+        /// <summary>
+        /// The panel showing a map location's event: its name, text and sketch, over a reveal effect, with a Leave button,
+        /// a plant slot answering the options needing a plant, and two buttons for options needing none.
+        /// </summary>
         static MapEvent Event(GameObject root, Camera deskCamera, Desk desk, Lab lab, EndingHandler ending, EventTimer exploreTimer)
         {
             MapEntry mill = GameData.Get<MapEntry>("Map_Q10");
@@ -71,12 +74,35 @@ namespace Example.Scenes
             GameObject reveal = Obj("Reveal", go);
             RawImage image = Add<RawImage>(reveal);
             image.material = Older.Material("Reveal");
-            return Add<MapEvent>(go, "characterBios", Add<CharacterBios>(Obj("CharacterBios", root, false)), "itemRequiredPanel", Add<ItemRequiredPanel>(Obj("ItemRequiredPanel", root, false)),
-                "button_ok", Older.Button("Button_EventOK", go, "OK", false), "text_LocationName", Text("Text_LocationName", go), "text_Event", Text("Text_Event", go),
+            GameObject options = Obj("Options", go);
+            Button[] optionButtons = { Older.Button("Button_Option1", options, "Option 1", false), Older.Button("Button_Option2", options, "Option 2", false) };
+            return Add<MapEvent>(go, "plantSlot", Older.Slot("MapEventSlot", options, 0, -200, true), "optionButtons", optionButtons,
+                "wrongPlantHandler", root.GetComponentInChildren<WrongPlantHandler>(true), "identifiedPlantDisplayPrefab", IdentifiedPopup(),
+                "characterBios", Add<CharacterBios>(Obj("CharacterBios", root, false)), "itemRequiredPanel", Add<ItemRequiredPanel>(Obj("ItemRequiredPanel", root, false)),
+                "button_ok", Older.Button("Button_EventOK", go, "OK", false), "text_Title", Text("Text_LocationName", go), "text_Event", Text("Text_Event", go),
                 "image_Sketch", Add<Image>("Image_Sketch", go), "btn_Leave", Older.Button("Button_Leave", go, "Leave"), "scrollbar", Add<Scrollbar>("Scrollbar", go),
                 "eventCamera", Add<Camera>(Obj("EventCamera", go)), "deskCamera", deskCamera, "canvas", Add<Canvas>(go), "desk", desk, "lab", lab,
                 "anim", Add<ShaderProgressAnimator>(reveal, "img", image), "exploreEventTimer", exploreTimer, "randomMapEntries", GameData.Get<RandomMapEntries>("RandomMapEntries"),
                 "rend", Obj("EventRender", root, false), "endingHandler", ending, "resetHintActionEvent", GameData.Get<GameEvent>("ResetHintAction"));
+        }
+
+        /// <summary>The reveal of a plant identified at a map event, with its rewards and Collect button.</summary>
+        static GameObject IdentifiedPopup()
+        {
+            GameObject go = Prefab("SuccessfulIdentification");
+            GameObject main = Obj("Main", go);
+            RawImage image = Add<RawImage>("Image_RT", go);
+            image.material = Older.Material("Dissolve");
+            GameObject rewards = Obj("Rewards", main);
+            GameObject plants = Obj("Plants", rewards), pages = Obj("Pages", rewards), items = Obj("DeskItems", rewards);
+            Button collect = Older.Button("Button_Collect", main, "Collect");
+            SuccessfulIdentificationPopup popup = Add<SuccessfulIdentificationPopup>(go, "mainContainer", main, "text_PlantName", Text("Text_PlantName", main),
+                "text_Identified", Text("Text_Identified", main), "text_Collect", collect.GetComponentInChildren<TMPro.TextMeshProUGUI>(true),
+                "rewardsText", Obj("Text_Rewards", main), "image_RT", image, "plantContainer", Obj("PlantContainer", main).transform, "plantSection", Obj("PlantSection", main),
+                "rewardsSection", Add<RewardSection>(rewards, "section_Plants", plants, "container_Plants", plants.transform, "section_Pages", pages, "container_Pages", pages.transform,
+                    "section_DeskItems", items, "container_DeskItems", items.transform, "prefab_RewardName", Add<TMPro.TextMeshProUGUI>(Prefab("RewardName"))));
+            Set(popup.button_Collect, "button_Standalone", collect);
+            return go;
         }
 
         static SkinnedMeshRenderer Renderer(string name, GameObject parent)

@@ -124,6 +124,35 @@ public class OlderTests : IDisposable
     }
 
     [Fact]
+    public void MapEventOptionRefusesAWrongPlantAndIsAnsweredByTheRightOneInItsSlot()
+    {
+        Start(new PlayerData { currentScene = "Main" }, "Plant_Henbane", "Plant_Bogbean");
+        Do("click Button_Explore");
+        Do("wait 2");
+        Map map = Object.FindObjectOfType<Map>();
+        PointAt(map, 16, 9);
+        Do("click Map_Grid");
+        Do("wait 3");
+        MapEvent mapEvent = Object.FindObjectOfType<MapEvent>();
+
+        Plant henbane = PlantOf("Plant_Henbane");
+        DropOn(henbane, mapEvent.plantSlot);
+        Assert.Contains("This place calls for Bogbean, not that.", log.ToString());
+        Assert.Null(henbane.currentSlot);
+        Assert.Equal(1f, Timer("DreadTimer").currentTokens);
+        Assert.DoesNotContain("Q10", PlayerData.instance.areasTickedOff);
+
+        DropOn(PlantOf("Plant_Bogbean"), mapEvent.plantSlot);
+        Do("wait 3");
+        Assert.Contains("Q10", PlayerData.instance.areasTickedOff);
+        Assert.True(PlayerData.instance.PlantHasBeenIdentified(GameData.Get<PlantData>("Plant_Bogbean").plantID));
+        Do("click Button_Collect");
+        Do("wait 2");
+        Assert.Null(PlayerData.instance.pendingRewards);
+        Assert.Null(Named("SuccessfulIdentification(Clone)"));
+    }
+
+    [Fact]
     public void KeyPuzzleOpensAfterThreeLocksAndLeadsBackToTheShop()
     {
         Start(new PlayerData { currentScene = "GameOver", currentTipIndex = 4, currentDreadTokens = 10 });
