@@ -9,7 +9,6 @@ namespace Galaxy.Api
     {
         private readonly ulong id;
         public GalaxyID(ulong id) { this.id = id; }
-        public ulong ToUint64() { return id; }
         public override string ToString() { return id.ToString(); }
     }
 

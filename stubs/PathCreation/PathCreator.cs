@@ -49,11 +49,6 @@ namespace PathCreation
 
         public Vector3 GetPoint(int index) { return vertices[index]; }
 
-        public Vector3 GetPointAtTime(float t, EndOfPathInstruction endOfPathInstruction = EndOfPathInstruction.Loop)
-        {
-            return GetPointAtDistance(Wrap(t, endOfPathInstruction) * length, EndOfPathInstruction.Stop);
-        }
-
         public Vector3 GetPointAtDistance(float dst, EndOfPathInstruction endOfPathInstruction = EndOfPathInstruction.Loop)
         {
             if (vertices.Length < 2) return vertices.Length == 1 ? vertices[0] : Vector3.zero;

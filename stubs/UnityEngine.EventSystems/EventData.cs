@@ -5,7 +5,6 @@ namespace UnityEngine.EventSystems
     {
         public BaseEventData(EventSystem eventSystem) { currentEventSystem = eventSystem; }
         public EventSystem currentEventSystem { get; internal set; }
-        public GameObject selectedObject { get { return currentEventSystem != null ? currentEventSystem.currentSelectedGameObject : null; } }
     }
 
     public class PointerEventData : BaseEventData

@@ -43,7 +43,6 @@ namespace UnityEngine.InputSystem.Controls
         int m_PressedIn = -1, m_ReleasedIn = -1;
         public bool isPressed => m_Value >= 0.5f;
         public bool wasPressedThisFrame => m_PressedIn == InputSystem.updateCount;
-        public bool wasReleasedThisFrame => m_ReleasedIn == InputSystem.updateCount;
         public bool IsPressed() => isPressed;
 
         public void Press() => Write(1f, true);

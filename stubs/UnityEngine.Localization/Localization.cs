@@ -142,7 +142,6 @@ namespace UnityEngine.Localization.Tables
         internal StringTableEntry(string key, string value) { Key = key; Value = value; }
         public string Key { get; }
         public string Value { get; set; }
-        public string LocalizedValue => Value;
         public string GetLocalizedString() => Value;
     }
 

@@ -10,7 +10,6 @@ namespace UnityEngine.VFX
 
         public void Play() => m_Playing = true;
         public void Stop() => m_Playing = false;
-        public bool HasAnySystemAwake() => m_Playing && enabled;
         public void SetFloat(string name, float f) => (m_Floats ??= new Dictionary<string, float>())[name] = f;
         public float GetFloat(string name) => m_Floats != null && m_Floats.TryGetValue(name, out float f) ? f : 0f;
     }

@@ -14,6 +14,5 @@ namespace UnityEngine
         [NonSerialized] private readonly HashSet<string> triggers = new HashSet<string>();
 
         public void SetTrigger(string name) => triggers.Add(name);
-        public bool IsTriggerSet(string name) => triggers.Contains(name);
     }
 }

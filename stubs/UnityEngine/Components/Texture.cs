@@ -19,8 +19,6 @@ namespace UnityEngine
             base.height = height;
         }
 
-        public Color GetPixel(int x, int y) => pixels == null ? default : pixels[Index(x, y)];
-
         public void SetPixel(int x, int y, Color color)
         {
             if (pixels == null) pixels = new Color[width * height];
