@@ -42,6 +42,7 @@ namespace Example
                 SceneManager.RegisterBuilder("Main", Main.Build);
                 SceneManager.RegisterBuilder("EndOfGame_Diary", EndOfGame_Diary.Build);
                 SceneManager.RegisterBuilder("EndOfGame", Scenes.EndOfGame.Build);
+                SceneManager.RegisterBuilder("GameOver", OlderGameOver.Build);
                 SceneManager.LoadScene(FirstScene);
                 Engine.Run(Pause);
             });

@@ -371,7 +371,6 @@ public class OlderTests : IDisposable
     {
         PlayerData.Load(save);
         if (restart) GameHost.Start(Path.Combine(AppContext.BaseDirectory, "data"));
-        SceneManager.RegisterBuilder("GameOver", OlderGameOver.Build);
         SceneManager.RegisterBuilder("StoryViewer", StoryViewer.Build);
         foreach (string name in plants)
         {
