@@ -360,7 +360,7 @@ public class OlderTests : IDisposable
 
     /// <summary>
     /// Starts the game with a save owning the plants (on the first shelf), waits for the title menu, then loads the save's scene
-    /// as the older title's Continue does. "GameOver" and "StoryViewer" are registered as the older build's scenes.
+    /// as the older title's Continue does. The story-data viewer, a tool no scene name loads, is registered as "StoryViewer".
     /// </summary>
     void Start(PlayerData save, params string[] plants)
     {
