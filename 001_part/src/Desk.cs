@@ -1,14 +1,15 @@
 using UnityEngine;
 
 /// <summary>
-/// The older shop's desk: its item areas (area 0 is the main desk), the explore timer, and new desk
-/// items arriving as rewards or pickups.
+/// The older shop's desk: its item areas (area 0 is the main desk), the explore timer, the letter
+/// popup that opens envelopes, and new desk items arriving as rewards or pickups.
 /// </summary>
 public class Desk : MonoBehaviour
 {
     public EventTimer exploreTimer;
     public RectTransform[] itemAreas;
     public ItemInspect itemInspect;
+    public LetterOpenPopup letterOpenPopup;
 
     [SerializeField] private float rewardSpreadWidth = 600f;
 

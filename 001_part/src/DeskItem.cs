@@ -7,7 +7,7 @@ using UnityEngine.UI;
 /// A movable item on the older desk: letters, notes, clues, the map, the plant book, the viewer.
 /// It is dragged between the desk's item areas and storage areas, remembers its place in the
 /// save, and reports clicks to the components on it. Paper items open in the close-up view when
-/// clicked.
+/// clicked; an envelope asks to be opened through the desk's letter popup.
 /// </summary>
 public class DeskItem : MonoBehaviour, IPointerClickHandler, IBeginDragHandler, IDragHandler, IEndDragHandler
 {
@@ -57,6 +57,8 @@ public class DeskItem : MonoBehaviour, IPointerClickHandler, IBeginDragHandler, 
     public void SetItemData(ItemData _itemData)
     {
         itemData = _itemData;
+        if (itemData is EnvelopeData envelopeData)
+            GetComponent<Envelope>().Init(envelopeData);
     }
 
     /// <summary>
@@ -174,6 +176,13 @@ public class DeskItem : MonoBehaviour, IPointerClickHandler, IBeginDragHandler, 
 
         GameObject objectClicked = eventData.pointerCurrentRaycast.gameObject != null ? eventData.pointerCurrentRaycast.gameObject : gameObject;
         onClickedCallback?.Invoke(objectClicked);
+
+        Envelope envelope = GetComponent<Envelope>();
+        if (envelope != null && desk != null)
+        {
+            desk.letterOpenPopup.Init(envelope);
+            desk.letterOpenPopup.gameObject.SetActive(true);
+        }
 
         bool isPaper = itemType == DeskItemType.Letter || itemType == DeskItemType.Note || itemType == DeskItemType.Page || itemType == DeskItemType.Clue;
         if (isPaper && desk != null && desk.itemInspect != null && ModeTracker.currentMode != Mode.Explore)

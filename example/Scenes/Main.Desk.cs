@@ -41,7 +41,7 @@ namespace Example.Scenes
             return inspect;
         }
 
-        static GameObject DeskItemPrefab(string name, DeskItemType type)
+        public static GameObject DeskItemPrefab(string name, DeskItemType type)
         {
             GameObject go = Prefab(name);
             GameObject tick = Obj("Tick", go, false);

@@ -49,6 +49,7 @@ namespace Example.Scenes
             Desk desk = MainDesk.Build(root, camera3D, input, exploreTimer, drag, out shelving);
             Lab lab = MainLab.Build(root, rewards, wrong, characterEvent);
             MainViewer.Build(desk.itemAreas[0].gameObject);
+            MainEnvelope.Build(root, desk);
             EndingHandler ending = MainEndings.Build(root, input, wrong, characterEvent, visits);
             MainMap.Build(root, camera, size, desk, lab, ending, exploreTimer, input);
             Set(rewards, "desk", desk, "lab", lab, "plantShelving", shelving);

@@ -299,6 +299,28 @@ public class OlderTests : IDisposable
     }
 
     [Fact]
+    public void EnvelopeOnTheDeskOpensThroughThePopupAndLeavesItsLetter()
+    {
+        Start(new PlayerData { currentScene = "Main" });
+        Do("click ItemGet_Envelope_Stone");
+        Desk desk = Object.FindObjectOfType<Desk>();
+        Envelope envelope = desk.GetComponentInChildren<Envelope>();
+        Do("click DeskItem_Envelope(Clone)");
+        Assert.True(desk.letterOpenPopup.gameObject.activeSelf);
+
+        Do("click Button_LetterOpen");
+        Assert.False(desk.letterOpenPopup.gameObject.activeSelf);
+        Assert.False(envelope.gameObject.activeSelf);
+        Do("wait 4");
+        DeskItem letter = desk.itemAreas[0].GetComponentsInChildren<DeskItem>().Single(d => d.itemType == DeskItemType.Letter);
+        Assert.Equal(GameData.Get<ItemData>("Letter_Stone").itemID, letter.GetItemID());
+        Assert.Equal(2f, desk.exploreTimer.currentTokens);
+        Assert.True(PlayerData.instance.ItemHasBeenUsed(GameData.Get<ItemData>("Envelope_Stone")));
+        Assert.False(PlayerData.instance.ItemIsOwned(GameData.Get<ItemData>("Envelope_Stone")));
+        Assert.True(PlayerData.instance.ItemIsOwned(GameData.Get<ItemData>("Letter_Stone")));
+    }
+
+    [Fact]
     public void StoryViewerLaysOutTheDaysAndSwapsAPlant()
     {
         Start(new PlayerData { currentScene = "StoryViewer" });
