@@ -1,3 +1,4 @@
+using System;
 using UnityEngine;
 
 /// <summary>
@@ -12,6 +13,21 @@ public class Desk : MonoBehaviour
     public LetterOpenPopup letterOpenPopup;
 
     [SerializeField] private float rewardSpreadWidth = 600f;
+    [SerializeField] private AllItems allItems;
+
+    /// <summary>
+    /// Owned desk items not already in the scene are created again; each goes back to its saved place.
+    /// </summary>
+    private void Start()
+    {
+        DeskItem[] inScene = GetComponentsInChildren<DeskItem>(true);
+        foreach (SavedDeskItem savedItem in PlayerData.instance.deskItemsOwned)
+        {
+            ItemData itemData = allItems.items.Find(x => x != null && x.itemID == savedItem.ID);
+            if (itemData != null && !Array.Exists(inScene, d => d.GetItemID() == savedItem.ID))
+                CreateItem(itemData, Vector3.zero);
+        }
+    }
 
     /// <summary>
     /// Several items given together are spread across the main desk by their index. An item already
@@ -28,13 +44,7 @@ public class Desk : MonoBehaviour
         if (totalItems > 1)
             x = Mathf.Lerp(-rewardSpreadWidth * 0.5f, rewardSpreadWidth * 0.5f, index / (float)(totalItems - 1));
 
-        GameObject obj = Instantiate(itemData.itemPrefab, itemAreas[0]);
-        obj.transform.localPosition = new Vector3(x, 0, 0);
-
-        DeskItem deskItem = obj.GetComponent<DeskItem>();
-        deskItem.SetItemData(itemData);
-        deskItem.Ready();
-
+        CreateItem(itemData, new Vector3(x, 0, 0)).Ready();
         SoundManager.Instance.PlaySingle(SoundManager.Instance.sfx.getItemOut);
     }
 
@@ -49,5 +59,15 @@ public class Desk : MonoBehaviour
         DeskItem[] deskItems = GetComponentsInChildren<DeskItem>(true);
         for (int i = 0; i < deskItems.Length; i++)
             deskItems[i].UpdateTick();
+    }
+
+    private DeskItem CreateItem(ItemData itemData, Vector3 localPos)
+    {
+        GameObject obj = Instantiate(itemData.itemPrefab, itemAreas[0]);
+        obj.transform.localPosition = localPos;
+
+        DeskItem deskItem = obj.GetComponent<DeskItem>();
+        deskItem.SetItemData(itemData);
+        return deskItem;
     }
 }

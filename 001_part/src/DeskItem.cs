@@ -51,7 +51,7 @@ public class DeskItem : MonoBehaviour, IPointerClickHandler, IBeginDragHandler, 
 
     public int GetItemID()
     {
-        return itemData.itemID;
+        return itemData != null ? itemData.itemID : -1;
     }
 
     public void SetItemData(ItemData _itemData)

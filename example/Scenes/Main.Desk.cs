@@ -13,7 +13,8 @@ namespace Example.Scenes
             GameObject go = Obj("Desk", root);
             RectTransform main = Older.Area("DeskArea_Main", go, 0, -200, 1600, 600);
             RectTransform side = Older.Area("DeskArea_Side", go, -860, 0, 200, 1000);
-            Desk desk = Add<Desk>(go, "exploreTimer", exploreTimer, "itemAreas", new[] { main, side }, "itemInspect", Inspect(root, camera3D, input));
+            Desk desk = Add<Desk>(go, "exploreTimer", exploreTimer, "itemAreas", new[] { main, side }, "itemInspect", Inspect(root, camera3D, input),
+                "allItems", GameData.Get<AllItems>("OlderDeskItems"));
 
             ItemData letter = GameData.Get<ItemData>("Letter_Mill");
             if (letter.itemPrefab == null) letter.itemPrefab = DeskItemPrefab("DeskItem_Letter", DeskItemType.Letter);

@@ -299,6 +299,26 @@ public class OlderTests : IDisposable
     }
 
     [Fact]
+    public void LetterMovedOnTheDeskIsBackAtItsPlaceFromTheAutosave()
+    {
+        Start(new PlayerData { currentScene = "Main" });
+        Do("click ItemGet_Letter_Mill");
+        Do("wait 1");
+        DeskItem letter = Object.FindObjectsOfType<DeskItem>().First(d => d.itemType == DeskItemType.Letter);
+        EventSystem.Drag(letter.gameObject, ScreenPos(letter), ScreenPos(letter) + new Vector2(200, 100));
+        Vector3 place = letter.transform.localPosition;
+        PlayerData.Autosave();
+
+        PlayerData.LoadLatestAutosave();
+        LoadingScreen.LoadScene("Main");
+        Do("wait 1");
+        letter = Object.FindObjectsOfType<DeskItem>().Single(d => d.itemType == DeskItemType.Letter);
+        Assert.Same(Object.FindObjectOfType<Desk>().itemAreas[0], letter.transform.parent);
+        Assert.Equal(place, letter.transform.localPosition);
+        Assert.NotEqual(Vector3.zero, place);
+    }
+
+    [Fact]
     public void EnvelopeOnTheDeskOpensThroughThePopupAndLeavesItsLetter()
     {
         Start(new PlayerData { currentScene = "Main" });
