@@ -34,14 +34,14 @@ namespace Example.Scenes
             Older.Phrases(null);
 
             GameObject splash = Common.Canvas("SplashScreen");
-            GameObject iceberg = Obj("Logo_Iceberg", splash);
-            Add<Image>(iceberg);
-            GameObject eldelio = Obj("Logo_EldeLio", splash);
-            SkeletonGraphic logo = Add<SkeletonGraphic>(eldelio, "startingAnimation", "animation");
+            GameObject firstLogo = Obj("Logo_First", splash);
+            Add<Image>(firstLogo);
+            GameObject animatedLogo = Obj("Logo_Animated", splash);
+            SkeletonGraphic logo = Add<SkeletonGraphic>(animatedLogo, "startingAnimation", "animation");
             GameObject fade = Obj("Fade", splash, false);
             Add<Image>(fade);
-            Add<SplashScreen>(splash, "logo_Iceberg", iceberg, "logoAnim_EldeLio", eldelio, "skeletongGraphic_EldeLio", logo,
-                "icebergAnim", Add<SimpleEntryAnimFade>(iceberg), "fadeAnim", Add<SimpleEntryAnimFade>(fade));
+            Add<SplashScreen>(splash, "logo_Iceberg", firstLogo, "logoAnim_EldeLio", animatedLogo, "skeletongGraphic_EldeLio", logo,
+                "icebergAnim", Add<SimpleEntryAnimFade>(firstLogo), "fadeAnim", Add<SimpleEntryAnimFade>(fade));
         }
 
         /// <summary>The sound effects asset: a clip of two seconds for each clip field, named after it.</summary>
