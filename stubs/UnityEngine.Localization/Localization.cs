@@ -37,14 +37,23 @@ namespace UnityEngine.Localization
         public override string ToString() => LocaleName + " (" + Identifier.Code + ")";
     }
 
+    /// <summary>A table + entry reference, the base of the localized strings and assets.</summary>
+    [Serializable]
+    public abstract class LocalizedReference
+    {
+        [SerializeField] protected TableReference m_TableReference;
+        [SerializeField] protected TableEntryReference m_TableEntryReference;
+
+        public TableReference TableReference { get => m_TableReference; set => m_TableReference = value; }
+        public TableEntryReference TableEntryReference { get => m_TableEntryReference; set => m_TableEntryReference = value; }
+    }
+
     /// <summary>A table + entry reference whose text comes from the selected locale's string table.</summary>
     [Serializable]
-    public class LocalizedString
+    public class LocalizedString : LocalizedReference
     {
         public delegate void ChangeHandler(string value);
 
-        [SerializeField] TableReference m_TableReference;
-        [SerializeField] TableEntryReference m_TableEntryReference;
         [NonSerialized] ChangeHandler m_Changed;
 
         public LocalizedString() { }
@@ -55,8 +64,6 @@ namespace UnityEngine.Localization
             m_TableEntryReference = entryReference;
         }
 
-        public TableReference TableReference { get => m_TableReference; set => m_TableReference = value; }
-        public TableEntryReference TableEntryReference { get => m_TableEntryReference; set => m_TableEntryReference = value; }
         public bool IsEmpty => m_TableReference.IsEmpty || m_TableEntryReference.IsEmpty;
 
         /// <summary>Raised with the text at once on subscribing and again on every locale change.</summary>
@@ -89,11 +96,8 @@ namespace UnityEngine.Localization
 
     /// <summary>A table + entry reference whose asset comes from the selected locale's asset table (null when missing).</summary>
     [Serializable]
-    public class LocalizedAsset<TObject> where TObject : Object
+    public class LocalizedAsset<TObject> : LocalizedReference where TObject : Object
     {
-        [SerializeField] TableReference m_TableReference;
-        [SerializeField] TableEntryReference m_TableEntryReference;
-
         public LocalizedAsset() { }
 
         public LocalizedAsset(TableReference tableReference, TableEntryReference entryReference)
@@ -102,8 +106,6 @@ namespace UnityEngine.Localization
             m_TableEntryReference = entryReference;
         }
 
-        public TableReference TableReference { get => m_TableReference; set => m_TableReference = value; }
-        public TableEntryReference TableEntryReference { get => m_TableEntryReference; set => m_TableEntryReference = value; }
         public TObject LoadAsset() => LocalizationSettings.GetAsset(m_TableReference, m_TableEntryReference) as TObject;
     }
 
