@@ -34,8 +34,9 @@ namespace Example.Scenes
             Common.Narration(root);
             PlayerInput input = Object.FindObjectOfType<PlayerInput>();
 
-            EventTimer exploreTimer = Add<EventTimer>("ExploreTimer", root);
-            EventTimer dreadTimer = Add<EventTimer>("DreadTimer", root);
+            EventTimer exploreTimer = Timer("ExploreTimer", root, "OnExploreTokenApplied");
+            EventTimer dreadTimer = Timer("DreadTimer", root, "OnDreadTokenApplied");
+            Add<TokenTracker>(root, "dread", dreadTimer, "explore", exploreTimer);
             RewardCollector rewards = Add<RewardCollector>("RewardCollector", root, "allPlants", GameData.Get<AllPlantData>("AllPlants"), "topCanvas", root.transform,
                 "exploreTimer", exploreTimer, "dreadTimer", dreadTimer, "newPlantDisplayPrefab", NewPlantDisplay());
             WrongPlantHandler wrong = Add<WrongPlantHandler>("WrongPlantHandler", root, "rewardCollector", rewards);
@@ -58,6 +59,17 @@ namespace Example.Scenes
             cam.SetActive(true);
             cam3D.SetActive(true);
             root.SetActive(true);
+        }
+
+        /// <summary>A meter of tokens (the explore or dread timer): earned tokens fly into it, each raising the given event as it lands.</summary>
+        static EventTimer Timer(string name, GameObject root, string tokenApplied)
+        {
+            GameObject go = Obj(name, root);
+            GameObject token = Prefab(name + "Token");
+            Add<Image>(token);
+            Add<TokenMover>(token, "onTokenAppliedEvent", GameData.Get<GameEvent>(tokenApplied));
+            TokenEffect effect = Add<TokenEffect>(go, "tokenPrefab", token, "target", go.transform, "parent", root.transform);
+            return Add<EventTimer>(go, "tokenEffect", effect);
         }
 
         /// <summary>The panel that shows a plant or elixir just gained, with its OK button.</summary>

@@ -8,7 +8,7 @@ namespace Example.Scenes
 {
     /// <summary>
     /// The shop's day: the weather outside the window, the End Day button with the endings it can start instead, and the
-    /// ending screen (older EndingHandler) that plays one.
+    /// ending screen (older EndingHandler) that plays one, with its item panel for the add-to-slot key.
     /// </summary>
     public static class Scene_Main_Days
     {
@@ -21,8 +21,11 @@ namespace Example.Scenes
                 requiredTriggers = new[] { new TriggerCheck { trigger = GameData.Get<NamedTrigger>("CasketOpened") } },
                 eventData = GameData.Get<EndingData>("Ending_Casket")
             };
-            Add<EndDayButton>(Button("EndDayButton", canvas, L("UI/endDay")), "allVisits", days, "endingHandler", Ending(canvas),
+            EndingHandler ending = Ending(canvas);
+            Add<EndDayButton>(Button("EndDayButton", canvas, L("UI/endDay")), "allVisits", days, "endingHandler", ending,
                 "eventsToTriggerOnEndingDay", new[] { casket }, "screenTransition", canvas.GetComponentInChildren<ScreenTransition>(true));
+            Set(Object.FindObjectOfType<ItemAutoSlotAdder>(), "endingHandler", ending,
+                "endingItemRequiredPanel", Scene_Main_Visits.RequiredPanel(ending.gameObject, "Ending_ItemSlot", false));
         }
 
         /// <summary>The window: the outside picture with its rain material, rain and dry-day objects, the light and the lightning.</summary>

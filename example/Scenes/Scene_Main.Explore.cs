@@ -19,7 +19,7 @@ namespace Example.Scenes
             GameObject image = Prefab("EventImage");
             MapEvent mapEvent = Add<MapEvent>(root, eventFields);
             Set(mapEvent, "cameraMover", cameraMover, "text_LocationName", Text("Text_LocationName", root), "image_Map", Add<Image>("Image_Map", root),
-                "mapSprites", new[] { Scene_Main_Visits.Picture(64, 64) }, "eventContainer", Obj("EventContainer", root).transform,
+                "mapSprites", new[] { Scene_Main_Visits.Picture(64, 64), Scene_Main_Visits.Picture(64, 64) }, "eventContainer", Obj("EventContainer", root).transform,
                 "prefab_TextLayout", Add<TextLayout>(layout, "text", Text("Text", layout)), "prefab_ImageLayout", Add<ImageLayout>(image, "image", Add<Image>(image)),
                 "scrollbar", Add<Scrollbar>("Scrollbar", root), "exploreEventTimer", explore);
 
@@ -28,9 +28,10 @@ namespace Example.Scenes
             DrawerToggleHandler archiveToggle = Add<DrawerToggleHandler>(archive.gameObject, "drawerArrowAnim", Common.Fade(Obj("ArchiveArrow", archive.gameObject), 0f, 1f, 0.2f));
             Set(archive, "drawerToggleHandler", archiveToggle);
 
-            GameObject visual = MapVisual(mapEvent);
-            foreach (MapItemData map in GameData.All<MapItemData>()) map.prefab = visual;
+            GameData.Get<MapItemData>("Map_Marshwick").prefab = MapVisual("Marshwick", 0, "Marshwick");
+            GameData.Get<MapItemData>("Map_Fen").prefab = MapVisual("Fen", 1, "Fen_Chapel");
             Item mapItem = Scene_Main_Visits.PlaceItem(wrapper, drawer, "Map_Marshwick");
+            Scene_Main_Visits.PlaceItem(wrapper, drawer, "Map_Fen");
 
             GameObject compass = Prefab("Compass");
             Add<Image>(compass);
@@ -68,17 +69,18 @@ namespace Example.Scenes
             return System.Array.Find(Object.FindObjectsOfType<Drawer>(true), d => d.ID == id);
         }
 
-        /// <summary>The map's visual: a Map with a highlight per location and the location tooltip.</summary>
-        static GameObject MapVisual(MapEvent mapEvent)
+        /// <summary>A map's visual: a Map (its picture's index in the map event) with a highlight per location on it and the location tooltip.</summary>
+        static GameObject MapVisual(string name, int spriteIndex, params string[] locations)
         {
-            GameObject go = Prefab("MapVisual");
+            GameObject go = Prefab("MapVisual_" + name);
             Add<ItemVisualsUpdater>(go, "defaultObject", Add<Image>("Default", go).gameObject);
             GameObject highlights = Obj("Highlights", go);
             GameObject tooltip = Obj("LocationTooltip", go);
             Map map = Add<Map>(go, "highlights", highlights, "locationTooltip", Add<LocationTooltip>(tooltip, "text_Tooltip", Text("Text_Tooltip", tooltip),
-                "anims", Common.Group(tooltip, Common.Fade(tooltip, 0f, 1f, 0.2f))));
-            foreach (MapLocationData location in GameData.All<MapLocationData>())
+                "anims", Common.Group(tooltip, Common.Fade(tooltip, 0f, 1f, 0.2f))), "mapSpriteIndex", spriteIndex);
+            foreach (string id in locations)
             {
+                MapLocationData location = GameData.Get<MapLocationData>(id);
                 GameObject spot = Obj("Highlight_" + location.name, highlights);
                 ((RectTransform)spot.transform).sizeDelta = new Vector2(60, 60);
                 Add<MapHighlight>(spot, "locationData", location, "anim", Common.Fade(spot, 0f, 1f, 0.2f), "map", map, "button", Add<Button>(spot), "image", Add<Image>(spot));

@@ -61,7 +61,20 @@ namespace Example.Scenes
             GameObject buttons = Obj("Buttons", panel);
             GameObject ok = Button("Button_OK", buttons, "OK");
             ok.transform.position = new Vector3(1750, 540, 0);
-            GameObject required = Obj("ItemRequiredPanel", panel);
+            ItemRequiredPanel required = RequiredPanel(panel, root.name + "_ItemSlot");
+            return new object[] { "characterBios", bios, "dreadHandler", dread, "centralShelf", counter, "rightOfBellShelf", rightOfBell,
+                "visuals", new[] { panel }, "buttonVisuals", buttons, "entryAnimations", new SimpleAnimation[] { Common.Fade(panel, 0f, 1f, 0.3f) },
+                "itemRequiredPanel", required, "specialItemsRequiredContainer", Obj("SpecialItemsRequired", panel).transform,
+                "itemGiver", giver, "itemPageGiver", pageGiver, "overlayContainer", overlays.transform, "backgroundBlur", blur, "button_ok", ok.GetComponent<Button>(),
+                "okButtonAnims", new SimpleAnimation[] { Common.Fade(ok, 0f, 1f, 0.3f) }, "event_OnStartedToEnterEvent", GameData.Get<GameEvent>("OnStartedToEnterEvent"),
+                "event_OnEnteredEvent", GameData.Get<GameEvent>("OnEnteredEvent"), "event_OnStartedToExitEvent", GameData.Get<GameEvent>("OnStartedToExitEvent"),
+                "event_OnExitedEvent", GameData.Get<GameEvent>("OnExitedEvent") };
+        }
+
+        /// <summary>The panel that asks for an item: its slot (saved under slotID), labels and use button.</summary>
+        public static ItemRequiredPanel RequiredPanel(GameObject parent, string slotID, bool active = true)
+        {
+            GameObject required = Obj("ItemRequiredPanel", parent, active);
             GameObject slot = Obj("ItemSlot", required);
             RectTransform slotRect = (RectTransform)slot.transform;
             slotRect.position = new Vector3(1750, 700, 0);
@@ -69,17 +82,10 @@ namespace Example.Scenes
             Add<Image>(slot);
             GameObject use = Button("Button_UseItem", required, "Use");
             use.transform.position = new Vector3(1750, 540, 0);
-            Add<ItemRequiredPanel>(required, "itemSlot", Add<ItemSlot>(slot, "uniqueID", Add<UniqueID>(slot, "id", root.name + "_ItemSlot")),
+            return Add<ItemRequiredPanel>(required, "itemSlot", Add<ItemSlot>(slot, "uniqueID", Add<UniqueID>(slot, "id", slotID)),
                 "button_UseItem", use.GetComponent<Button>(), "label1", Label("Label1", required), "label2", Label("Label2", required),
                 "mainEnterAnims", Common.Group(required, Common.Fade(required, 0f, 1f, 0.3f)), "buttonEnterAnims", Common.Group(use, Common.Fade(use, 0f, 1f, 0.3f)),
                 "narration_WrongItem", "Narration/wrong_item", "itemIdentifiedPrefab", ItemIdentifiedPrefab());
-            return new object[] { "characterBios", bios, "dreadHandler", dread, "centralShelf", counter, "rightOfBellShelf", rightOfBell,
-                "visuals", new[] { panel }, "buttonVisuals", buttons, "entryAnimations", new SimpleAnimation[] { Common.Fade(panel, 0f, 1f, 0.3f) },
-                "itemRequiredPanel", required.GetComponent<ItemRequiredPanel>(), "specialItemsRequiredContainer", Obj("SpecialItemsRequired", panel).transform,
-                "itemGiver", giver, "itemPageGiver", pageGiver, "overlayContainer", overlays.transform, "backgroundBlur", blur, "button_ok", ok.GetComponent<Button>(),
-                "okButtonAnims", new SimpleAnimation[] { Common.Fade(ok, 0f, 1f, 0.3f) }, "event_OnStartedToEnterEvent", GameData.Get<GameEvent>("OnStartedToEnterEvent"),
-                "event_OnEnteredEvent", GameData.Get<GameEvent>("OnEnteredEvent"), "event_OnStartedToExitEvent", GameData.Get<GameEvent>("OnStartedToExitEvent"),
-                "event_OnExitedEvent", GameData.Get<GameEvent>("OnExitedEvent") };
         }
 
         /// <summary>The special panel that asks for several items at once, one slot each, with a use button once all are filled.</summary>
@@ -107,7 +113,7 @@ namespace Example.Scenes
         }
 
         /// <summary>The customers' skeletons, one per body type; the characters of the data are drawn by the first.</summary>
-        static CharacterAnimationHandler Characters(GameObject parent)
+        public static CharacterAnimationHandler Characters(GameObject parent)
         {
             string[] bodies = { "F01", "F02", "F03", "M01", "M02", "M03", "Cat" };
             object[] fields = new object[bodies.Length * 2];
@@ -189,11 +195,11 @@ namespace Example.Scenes
             return Add<BackgroundBlurSetter>(go, "backgroundBlur", volume);
         }
 
-        /// <summary>Dread: tokens fly from where it is earned into the insanity meter's ten marks; a full meter ends the game.</summary>
+        /// <summary>Dread: tokens fly from where it is earned into the insanity meter, a mark per point; a full meter ends the game.</summary>
         static DreadHandler Dread(GameObject canvas, ScreenTransition transition)
         {
             GameObject meter = Obj("InsanityMeter", canvas);
-            GameObject[] fills = new GameObject[10];
+            GameObject[] fills = new GameObject[40];
             for (int i = 0; i < fills.Length; i++) fills[i] = Obj("Fill" + (i + 1), meter);
             GameObject token = Prefab("DreadToken");
             Add<Image>(token);

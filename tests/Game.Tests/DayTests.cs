@@ -254,10 +254,10 @@ public class DayTests : IDisposable
         PlayerData.currentSave.SetNamedTrigger(GameData.Get<NamedTrigger>("CasketOpened"));
         Click("EndDayButton");
         Engine.Run(1f);
-        Assert.Equal("ending_casket_title", On("Text_Title").GetComponent<TMPro.TMP_Text>().text);
+        Assert.Equal("The Open Casket", On("Text_Title").GetComponent<TMPro.TMP_Text>().text);
         Assert.False(PlayerData.currentSave.dayHasEnded);
         Assert.True(RunUntil(() => On("ClickToContinue") != null, 8f));
-        Assert.Contains("ending_casket_text", Texts());
+        Assert.Contains("Whatever slept in the casket sleeps in the shop now.", Texts());
 
         RealMouse.leftButton.Press();
         Engine.Step(1f / 60f);
@@ -275,13 +275,13 @@ public class DayTests : IDisposable
         Assert.True(RunUntil(() => On("Button_Continue") != null, 6f));
         Click("Button_Continue");
         Assert.True(RunUntil(() => SceneManager.GetActiveScene().name == "Scene_EndGameSummary", 5f));
-        Assert.Equal("I", On("Text_Numeral").GetComponent<TMPro.TMP_Text>().text);
+        Assert.Equal("II", On("Text_Numeral").GetComponent<TMPro.TMP_Text>().text);
         Assert.Equal(1, PlayerData.currentSave.currentDayIndex);
         Assert.False(PlayerData.currentSave.ItemIsOwned("NaleanCasket"));
 
         Assert.True(RunUntil(() => On("Button_Continue") != null, 6f));
         Click("Button_Continue");
-        Assert.True(RunUntil(() => On("Text_Credits") != null && On("Button_Continue") != null, 8f));
+        Assert.True(RunUntil(() => On("CreditsList") != null && On("Button_Continue") != null, 8f));
         Click("Button_Continue");
         Assert.True(RunUntil(() => SceneManager.GetActiveScene().name == "Scene_Main", 5f));
     }

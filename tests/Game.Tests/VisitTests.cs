@@ -241,20 +241,18 @@ public class VisitTests : IDisposable
     }
 
     [Fact]
-    public void HelpingWrenRetiresTheMillClueCardWhichCountsAsUsedAfterTheNextMapEvent()
+    public void ExploringTheMillRetiresItsClueCardWhichCountsAsUsedWhenTheMapEventExits()
     {
         OpenShop(visitDone: true);
-        GameData.Get<SetTriggerEvent>("Wren_SetHelped").HandleEvent();
-        GameHost.Command("wait 2");
-        Assert.Null(Find("ItemWrapper_Clue_Mill"));
-        Assert.Equal(1, PlayerData.currentSave.clueCardsSolved);
-        Assert.False(PlayerData.currentSave.ItemHasBeenUsed(GameData.Get<ItemData>("Clue_Mill")));
-
         GameHost.Command("click Button_Drawer");
         GameHost.Command("wait 3");
         GameHost.Command("click ExploreButton");
         GameHost.Command("click Highlight_Marshwick");
         GameHost.Command("wait 2");
+        Assert.Null(Find("ItemWrapper_Clue_Mill"));
+        Assert.Equal(1, PlayerData.currentSave.clueCardsSolved);
+        Assert.False(PlayerData.currentSave.ItemHasBeenUsed(GameData.Get<ItemData>("Clue_Mill")));
+
         GameHost.Command("click Button_OK");
         Assert.True(PlayerData.currentSave.ItemHasBeenUsed(GameData.Get<ItemData>("Clue_Mill")));
     }
