@@ -205,7 +205,7 @@ public class DayTests : IDisposable
         StartInShopAfterTheVisit();
         Click("EndDayButton");
         Assert.True(RunUntil(() => SceneManager.GetActiveScene().name == "Scene_EndOfDay", 5f));
-        Assert.Equal("Day 1\nMonday", On("Text_Day").GetComponent<TMPro.TMP_Text>().text);
+        Assert.Equal("Day 1\nThursday", On("Text_Day").GetComponent<TMPro.TMP_Text>().text);
         Assert.True(RunUntil(() => On("Button_Continue") != null, 6f));
         Click("Button_Continue");
         Engine.Run(3f);

@@ -100,12 +100,12 @@ public class MenuTests : IDisposable
         GameObject menu = UnityEngine.Object.FindObjectOfType<LoadGameMenuModule>().gameObject;
         Assert.Equal("New game", Text("Text_Day", Find("Entry_Slot1", menu)));
         Assert.Equal("3 files", Text("Text_Day", Find("Entry_Slot2", menu)));
-        Assert.StartsWith("Day 2 | Monday | ", Text("Text_Day", Find("Entry_Continue", menu)));
+        Assert.StartsWith("Day 2 | Friday | ", Text("Text_Day", Find("Entry_Continue", menu)));
 
         Click("Entry_Slot2", menu);
         Transform days = Find("Days", UnityEngine.Object.FindObjectOfType<LoadGameChooseDayMenuModule>().gameObject).transform;
         Assert.Equal(3, days.childCount);
-        Assert.Equal("Day 1 | Monday", Text("Text_Day", days.GetChild(2).gameObject));
+        Assert.Equal("Day 1 | Thursday", Text("Text_Day", days.GetChild(2).gameObject));
         EventSystem.Click(days.GetChild(2).gameObject);
         GameHost.Command("wait 3");
 
