@@ -29,10 +29,7 @@ namespace Example.Scenes
 
             if (Object.FindObjectOfType<NarrationHandler>() == null) Common.Narration(canvas);
 
-            GameObject repeat = Button("RepeatHintButton", canvas, "?");
-            Place(repeat, 1860, 1020, 60, 60);
-            Add<RepeatHintButton>(repeat);
-            Add<CursorChangeOnMouseOver>(repeat, "cursorType", CursorType.ButtonHand, "tooltip", GameData.Get<TooltipData>("Tooltip_RepeatHint"));
+            HintButtons(canvas, Object.FindObjectOfType<CharacterEvent>(), Object.FindObjectOfType<MapEvent>());
 
             GameObject arrows = Obj("ArrowKeysAnimation", canvas);
             GameObject notification = Obj("DrawerNotification", canvas);
@@ -40,6 +37,21 @@ namespace Example.Scenes
                 "tooltipEvent", GameData.Get<ShowTooltipEvent>("Tooltip_Navigation"), "trigger_UsedNavigation", GameData.Get<NamedTrigger>("Trigger_UsedNavigation"),
                 "tooltip_Drawers", GameData.Get<ShowTooltipEvent>("Tooltip_Drawers"), "anims_DrawerNotifications", new[] { notification },
                 "drawers", Object.FindObjectsOfType<DrawerToggleHandler>(true), "anims", Common.Group(arrows, Common.Fade(arrows, 0f, 1f, 0.3f)));
+        }
+
+        /// <summary>The hint button (the hint for what the visit or map event asks) and beside it the repeat-hint button.</summary>
+        public static void HintButtons(GameObject canvas, CharacterEvent characterEvent, MapEvent mapEvent)
+        {
+            GameObject repeat = Button("RepeatHintButton", canvas, "?");
+            Place(repeat, 1860, 1020, 60, 60);
+            RepeatHintButton repeatHint = Add<RepeatHintButton>(repeat);
+            Add<CursorChangeOnMouseOver>(repeat, "cursorType", CursorType.ButtonHand, "tooltip", GameData.Get<TooltipData>("Tooltip_RepeatHint"));
+
+            GameObject hint = Button("HintButton", canvas, L("Hints/hint"));
+            Place(hint, 1780, 1020, 80, 60);
+            Add<HintButton>(hint, "characterEvent", characterEvent, "mapEvent", mapEvent, "repeatHintButton", repeatHint,
+                "resetHintActionEvent", GameData.Get<GameEvent>("ResetHintAction"), "OnResetHintButtonEvent", Asset<GameEvent>("OnResetHintButton"));
+            Add<CursorChangeOnMouseOver>(hint, "cursorType", CursorType.ButtonHand);
         }
 
         /// <summary>A hover target that lists its hints in the gameplay tooltip bar; hidden while exploring or at the desk.</summary>
