@@ -52,6 +52,7 @@ namespace Example.Scenes
             MainEnvelope.Build(root, desk);
             EndingHandler ending = MainEndings.Build(root, input, wrong, characterEvent, visits);
             MainMap.Build(root, camera, size, desk, lab, ending, exploreTimer, input);
+            Scene_Main_Hints.HintButtons(root, characterEvent, root.GetComponentInChildren<MapEvent>(true));
             Set(rewards, "desk", desk, "lab", lab, "plantShelving", shelving);
             drag.SetAsLastSibling();
 
