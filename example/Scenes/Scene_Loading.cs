@@ -9,7 +9,7 @@ using static Example.SceneKit;
 
 namespace Example.Scenes
 {
-    /// <summary>The first scene: the objects that live through every scene (loading screen, sound, input, cursor, achievements) and the splash logos.</summary>
+    /// <summary>The first scene: the objects that live through every scene (loading screen, sound, input, cursor, achievements and the Galaxy sign-in) and the splash logos.</summary>
     public static class Scene_Loading
     {
         public static void Build()
@@ -31,6 +31,7 @@ namespace Example.Scenes
             Add<CursorManager>("CursorManager", null);
             Add<AchievementHandler>("AchievementHandler", null);
             Scene_Loading_Days.Build();
+            Add<MakeDontDestroyOnLoad>(Add<GalaxyManager>("GalaxyManager", null, "clientID", "local", "steamAchievements", Object.FindObjectOfType<SteamAchievements>()).gameObject);
             Older.Phrases(null);
 
             GameObject splash = Common.Canvas("SplashScreen");
