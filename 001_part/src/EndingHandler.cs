@@ -55,10 +55,13 @@ public class EndingHandler : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Starts an ending in the shop: the visit gives way and the finale music starts.
+	/// Starts an ending in the shop: the visit gives way and the finale music starts. The day
+	/// ends with it, and the sequence goes on to the newer diary.
 	/// </summary>
 	public void HandleEnding(EndingData _endingData)
 	{
+		PlayerData.currentSave.dayHasEnded = true;
+		this.diaryScene = SceneNames.Diary;
 		this.characterEvent.OnEndingTriggered();
 		SoundManager.StopAllMusic(1f);
 		SoundManager.PlayMusicLoop(SoundManager.Instance.sfx.finaleLoop, 1f, 1f, 2f, false);
@@ -113,14 +116,14 @@ public class EndingHandler : MonoBehaviour
 		// turns it back on.
 		this.DisableContinue();
 		// One past the last entry ends the sequence: the optional achievement is awarded and the
-		// diary scene loads.
+		// diary scene loads (the older one unless HandleEnding started it).
 		if (this.currentIndex == this.endingData.entries.Length)
 		{
 			if (!string.IsNullOrEmpty(this.endingData.achievementToUnlock))
 			{
 				SteamAchievements.AwardAchievement(this.endingData.achievementToUnlock);
 			}
-			LoadingScreen.LoadScene("EndOfGame_Diary");
+			LoadingScreen.LoadScene(this.diaryScene);
 			return;
 		}
 		EndingEntry endingEntry = this.endingData.entries[this.currentIndex];
@@ -420,6 +423,8 @@ public class EndingHandler : MonoBehaviour
 
 	// Token: 0x04001AC4 RID: 6852
 	private int animsDone;
+
+	private string diaryScene = "EndOfGame_Diary";
 }
 
 // Token: 0x020007E5 RID: 2021
