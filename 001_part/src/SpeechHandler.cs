@@ -78,8 +78,8 @@ public class SpeechHandler : MonoBehaviour
 			GameObject go = Instantiate(speechBubblePrefab, speechContainer);
 			SpeechBubble speech = go.GetComponent<SpeechBubble>();
 			float displayTime = speech.DisplaySpeech(speechLines[currentSpeechIndex].line.GetLocalizedString());
-			// Stored so a skip can cancel this delayed advance.
-			tweenId = LeanTween.delayedCall(displayTime, DisplayNextInQueue).id;
+			// Stored so a skip can cancel this delayed advance; tied to the handler so it goes with it.
+			tweenId = LeanTween.delayedCall(gameObject, displayTime, DisplayNextInQueue).id;
 			characterAnimationHandler.Talk(speechLines[currentSpeechIndex].emotion);
 		}
 		else
