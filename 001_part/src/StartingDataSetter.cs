@@ -118,6 +118,7 @@ public class StartingDataSetter : MonoBehaviour
                     {
                         PlayerData.currentSave.AddItem(itemsToUnlock[i].itemData.ID);
                         itemGiver.AddItemObject(itemsToUnlock[i].itemData, itemsToUnlock[i].location, 0, 1, false).UpdateSaveData();
+                        if (itemsToUnlock[i].location.GetDarkness() != 1) PlayerData.currentSave.FindItem(itemsToUnlock[i].itemData.ID);
                     }
                 }
             }
