@@ -204,7 +204,9 @@ public class MapSelector : MonoBehaviour
                 // Every map item on the desk is moved 4000 units left and out of view while
                 // exploring.
                 desk.items[i].itemMover.MoveLocal(new Vector3(-4000, 0), false, 1f, MovementType.Reshuffle);
-                allUsedMapsThisExplore.Add(desk.items[i].GetComponentInChildren<Map>(true));
+                Map deskMap = desk.items[i].GetComponentInChildren<Map>(true);
+                if (!allUsedMapsThisExplore.Contains(deskMap))
+                    allUsedMapsThisExplore.Add(deskMap);
             }
         }
 
