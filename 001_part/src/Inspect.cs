@@ -30,6 +30,7 @@ public class Inspect : MonoBehaviour, IUIArea
 
     bool canInspect;
     string prevInspectionString;
+    InspectTypeData prevInspectType;
 
     private void OnEnable()
     {
@@ -100,15 +101,19 @@ public class Inspect : MonoBehaviour, IUIArea
                 inspectText = LocalizationHandler.GetLocalizedString(defaultInspectText);
             }          
 
-            // The box updates only when moving onto a different area; staying on the same one
-            // falls through to the exit branch below.
-            if (!string.IsNullOrWhiteSpace(inspectText) && currentlyOverInspectionArea != hoveredOverInspectionArea)
+            // The box updates when moving onto a different area or when the text or inspect type
+            // changes; staying on the same one keeps it open.
+            if (!string.IsNullOrWhiteSpace(inspectText))
             {
-                currentlyOverInspectionArea = hoveredOverInspectionArea;
-                inspectInfoBox.OnHoverOverInspectArea(inspectText, InspectModeTracker.currentInspectType);
-                prevInspectionString = inspectText;
+                if (currentlyOverInspectionArea != hoveredOverInspectionArea || inspectText != prevInspectionString || InspectModeTracker.currentInspectType != prevInspectType)
+                {
+                    currentlyOverInspectionArea = hoveredOverInspectionArea;
+                    inspectInfoBox.OnHoverOverInspectArea(inspectText, InspectModeTracker.currentInspectType);
+                    prevInspectionString = inspectText;
+                    prevInspectType = InspectModeTracker.currentInspectType;
+                }
 
-                // Returns early so the close logic below does not hide the box just opened.
+                // Returns early so the close logic below does not hide the open box.
                 return;
             }
         }
