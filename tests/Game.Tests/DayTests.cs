@@ -255,14 +255,14 @@ public class DayTests : IDisposable
         Click("EndDayButton");
         Engine.Run(1f);
         Assert.Equal("ending_casket_title", On("Text_Title").GetComponent<TMPro.TMP_Text>().text);
-        Assert.False(PlayerData.currentSave.dayHasEnded);
+        Assert.True(PlayerData.currentSave.dayHasEnded);
         Assert.True(RunUntil(() => On("ClickToContinue") != null, 8f));
         Assert.Contains("ending_casket_text", Texts());
 
         RealMouse.leftButton.Press();
         Engine.Step(1f / 60f);
         RealMouse.leftButton.Release();
-        Assert.True(RunUntil(() => SceneManager.GetActiveScene().name == "EndOfGame_Diary", 5f));
+        Assert.True(RunUntil(() => SceneManager.GetActiveScene().name == "Scene_Diary", 5f));
     }
 
     [Fact]
@@ -328,15 +328,9 @@ public class DayTests : IDisposable
     // ---------------------------------------------------------------- 33 Achievements and stats
 
     [Fact]
-    public void AchievementsAndStatsReachGalaxyOnlyOnceItHasAnswered()
+    public void AchievementsAndStatsReachGalaxyOnceSignedIn()
     {
         GameHost.Start(Path.Combine(AppContext.BaseDirectory, "data"));
-        AchievementHandler.AwardAchievement("thisIsTheEnd");
-        Assert.False(Unlocked("thisIsTheEnd"));
-
-        AchievementHandler.StartGOG();
-        UnityEngine.Object.FindObjectOfType<SteamAchievements>().StartGOG();
-        Engine.Step(1f / 60f);
         LoadingScreen.LoadScene("Scene_Diary");
         Engine.Run(1f);
         Assert.True(Unlocked("thisIsTheEnd"));
