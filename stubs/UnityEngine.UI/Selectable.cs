@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.UI: Selectable and the interactive controls (Button, Toggle, Slider, Scrollbar) with their UnityEvents.
+// Stand-in for UnityEngine.UI: Selectable and the interactive controls (Button, Toggle, Slider, Scrollbar) with their UnityEvents; a slider follows the pointer pressed or dragged on it.
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
 
@@ -131,7 +131,7 @@ namespace UnityEngine.UI
         }
     }
 
-    public class Slider : Selectable
+    public class Slider : Selectable, IDragHandler
     {
         [SerializeField] private float m_MinValue;
         [SerializeField] private float m_MaxValue = 1f;
@@ -160,6 +160,37 @@ namespace UnityEngine.UI
                 m_Value = newValue;
                 onValueChanged.Invoke(newValue);
             }
+        }
+
+        public override void OnPointerDown(PointerEventData eventData)
+        {
+            if (eventData.button != PointerEventData.InputButton.Left)
+            {
+                return;
+            }
+            base.OnPointerDown(eventData);
+            UpdateDrag(eventData);
+        }
+
+        public virtual void OnDrag(PointerEventData eventData)
+        {
+            if (eventData.button == PointerEventData.InputButton.Left)
+            {
+                UpdateDrag(eventData);
+            }
+        }
+
+        /// <summary>The value from the pointer's place along the rect, left (min) to right (max).</summary>
+        private void UpdateDrag(PointerEventData eventData)
+        {
+            RectTransform clickRect = transform as RectTransform;
+            Vector2 localCursor;
+            if (!isActiveAndEnabled || !IsInteractable() || clickRect == null || clickRect.rect.width <= 0f
+                || !RectTransformUtility.ScreenPointToLocalPointInRectangle(clickRect, eventData.position, eventData.pressEventCamera, out localCursor))
+            {
+                return;
+            }
+            value = Mathf.Lerp(m_MinValue, m_MaxValue, Mathf.Clamp01((localCursor.x - clickRect.rect.x) / clickRect.rect.width));
         }
     }
 

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine: RectTransform, a Transform placed by anchors, pivot, size and anchored position in its parent's rect.
+// Stand-in for UnityEngine: RectTransform, a Transform placed by anchors, pivot, size and anchored position in its parent's rect; a root overlay canvas fills the screen.
 namespace UnityEngine
 {
     public sealed class RectTransform : Transform
@@ -16,7 +16,13 @@ namespace UnityEngine
 
         public override Vector3 localPosition
         {
-            get { Vector2 r = AnchorReference(); return new Vector3(r.x + anchored.x, r.y + anchored.y, z); }
+            get
+            {
+                Canvas canvas = parentRef == null ? (Canvas)gameObject.GetComponent(typeof(Canvas)) : null;
+                if (canvas != null && canvas.renderMode == RenderMode.ScreenSpaceOverlay) return new Vector3(Screen.width / 2f, Screen.height / 2f, 0f);
+                Vector2 r = AnchorReference();
+                return new Vector3(r.x + anchored.x, r.y + anchored.y, z);
+            }
             set { Vector2 r = AnchorReference(); anchored = new Vector2(value.x - r.x, value.y - r.y); z = value.z; }
         }
 
