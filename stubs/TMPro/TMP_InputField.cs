@@ -1,6 +1,7 @@
-// Stand-in for TMPro: TMP_InputField holds its text; setting it raises onValueChanged, losing selection while editing raises onEndEdit.
+// Stand-in for TMPro: TMP_InputField holds its text; setting it raises onValueChanged. Selected, it takes the characters typed on the keyboard; Enter or losing selection ends the edit with onEndEdit.
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
+using UnityEngine.InputSystem;
 using UnityEngine.UI;
 
 namespace TMPro
@@ -9,7 +10,7 @@ namespace TMPro
     {
         [UnityEngine.SerializeField] private string m_Text = "";
 
-        private bool editing;
+        private Keyboard keyboard;
 
         public UnityEvent<string> onValueChanged = new UnityEvent<string>();
         public UnityEvent<string> onEndEdit = new UnityEvent<string>();
@@ -31,14 +32,50 @@ namespace TMPro
 
         public override void OnSelect(BaseEventData eventData)
         {
-            editing = isActiveAndEnabled && IsInteractable();
+            if (keyboard == null && isActiveAndEnabled && IsInteractable())
+            {
+                keyboard = Keyboard.current;
+                keyboard.onTextInput += OnTextInput;
+            }
         }
 
         public override void OnDeselect(BaseEventData eventData)
         {
-            if (editing)
+            EndEdit();
+        }
+
+        private void Update()
+        {
+            if (keyboard != null && keyboard[Key.Enter].wasPressedThisFrame)
             {
-                editing = false;
+                EndEdit();
+            }
+        }
+
+        private void OnDisable()
+        {
+            StopTyping();
+        }
+
+        private void StopTyping()
+        {
+            if (keyboard != null)
+            {
+                keyboard.onTextInput -= OnTextInput;
+                keyboard = null;
+            }
+        }
+
+        private void OnTextInput(char character)
+        {
+            text = m_Text + character;
+        }
+
+        private void EndEdit()
+        {
+            if (keyboard != null)
+            {
+                StopTyping();
                 onEndEdit.Invoke(m_Text);
             }
         }

@@ -25,6 +25,9 @@ namespace UnityEngine.InputSystem
             return control;
         }
 
+        /// <summary>The device's control of that name (e.g. "buttonSouth", "leftStick"), or null.</summary>
+        public InputControl TryGetChildControl(string path) => controls.Find(c => string.Equals(c.name, path, StringComparison.OrdinalIgnoreCase));
+
         /// <summary>True if the device is of the layout (type name) given, e.g. "Mouse" or "Gamepad".</summary>
         internal bool IsLayout(string layout)
         {
@@ -83,6 +86,9 @@ namespace UnityEngine.InputSystem
 
         readonly Dictionary<Key, KeyControl> m_Keys = new Dictionary<Key, KeyControl>();
         public KeyControl this[Key key] => m_Keys[key];
+        /// <summary>A character typed on the keyboard (InputSystem.QueueTextEvent).</summary>
+        public event Action<char> onTextInput;
+        internal void OnTextInput(char character) => onTextInput?.Invoke(character);
         public KeyControl shiftKey { get; }
 
         public Keyboard()

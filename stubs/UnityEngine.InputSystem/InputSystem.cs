@@ -89,6 +89,12 @@ namespace UnityEngine.InputSystem
                 if (action.enabled) action.OnControlChanged(control);
         }
 
+        /// <summary>A character typed on the keyboard; it reaches onTextInput at once.</summary>
+        public static void QueueTextEvent(InputDevice device, char character)
+        {
+            (device as Keyboard)?.OnTextInput(character);
+        }
+
         internal static InputControl FindControl(InputBinding binding)
         {
             for (int i = s_Devices.Count - 1; i >= 0; i--)
