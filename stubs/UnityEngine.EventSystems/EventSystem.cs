@@ -253,16 +253,54 @@ namespace UnityEngine.EventSystems
             PointerUp(go, button);
         }
 
+        /// <summary>Host: press and release over go, the pointer being at position.</summary>
+        public static void Click(GameObject go, Vector2 position, PointerEventData.InputButton button)
+        {
+            Pointer().position = position;
+            Click(go, button);
+        }
+
+        /// <summary>
+        /// Host: the pointer moves to position. What is now topmost under it gets enter, what it left gets exit; with a button
+        /// held on a draggable object, the first move begins the drag and each move drags. Returns the object under the pointer.
+        /// </summary>
+        public static GameObject PointerMove(Vector2 position)
+        {
+            PointerEventData data = Pointer();
+            data.delta = position - data.position;
+            data.position = position;
+            List<RaycastResult> hits = new List<RaycastResult>();
+            if (current != null)
+            {
+                current.RaycastAll(data, hits);
+            }
+            GameObject over = hits.Count > 0 ? hits[0].gameObject : null;
+            PointerEnter(over);
+            if ((data.eligibleForClick || data.dragging) && data.pointerDrag != null && data.delta != Vector2.zero)
+            {
+                if (!data.dragging)
+                {
+                    StartDrag(data);
+                }
+                ExecuteEvents.Execute(data.pointerDrag, data, ExecuteEvents.dragHandler);
+            }
+            return over;
+        }
+
         /// <summary>Host: press over go at position and start dragging (begin drag goes to go's drag handler).</summary>
         public static void BeginDrag(GameObject go, Vector2 position, PointerEventData.InputButton button = PointerEventData.InputButton.Left)
         {
             PointerEventData data = Pointer();
             data.position = position;
             PointerDown(go, button);
-            if (data.pointerDrag == null)
+            if (data.pointerDrag != null)
             {
-                return;
+                StartDrag(data);
             }
+        }
+
+        private static void StartDrag(PointerEventData data)
+        {
             data.dragging = true;
             ExecuteEvents.Execute(data.pointerDrag, data, ExecuteEvents.beginDragHandler);
             if (data.pointerPress != data.pointerDrag)
