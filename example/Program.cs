@@ -4,12 +4,12 @@ using UnityEngine;
 
 namespace Example
 {
-    /// <summary>Starts the game and feeds it the player's commands from standard input, one a line, printing what follows.</summary>
+    /// <summary>Starts the game (or the scene named as the argument) and feeds it the player's commands from standard input, one a line, printing what follows.</summary>
     public static class Program
     {
-        public static void Main()
+        public static void Main(string[] args)
         {
-            Console.Write(GameHost.Start(Path.Combine(AppContext.BaseDirectory, "data")));
+            Console.Write(GameHost.Start(Path.Combine(AppContext.BaseDirectory, "data"), args.Length > 0 ? args[0] : GameHost.FirstScene));
             string line;
             while (!Application.QuitRequested && (line = Console.ReadLine()) != null && line.Trim() != "quit")
             {

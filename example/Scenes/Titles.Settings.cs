@@ -62,9 +62,11 @@ namespace Example.Scenes
                 "controllerSensitivity", Slider("Slider_Sensitivity", page), "cursorAcceleration", Slider("Slider_Acceleration", page));
         }
 
+        /// <summary>A 0-100 slider, 200 pixels wide: pressed or dragged, it takes its value from where the pointer is along it.</summary>
         static SliderSettingHandler Slider(string name, GameObject page)
         {
             GameObject go = Obj(name, page);
+            ((RectTransform)go.transform).sizeDelta = new Vector2(200f, 20f);
             return Add<SliderSettingHandler>(go, "slider", Add<Slider>(go, "m_MaxValue", 100f, "m_WholeNumbers", true), "text_Display", Text("Text_Value", go));
         }
 
