@@ -12,6 +12,7 @@ using UnityEngine.InputSystem;
 public class IntroScreen : MonoBehaviour
 {
     public AllPlantData allPlants;
+    public StartingData startingData;
     public AllCharacterVisits allVisits;
     public AllMapEntries allMapEntries;
     public PlantData redAbony;
@@ -200,7 +201,7 @@ public class IntroScreen : MonoBehaviour
     {
         if (readyToStart)
         {
-            PlayerData.NewGame();
+            PlayerData.NewGame(startingData, allPlants);
             StartGame();
         }
     }

@@ -3,8 +3,8 @@ using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 /// <summary>
-/// A pickup on the desk. It removes itself when clicked, and at Start if the item is already owned,
-/// so a restored save never shows it twice.
+/// A pickup on the desk. It removes itself when clicked, and at Start if the item is already owned or
+/// used up, so a restored save never shows it twice.
 /// </summary>
 public class ItemGetButton : MonoBehaviour
 {
@@ -15,7 +15,7 @@ public class ItemGetButton : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        if (PlayerData.instance.ItemIsOwned(item))
+        if (PlayerData.instance.ItemIsOwned(item) || PlayerData.instance.ItemHasBeenUsed(item))
         {
             OnItemOwned();
         }

@@ -103,16 +103,15 @@ public class ItemInspect : MonoBehaviour
 
     public void AddItem(DeskItem item)
     {
-        // The position and scale are saved before any earlier item is removed. The earlier item's
-        // return tween reads these fields when it starts, so it now goes to the new item's spot.
-        itemPrevPos = item.transform.position;
-        itemPrevScale = item.transform.localScale;
-
         // remove prev if there is one
         if (currentItem != null)
         {
             RemoveItem(currentItem);
         }
+
+        // Saved after the earlier item's return tween has read its own place.
+        itemPrevPos = item.transform.position;
+        itemPrevScale = item.transform.localScale;
 
         currentItem = item;
         // Pending tweens on the item are stopped so the move to the centre does not fight an

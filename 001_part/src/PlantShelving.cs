@@ -2,11 +2,13 @@ using UnityEngine;
 
 /// <summary>
 /// The older shop's plant shelves: places every owned plant where the save last had it, and puts a
-/// newly collected plant in the first free place.
+/// newly collected plant in the first free place. The first time a game opens the shop, it is
+/// given the starting plants.
 /// </summary>
 public class PlantShelving : MonoBehaviour
 {
     [SerializeField] private AllPlantData allPlants;
+    [SerializeField] private StartingData startingData;
     [SerializeField] private Plant prefab_Plant;
     [SerializeField] private RectTransform[] shelves;
     [SerializeField] private RectTransform dragContainer;
@@ -20,6 +22,13 @@ public class PlantShelving : MonoBehaviour
             SavedPlant savedPlant = PlayerData.instance.plantsOwned[i];
             Vector3 pos = new Vector3(savedPlant.localShelfPos.x, savedPlant.localShelfPos.y, 0);
             CreatePlant(allPlants.GetPlantByID(savedPlant.ID), savedPlant.shelfID, pos);
+        }
+
+        if (!PlayerData.instance.hasStartedGame)
+        {
+            PlayerData.instance.hasStartedGame = true;
+            for (int i = 0; i < startingData.startingPlants.Length; i++)
+                AddPlant(startingData.startingPlants[i].plantID, true, false);
         }
     }
 

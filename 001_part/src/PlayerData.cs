@@ -353,12 +353,19 @@ public class PlayerData
 
     /// <summary>
     /// A new game from the older title screen: a fresh save in the first empty slot that begins in
-    /// the older shop scene.
+    /// the older shop scene, owning the starting book pages and desk items (in the middle of the main
+    /// desk area). The starting plants are put on the shelves by the shop.
     /// </summary>
-    public static void NewGame()
+    public static void NewGame(StartingData startingData, AllPlantData allPlants)
     {
         Debug.Log("________________________________________NEW GAME________________________________________");
         _instance = new PlayerData { slotID = FirstEmptySlot(), currentScene = Scene_Main };
+        for (int i = 0; i < startingData.startingPages.Length; i++) _instance.OnBookPageCollected(startingData.startingPages[i].plantID, allPlants);
+        for (int i = 0; i < startingData.startingItems.Length; i++)
+        {
+            _instance.OnItemCollected(startingData.startingItems[i].itemID);
+            _instance.UpdateItemInfo(startingData.startingItems[i].itemID, Vector2.zero, 0);
+        }
     }
 
     /// <summary>
@@ -474,11 +481,13 @@ public class PlayerData
 
     public void OnPlantIdentified(Plant plantUsed)
     {
+        if (plantUsed == null) return;
         var plant = GetSavedPlant(plantUsed.plantData.plantID);
         if (plant == null)
         {
             Debug.Log("OnPlantIdentified ERROR");
             Debug.Log("Plant ID: " + plantUsed.plantData.plantID);
+            return;
         }
         if (plantUsed.plantData is ElixirData == false && !plant.identified) totalPlantsIdentified++;
         plant.identified = true;

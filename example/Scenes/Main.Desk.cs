@@ -26,7 +26,7 @@ namespace Example.Scenes
             GameObject plant = Prefab("Plant");
             Add<Image>(plant);
             Plant prefab = Add<Plant>(plant, "label", Older.Label("Label", plant), "canvasGroup", Add<CanvasGroup>(plant));
-            shelving = Add<PlantShelving>(shelves, "allPlants", GameData.Get<AllPlantData>("AllPlants"), "prefab_Plant", prefab, "dragContainer", drag,
+            shelving = Add<PlantShelving>(shelves, "allPlants", GameData.Get<AllPlantData>("AllPlants"), "startingData", GameData.Get<StartingData>("OlderStartingData"), "prefab_Plant", prefab, "dragContainer", drag,
                 "shelves", new[] { Older.Area("Shelf_1", shelves, 0, 420, 1400, 140), Older.Area("Shelf_2", shelves, 0, 270, 1400, 140) });
             return desk;
         }

@@ -35,7 +35,7 @@ namespace Example.Scenes
             volume.profile = ScriptableObject.CreateInstance<VolumeProfile>();
             volume.profile.Add<Bloom>();
 
-            IntroScreen screen = Add<IntroScreen>(go, "allVisits", visits, "runtimeBloom", Add<RuntimeBloom>(bloom, "volume", volume), "intro", Slides(go),
+            IntroScreen screen = Add<IntroScreen>(go, "allPlants", GameData.Get<AllPlantData>("AllPlants"), "startingData", GameData.Get<StartingData>("OlderStartingData"), "allVisits", visits, "runtimeBloom", Add<RuntimeBloom>(bloom, "volume", volume), "intro", Slides(go),
                 "seedEntryAnim", Add<SimpleEntryAnimVert>(seed), "logoAnim", Add<TitleLogoAnimation>(logo, "img", Add<Image>(logo)), "tooltipPulser", Add<AlphaPulser>(tooltip),
                 "bottomContainer", buttons, "bottomContainerAnim", Add<SimpleEntryAnimFade>(buttons), "fadeAnim", Add<SimpleEntryAnimFade>(fade),
                 "btnContinue", Btn("Btn_Continue", buttons, P("continue")), "btnNewGame", Btn("Btn_NewGame", buttons, P("newgame")), "btnLoadGame", load);
