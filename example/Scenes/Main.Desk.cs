@@ -5,7 +5,7 @@ using static Example.SceneKit;
 
 namespace Example.Scenes
 {
-    /// <summary>The older desk: its item areas, the close-up view, a letter to pick up, and the plant shelves.</summary>
+    /// <summary>The older desk: its item areas, the close-up view, a letter to pick up, the plant book, and the plant shelves.</summary>
     public static class MainDesk
     {
         public static Desk Build(GameObject root, Camera camera3D, PlayerInput input, EventTimer exploreTimer, RectTransform drag, out PlantShelving shelving)
@@ -40,6 +40,30 @@ namespace Example.Scenes
             Set(inspect.backButtonAnim, "anim_Standalone", Older.Fade(back.gameObject));
             Set(inspect.btn_Back, "button_Standalone", back);
             return inspect;
+        }
+
+        /// <summary>The plant book on the main desk, its book model with two pages, and the camera that renders plant pages from two templates.</summary>
+        public static PlantBook Book(GameObject root, Desk desk, out PageTextureCreator pages)
+        {
+            GameObject creator = Obj("PageTextureCreator", root);
+            pages = Add<PageTextureCreator>(creator, "cam", Add<Camera>("PageCamera", creator),
+                "pageTemplate_Left", Page("PageTemplate_Left", creator), "pageTemplate_Right", Page("PageTemplate_Right", creator));
+
+            GameObject go = Obj("PlantBook", desk.itemAreas[0].gameObject);
+            go.transform.localPosition = new Vector3(-250, -150, 0);
+            Add<DeskItem>(go, "itemType", DeskItemType.PlantBook, "itemData", GameData.Get<ItemData>("PlantBook"), "image_Item", Add<Image>(go));
+            GameObject model = Obj("BookModel", go);
+            GameObject pagesGO = Obj("BookPages", model);
+            BookAnim anim = Add<BookAnim>(model, "anim", Add<Animator>(pagesGO), "page1", MainMap.Renderer("Page1", pagesGO), "page2", MainMap.Renderer("Page2", pagesGO));
+            return Add<PlantBook>(go, "bookAnim", anim, "pageTextureCreator", pages, "allPlants", GameData.Get<AllPlantData>("AllPlants"),
+                "newPageIndicator", Obj("NewPageIndicator", go), "emptyPage", new Texture2D(256, 384) { name = "EmptyPage" });
+        }
+
+        static PlantBookPage Page(string name, GameObject parent)
+        {
+            GameObject go = Obj(name, parent, false);
+            ((RectTransform)go.transform).sizeDelta = new Vector2(256, 384);
+            return Add<PlantBookPage>(go, "text_PlantName", Text("Text_PlantName", go), "sketchContainer", Obj("Sketch", go).transform);
         }
 
         public static GameObject DeskItemPrefab(string name, DeskItemType type)

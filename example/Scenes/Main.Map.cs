@@ -105,7 +105,7 @@ namespace Example.Scenes
             return go;
         }
 
-        static SkinnedMeshRenderer Renderer(string name, GameObject parent)
+        public static SkinnedMeshRenderer Renderer(string name, GameObject parent)
         {
             SkinnedMeshRenderer renderer = Add<SkinnedMeshRenderer>(Obj(name, parent));
             renderer.material = Older.Material(name);

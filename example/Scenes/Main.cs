@@ -6,7 +6,7 @@ using static Example.SceneKit;
 namespace Example.Scenes
 {
     /// <summary>
-    /// The older shop ("Main"): the desk and its cameras, the plant shelves, the lab, the magic viewer, the grid map with its
+    /// The older shop ("Main"): the desk and its cameras, the plant shelves, the plant book, the lab, the magic viewer, the grid map with its
     /// events, the endings and the epilogue. Built inactive and woken at the end, as a scene load wakes its objects.
     /// </summary>
     public static class Main
@@ -50,11 +50,13 @@ namespace Example.Scenes
             Desk desk = MainDesk.Build(root, camera3D, input, exploreTimer, drag, out shelving);
             Lab lab = MainLab.Build(root, rewards, wrong, characterEvent);
             MainViewer.Build(desk.itemAreas[0].gameObject);
+            PageTextureCreator pages;
+            PlantBook book = MainDesk.Book(root, desk, out pages);
             MainEnvelope.Build(root, desk);
             EndingHandler ending = MainEndings.Build(root, input, wrong, characterEvent, visits);
             MainMap.Build(root, camera, size, desk, lab, ending, exploreTimer, input);
             Scene_Main_Hints.HintButtons(root, characterEvent, root.GetComponentInChildren<MapEvent>(true));
-            Set(rewards, "desk", desk, "lab", lab, "plantShelving", shelving);
+            Set(rewards, "desk", desk, "lab", lab, "plantShelving", shelving, "plantBook", book, "pageTextureCreator", pages);
             drag.SetAsLastSibling();
 
             cam.SetActive(true);

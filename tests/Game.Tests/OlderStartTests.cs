@@ -40,16 +40,13 @@ public class OlderStartTests : IDisposable
         Assert.Equal(starting.startingPages.Select(p => p.plantID), PlayerData.instance.bookPagesOwned);
         Assert.Single(Object.FindObjectOfType<Desk>().itemAreas[0].GetComponentsInChildren<DeskItem>(), d => d.GetItemID() == starting.startingItems[0].itemID);
 
+        Do("click PlantBook"); // opens at its one page, Henbane's, beside an empty one
+        BookAnim book = Object.FindObjectOfType<BookAnim>();
+        Assert.Equal("Henbane", Named("PageTemplate_Left", true).GetComponentInChildren<TMPro.TMP_Text>(true).text);
+        Assert.NotSame(book.page2.material.GetTexture("_MainTex"), book.page1.material.GetTexture("_MainTex"));
+
         Lab lab = Object.FindObjectOfType<Lab>();
-        DropOn("Plant_Bogbean", lab.plantSlots[0]);
-        DropOn("Plant_Henbane", lab.plantSlots[1]);
-        DropOn("Plant_Yarrow", lab.plantSlots[2]);
-        Assert.Contains("Elixir brewed", Do("click Button_CreateElixir") + Do("wait 4"));
-
-        DropOn("Plant_Yarrow", Object.FindObjectOfType<MagicViewer>().plantSlot);
-        Assert.Null(PlantOf("Plant_Yarrow").currentSlot);
-        Assert.Equal(1f, Object.FindObjectsOfType<EventTimer>().First(t => t.name == "DreadTimer").currentTokens);
-
+        Assert.False(lab.labButton.activeSelf);
         Do("click Button_Explore");
         Do("wait 2");
         Map map = Object.FindObjectOfType<Map>();
@@ -59,6 +56,17 @@ public class OlderStartTests : IDisposable
         DropOn("Plant_Bogbean", Object.FindObjectOfType<MapEvent>().plantSlot);
         Do("wait 3");
         Assert.Contains("Q10", PlayerData.instance.areasTickedOff);
+        Assert.Contains("The old lab is open again.", Do("click Button_Collect"));
+
+        Do("click Button_Lab");
+        DropOn("Plant_Bogbean", lab.plantSlots[0]);
+        DropOn("Plant_Henbane", lab.plantSlots[1]);
+        DropOn("Plant_Yarrow", lab.plantSlots[2]);
+        Assert.Contains("Elixir brewed", Do("click Button_CreateElixir") + Do("wait 4"));
+
+        DropOn("Plant_Yarrow", Object.FindObjectOfType<MagicViewer>().plantSlot);
+        Assert.Null(PlantOf("Plant_Yarrow").currentSlot);
+        Assert.Equal(1f, Object.FindObjectsOfType<EventTimer>().First(t => t.name == "DreadTimer").currentTokens);
     }
 
     [Fact]
@@ -162,9 +170,9 @@ public class OlderStartTests : IDisposable
         return Object.FindObjectsOfType<Plant>().First(p => p.plantData.name == name);
     }
 
-    static GameObject Named(string name)
+    static GameObject Named(string name, bool hidden = false)
     {
-        Transform found = Object.FindObjectsOfType<Transform>().FirstOrDefault(t => t.name == name);
+        Transform found = Object.FindObjectsOfType<Transform>(hidden).FirstOrDefault(t => t.name == name);
         return found != null ? found.gameObject : null;
     }
 

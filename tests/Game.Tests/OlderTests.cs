@@ -401,8 +401,9 @@ public class OlderTests : IDisposable
     }
 
     /// <summary>
-    /// Starts the game with a save owning the plants (on the first shelf), waits for the title menu, then loads the save's scene
-    /// as the older title's Continue does. The story-data viewer, a tool no scene name loads, is registered as "StoryViewer".
+    /// Starts the game with a save owning the plant book (as every new game does) and the plants (on the first shelf), waits for the
+    /// title menu, then loads the save's scene as the older title's Continue does. The story-data viewer, a tool no scene name loads,
+    /// is registered as "StoryViewer".
     /// </summary>
     void Start(PlayerData save, params string[] plants)
     {
@@ -414,6 +415,9 @@ public class OlderTests : IDisposable
         PlayerData.Load(save);
         if (restart) GameHost.Start(Path.Combine(AppContext.BaseDirectory, "data"));
         SceneManager.RegisterBuilder("StoryViewer", StoryViewer.Build);
+        int book = GameData.Get<ItemData>("PlantBook").itemID;
+        save.OnItemCollected(book);
+        save.UpdateItemInfo(book, Vector2.zero, 0);
         foreach (string name in plants)
         {
             PlantData plant = GameData.Get<PlantData>(name);
