@@ -12,7 +12,7 @@ namespace Example.Scenes
     /// </summary>
     public static class Scene_Main_Hints
     {
-        public static void Build(GameObject canvas)
+        public static void Build(GameObject canvas, VaultItemArea vaultItemArea)
         {
             GameObject bar = Obj("GameplayTooltip", canvas);
             GameObject tip = Obj("TooltipBar", bar);
@@ -29,7 +29,7 @@ namespace Example.Scenes
 
             if (Object.FindObjectOfType<NarrationHandler>() == null) Common.Narration(canvas);
 
-            HintButtons(canvas, Object.FindObjectOfType<CharacterEvent>(), Object.FindObjectOfType<MapEvent>());
+            HintButtons(canvas, Object.FindObjectOfType<CharacterEvent>(), Object.FindObjectOfType<MapEvent>(), vaultItemArea);
 
             GameObject arrows = Obj("ArrowKeysAnimation", canvas);
             GameObject notification = Obj("DrawerNotification", canvas);
@@ -39,8 +39,8 @@ namespace Example.Scenes
                 "drawers", Object.FindObjectsOfType<DrawerToggleHandler>(true), "anims", Common.Group(arrows, Common.Fade(arrows, 0f, 1f, 0.3f)));
         }
 
-        /// <summary>The hint button (the hint for what the visit or map event asks) and beside it the repeat-hint button.</summary>
-        public static void HintButtons(GameObject canvas, CharacterEvent characterEvent, MapEvent mapEvent)
+        /// <summary>The hint button (the hint for what the visit or map event asks, or the vault's while it holds that) and beside it the repeat-hint button.</summary>
+        public static void HintButtons(GameObject canvas, CharacterEvent characterEvent, MapEvent mapEvent, params VaultItemArea[] vaultItemAreas)
         {
             GameObject repeat = Button("RepeatHintButton", canvas, "?");
             Place(repeat, 1860, 1020, 60, 60);
@@ -49,7 +49,7 @@ namespace Example.Scenes
 
             GameObject hint = Button("HintButton", canvas, L("Hints/hint"));
             Place(hint, 1780, 1020, 80, 60);
-            Add<HintButton>(hint, "characterEvent", characterEvent, "mapEvent", mapEvent, "repeatHintButton", repeatHint,
+            Add<HintButton>(hint, "characterEvent", characterEvent, "mapEvent", mapEvent, "vaultItemAreas", vaultItemAreas, "repeatHintButton", repeatHint,
                 "resetHintActionEvent", GameData.Get<GameEvent>("ResetHintAction"), "OnResetHintButtonEvent", Asset<GameEvent>("OnResetHintButton"));
             Add<CursorChangeOnMouseOver>(hint, "cursorType", CursorType.ButtonHand);
         }

@@ -11,8 +11,8 @@ namespace Example.Scenes
     /// <summary>
     /// The shop's puzzles: the clock and its pendulum, the secret drawer's code buttons, the desk tokens and lens, the
     /// window grille, the wooden box, the vault, the scales, the circling compass and the heart doorway, with the items
-    /// they take laid on the desk. Drop slots sit along the top of the screen; of the rest only the grille (over its shelf)
-    /// takes raycasts. Also builds the hints and the cat.
+    /// they take laid on the desk. Drop slots sit along the top of the screen, the vault's portal beside its buttons; of the rest
+    /// only the grille (over its shelf) and the clock (for its hover hint) take raycasts. Also builds the hints and the cat.
     /// </summary>
     public static class Scene_Main_Puzzles
     {
@@ -20,14 +20,14 @@ namespace Example.Scenes
 
         public static void Build(GameObject canvas, Item wrapper, FlatSurface desk)
         {
-            Scene_Main_Hints.Build(canvas);
+            VaultItemArea vaultItemArea = Vault(canvas, wrapper);
+            Scene_Main_Hints.Build(canvas, vaultItemArea);
             Scene_Main_Cat.Build(canvas);
             Clock(canvas);
             SecretDrawer(canvas);
             Desk(canvas);
             Grille(canvas);
             WoodenBox(canvas);
-            Vault(canvas);
             Scales(canvas);
             HeartDoorway(canvas);
             Compass();
@@ -81,6 +81,7 @@ namespace Example.Scenes
         {
             GameObject clock = Obj("Clock", canvas);
             Place(clock, 150, UiRow, 120, 120);
+            Add<Image>(clock);
             GameObject face = Obj("ClockFace_2D", clock);
             GameObject front = Obj("ClockFront", face), back = Obj("ClockBack", face);
             SimpleAnimationFade turn = Common.Fade(face, 1f, 0f, 0.25f);
@@ -233,8 +234,11 @@ namespace Example.Scenes
                 "wrongItemAnim", Common.Fade(Obj("WrongItem", go), 0f, 1f, 0.2f), "toFollowTopBone", new[] { top.transform });
         }
 
-        /// <summary>The vault display with its twelve clock buttons, a vault behind the portal, and the buttons that enter and leave it.</summary>
-        static void Vault(GameObject canvas)
+        /// <summary>
+        /// The vault display with its twelve clock buttons, a vault behind the portal (the moonwort drifts in it), and the buttons that
+        /// enter and leave it; returns the vault's item area with its hints, for the hint button.
+        /// </summary>
+        static VaultItemArea Vault(GameObject canvas, Item wrapper)
         {
             GameObject display = Obj("VaultDisplay", canvas);
             VaultClockButton[] clockButtons = new VaultClockButton[12];
@@ -246,14 +250,19 @@ namespace Example.Scenes
             GameObject window = Obj("Window", display), border = Obj("GoldBorder", display);
             Image image_Window = Add<Image>(window), image_Border = Add<Image>(border);
             image_Window.raycastTarget = image_Border.raycastTarget = false;
+            Portal portal = Slot<Portal>("VaultPortal", display, 1010, UiRow, 100, 80);
+            Object.Instantiate(wrapper, portal.transform).SetItemData(GameData.Get<ItemData>("Moonwort"));
             VaultDisplayHandler handler = Add<VaultDisplayHandler>(display, "vaultButton", Add<TestVaultSolutionButton>(Btn("Button_TestVault", display, 800, UiRow), "clockButtons", clockButtons),
-                "foliage", Obj("Foliage", display), "image_Window", image_Window, "image_GoldBorder", image_Border, "portal", Obj("VaultPortal", display));
+                "foliage", Obj("Foliage", display), "image_Window", image_Window, "image_GoldBorder", image_Border, "portal", portal.gameObject);
             GameObject contents = Obj("VaultContents", display);
             bool[] solution = { true, false, false, true, false, false, true, false, false, true, false, false };
             Vault vault = Add<Vault>(Obj("Vault_Moon", display), "sprite_Window", Sprite("VaultWindow_Moon"), "sprite_GoldBorder", Sprite("VaultBorder_Moon"), "foliageIsVisible", true,
                 "vaultID", "Vault_Moon", "solution", solution, "trigger_Opened", GameData.Get<NamedTrigger>("Trigger_VaultOpened"), "activeWhenOpen", new[] { contents });
             Btn("Button_EnterVault", display, 860, UiRow).GetComponent<Button>().onClick.AddListener(() => handler.ActivateVault(vault));
             Btn("Button_ExitVault", display, 920, UiRow).GetComponent<Button>().onClick.AddListener(handler.OnExitVault);
+            VaultItemArea area = new VaultItemArea();
+            Set(area, "vault", vault, "portal", portal, "hints", new[] { "Hints/vault1", "Hints/vault2" });
+            return area;
         }
 
         /// <summary>The weighing scales: two pans, the arm and its supports.</summary>

@@ -174,6 +174,6 @@ public class HandsTests : IDisposable
         Assert.Contains("Searching for item: Mandrake\nPage owned from start\n", Do("button DataValidator RunItemSearch"));
         string validated = Do("button DataValidator ValidateData");
         Assert.Contains("__________Visit1__________\nItem required: Foxglove\nError: WARNING: You do not have this item yet\n", validated);
-        Assert.Contains("Wren visits - 3\n", validated);
+        Assert.Contains("Wren visits - 4\n", validated);
     }
 }

@@ -81,6 +81,19 @@ public class JoinsTests : IDisposable
     }
 
     [Fact]
+    public void WhileTheAskedItemDriftsInTheVaultsPortalTheHintButtonNarratesTheVaultsHints()
+    {
+        OpenShop(save => save.SetStartDay(4));
+        GameHost.Command("wait 10");
+        Assert.Contains("Your uncle kept his rarest plants in the vault.", GameHost.Command("click HintButton"));
+        Assert.Contains("The moonwort drifts in the vault's portal. Take it from there.", GameHost.Command("click HintButton"));
+
+        GameHost.Command("click Nav_Up");
+        GameHost.Command("drag ItemWrapper_Moonwort ItemSlot");
+        Assert.Contains("Correct item used", GameHost.Command("click Button_UseItem"));
+    }
+
+    [Fact]
     public void AchievementsAndStatsEarnedInPlayReachTheSignedInGalaxy()
     {
         Assert.Contains("Galaxy: signed in as local user", OpenShop());
