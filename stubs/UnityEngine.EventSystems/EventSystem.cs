@@ -82,12 +82,8 @@ namespace UnityEngine.EventSystems
                 {
                     continue;
                 }
-                Canvas root = canvas;
-                for (Transform t = canvas.transform.parent; t != null; t = t.parent)
-                {
-                    root = t.GetComponent<Canvas>() ?? root;
-                }
-                Camera cam = root.renderMode == RenderMode.ScreenSpaceOverlay ? null : root.worldCamera;
+                Canvas root = RootCanvas(canvas);
+                Camera cam = EventCamera(root);
                 Vector2 local;
                 if (RectTransformUtility.ScreenPointToLocalPointInRectangle(graphic.rectTransform, eventData.position, cam, out local) && graphic.rectTransform.rect.Contains(local))
                 {
@@ -101,6 +97,22 @@ namespace UnityEngine.EventSystems
             {
                 raycastResults.Add(new RaycastResult { gameObject = hit.Value });
             }
+        }
+
+        private static Canvas RootCanvas(Canvas canvas)
+        {
+            Canvas root = canvas;
+            for (Transform t = canvas.transform.parent; t != null; t = t.parent)
+            {
+                root = t.GetComponent<Canvas>() ?? root;
+            }
+            return root;
+        }
+
+        /// <summary>The camera a root canvas takes its events with: none for an overlay.</summary>
+        private static Camera EventCamera(Canvas root)
+        {
+            return root == null || root.renderMode == RenderMode.ScreenSpaceOverlay ? null : root.worldCamera;
         }
 
         private static bool BlocksRaycasts(Transform t)
@@ -201,6 +213,8 @@ namespace UnityEngine.EventSystems
             data.eligibleForClick = true;
             data.dragging = false;
             data.delta = Vector2.zero;
+            Canvas canvas = go != null ? go.GetComponentInParent<Canvas>() : null;
+            data.pressEventCamera = EventCamera(canvas != null ? RootCanvas(canvas) : null);
             EventSystem system = current;
             if (system != null && ExecuteEvents.GetEventHandler<ISelectHandler>(go) != system.currentSelectedGameObject)
             {

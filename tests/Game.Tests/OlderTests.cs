@@ -305,7 +305,9 @@ public class OlderTests : IDisposable
         Do("click ItemGet_Letter_Mill");
         Do("wait 1");
         DeskItem letter = Object.FindObjectsOfType<DeskItem>().First(d => d.itemType == DeskItemType.Letter);
-        EventSystem.Drag(letter.gameObject, ScreenPos(letter), ScreenPos(letter) + new Vector2(200, 100));
+        Vector2 to = ScreenPos(letter) + new Vector2(200, 100);
+        EventSystem.Drag(letter.gameObject, ScreenPos(letter), to);
+        Assert.True(Vector2.Distance(to, ScreenPos(letter)) < 1f);
         Vector3 place = letter.transform.localPosition;
         PlayerData.Autosave();
 
