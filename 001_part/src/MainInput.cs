@@ -50,7 +50,9 @@ public class @MainInput
         m_Gameplay_HoldForZoom = m_Gameplay.AddAction("HoldForZoom", InputActionType.Button, "<Keyboard>/shift", groups: KeyboardMouse);
         m_Gameplay_HoldForZoom.AddBinding("<Gamepad>/leftTrigger", groups: Gamepad);
         m_Gameplay_LeftShoulder = m_Gameplay.AddAction("LeftShoulder", InputActionType.Button, "<Gamepad>/leftShoulder", groups: Gamepad);
+        m_Gameplay_LeftShoulder.AddBinding("<Keyboard>/q", groups: KeyboardMouse);
         m_Gameplay_RightShoulder = m_Gameplay.AddAction("RightShoulder", InputActionType.Button, "<Gamepad>/rightShoulder", groups: Gamepad);
+        m_Gameplay_RightShoulder.AddBinding("<Keyboard>/e", groups: KeyboardMouse);
         m_Gameplay_MovePointer = m_Gameplay.AddAction("MovePointer", InputActionType.Value, "<Gamepad>/leftStick", groups: Gamepad);
         m_Gameplay_MovePointer.AddBinding("<Mouse>/delta", groups: KeyboardMouse);
         m_Gameplay_MoveView = m_Gameplay.AddAction("MoveView", InputActionType.Value, "<Gamepad>/rightStick", groups: Gamepad);

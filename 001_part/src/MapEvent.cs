@@ -155,16 +155,16 @@ public class MapEvent : EventTemplate
     }
 
     /// <summary>
-    /// The event is marked over before the base autosaves.
+    /// The event is marked over, and its exit listeners have run, before the base autosaves.
     /// </summary>
     protected override void ExitEvent()
     {
         PlayerData.currentSave.mapEventIsActive = false;
+        onExitedMapEvent?.Invoke();
         base.ExitEvent();
 
         exploreEventTimer.Play();
         SoundManager.PlaySingle(SoundManager.Instance.sfx.leaveArea);
-        onExitedMapEvent?.Invoke();
     }
 
     private void AddImage(Sprite sprite)

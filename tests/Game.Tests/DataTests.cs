@@ -134,13 +134,13 @@ public class DataTests : IDisposable
     {
         Open(new PlayerData { currentVisitIndex = 0 });
         Explore();
-        Do("click Highlight_Marshwick", "wait 2", "click Button_OK", "wait 2", "click ExploreButton", "wait 2");
         Assert.False(Find("Highlight_Fen_Chapel").activeInHierarchy);
         Do("key RightShoulder");
         Assert.True(Trigger("Trigger_SwitchedMap").IsSet());
         Assert.Contains("its hours marked with moons", Do("click Highlight_Fen_Chapel", "wait 2"));
         Assert.True(Find("ClockPuzzleSolution(Clone)").activeInHierarchy);
-        Do("click Button_OK", "wait 2");
+        Do("click Button_OK", "wait 2", "click ExploreButton", "wait 2", "key LeftShoulder");
+        Do("click Highlight_Marshwick", "wait 2", "click Button_OK", "wait 2");
 
         PlayerData.Load(PlayerData.GetLatestAutosave());
         Load("Scene_Main");
