@@ -219,6 +219,7 @@ namespace Example.Scenes
             Skeleton(go, data);
             GameObject inspect = Obj("InspectArea", go);
             Place(inspect, 1650, SlotRow + 60, 100, 20);
+            Add<Image>(inspect);
             CameraMover mover = Object.FindObjectOfType<CameraMover>();
             NonItemInspector inspector = Add<NonItemInspector>(inspect, "cameraMover", mover, "cameraMode", CameraMode.Desk, "cameraModeOnExit", CameraMode.Shop,
                 "entryAnims", Add<AnimationGroup>(inspect));
