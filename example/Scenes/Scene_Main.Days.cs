@@ -18,7 +18,8 @@ namespace Example.Scenes
             Weather(canvas, days);
             EventWithTriggers casket = new EventWithTriggers
             {
-                requiredTriggers = new[] { new TriggerCheck { trigger = GameData.Get<NamedTrigger>("CasketOpened") } },
+                requiredTriggers = new[] { new TriggerCheck { trigger = GameData.Get<NamedTrigger>("CasketOpened") },
+                    new TriggerCheck { trigger = GameData.Get<ItemRequiredTrigger>("CasketOwned") } },
                 eventData = GameData.Get<EndingData>("Ending_Casket")
             };
             EndingHandler ending = Ending(canvas);

@@ -154,13 +154,28 @@ public class DataTests : IDisposable
         PlayerData save = new PlayerData();
         save.NewDay();
         save.NewDay();
+        save.NewDay();
         save.currentVisitIndex = 0;
-        Open(save, setUp: () => PlayerData.currentSave.SetNamedTrigger(Trigger("Trigger_CatReturned")));
+        Open(save, setUp: () => PlayerData.currentSave.SetNamedTrigger(Trigger("Trigger_WrenFarewell")));
+        Assert.Contains("Something still waits in the fen's chapel.", Do("click EndDayButton"));
         Explore();
         Assert.Contains("an old casket lies open", Do("key RightShoulder", "click Highlight_Fen_Chapel", "wait 2"));
         Assert.True(Trigger("CasketOpened").IsSet());
         Do("click Button_OK", "wait 2", "click EndDayButton");
         Assert.Equal("The Open Casket", Text("Text_Title"));
+        Assert.Equal("Scene_Main", SceneManager.GetActiveScene().name);
+    }
+
+    [Fact]
+    public void EndDayOnThePostGameDayAfterTheCasketEndingKeepsTheShopOpen()
+    {
+        PlayerData save = new PlayerData();
+        for (int i = 0; i < 4; i++) save.NewDay();
+        save.AddItem("NaleanCasket");
+        save.UseItem("NaleanCasket");
+        Open(save, setUp: () => PlayerData.currentSave.SetNamedTrigger(Trigger("CasketOpened")));
+        Assert.Contains("The shop stays open now, night after night.", Do("click EndDayButton", "wait 3"));
+        Assert.False(Find("EndingHandler").activeInHierarchy);
         Assert.Equal("Scene_Main", SceneManager.GetActiveScene().name);
     }
 

@@ -252,6 +252,7 @@ public class DayTests : IDisposable
     {
         StartInShopAfterTheVisit();
         PlayerData.currentSave.SetNamedTrigger(GameData.Get<NamedTrigger>("CasketOpened"));
+        PlayerData.currentSave.AddItem("NaleanCasket");
         Click("EndDayButton");
         Engine.Run(1f);
         Assert.Equal("The Open Casket", On("Text_Title").GetComponent<TMPro.TMP_Text>().text);
