@@ -64,9 +64,9 @@ public class OlderStartTests : IDisposable
         DropOn("Plant_Yarrow", lab.plantSlots[2]);
         Assert.Contains("Elixir brewed", Do("click Button_CreateElixir") + Do("wait 4"));
 
-        DropOn("Plant_Yarrow", Object.FindObjectOfType<MagicViewer>().plantSlot);
-        Assert.Null(PlantOf("Plant_Yarrow").currentSlot);
-        Assert.Equal(1f, Object.FindObjectsOfType<EventTimer>().First(t => t.name == "DreadTimer").currentTokens);
+        DropOn("Plant_Wolfsbane", Object.FindObjectOfType<MagicViewer>().plantSlot); // the mill's reward
+        Do("wait 2");
+        Assert.True(PlayerData.instance.viewingDeviceHasBeenActivated);
     }
 
     [Fact]

@@ -358,10 +358,10 @@ public class OlderTests : IDisposable
         MyEditor_Plant snapjaw = Object.FindObjectsOfType<MyEditor_Plant>().First(p => p.label_PlantReceived.gameObject.activeSelf && p.text_PlantName.text.StartsWith("plant_snapjaw"));
         EventSystem.Click(snapjaw.button_PlantName.gameObject);
         Do("wait 0.2");
-        MyEditor_Label wolfsbane = snapjaw.GetComponentsInChildren<MyEditor_Label>().First(l => l.GetComponent<Text>().text == "plant_wolfsbane");
-        EventSystem.Click(wolfsbane.gameObject);
+        MyEditor_Label moonflower = snapjaw.GetComponentsInChildren<MyEditor_Label>().First(l => l.GetComponent<Text>().text == "plant_moonflower");
+        EventSystem.Click(moonflower.gameObject);
         Do("wait 0.2");
-        Assert.Equal("plant_wolfsbane - Wolfsbane/4", snapjaw.text_PlantName.text);
+        Assert.Equal("plant_moonflower - Moonflower/0", snapjaw.text_PlantName.text);
         Assert.Equal("WARNING, plant not found", snapjaw.label_PlantReceived.GetComponent<Text>().text);
         Assert.Equal(Color.red, snapjaw.label_PlantReceived.GetComponent<Text>().color);
         Assert.Null(Object.FindObjectOfType<MyEditor_PlantSelector>());
