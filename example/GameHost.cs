@@ -233,7 +233,7 @@ namespace Example
             foreach (Button b in UnityEngine.Object.FindObjectsOfType<Button>())
             {
                 TMP_Text label = b.GetComponentInChildren<TMP_Text>();
-                if (b.interactable) Console.WriteLine("  [" + b.name + "]" + (label != null ? " " + Visible(label.text) : ""));
+                if (b.interactable) Console.WriteLine("  [" + Numbered(b.gameObject) + "]" + (label != null ? " " + Visible(label.text) : ""));
             }
             foreach (Item i in UnityEngine.Object.FindObjectsOfType<Item>())
                 Console.WriteLine("  item " + i.name + (i.currentLocation != null ? " on " + i.currentLocation.name : ""));
