@@ -44,10 +44,10 @@ public class PlantShelving : MonoBehaviour
         PlayerData.instance.OnPlantCollected(plantID);
 
         int shelfID = 0;
-        while (shelfID < shelves.Length - 1 && PlantsOnShelf(shelfID) >= plantsPerShelf)
+        while (shelfID < shelves.Length - 1 && PlantsOnShelf(shelfID, plantID) >= plantsPerShelf)
             shelfID++;
 
-        int place = PlantsOnShelf(shelfID);
+        int place = PlantsOnShelf(shelfID, plantID);
         Vector3 pos = new Vector3((place - (plantsPerShelf - 1) * 0.5f) * plantSpacing, 0, 0);
         PlayerData.instance.UpdatePlantInfo(plantID, shelfID, pos);
 
@@ -61,9 +61,16 @@ public class PlantShelving : MonoBehaviour
         }
     }
 
-    private int PlantsOnShelf(int shelfID)
+    /// <summary>
+    /// Counted from the save, so a plant out in a lab or viewer slot keeps its place on the shelf.
+    /// </summary>
+    private int PlantsOnShelf(int shelfID, int newPlantID)
     {
-        return shelves[shelfID].GetComponentsInChildren<Plant>().Length;
+        int count = 0;
+        foreach (SavedPlant savedPlant in PlayerData.instance.plantsOwned)
+            if (savedPlant.shelfID == shelfID && savedPlant.ID != newPlantID)
+                count++;
+        return count;
     }
 
     private Plant CreatePlant(PlantData plantData, int shelfID, Vector3 localPos)

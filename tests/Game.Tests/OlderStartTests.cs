@@ -63,6 +63,8 @@ public class OlderStartTests : IDisposable
         DropOn("Plant_Henbane", lab.plantSlots[1]);
         DropOn("Plant_Yarrow", lab.plantSlots[2]);
         Assert.Contains("Elixir brewed", Do("click Button_CreateElixir") + Do("wait 4"));
+        Plant[] plants = Object.FindObjectsOfType<Plant>();
+        Assert.Equal(plants.Length, plants.Select(p => p.transform.position).Distinct().Count()); // the elixir takes a free place
 
         DropOn("Plant_Wolfsbane", Object.FindObjectOfType<MagicViewer>().plantSlot); // the mill's reward
         Do("wait 2");
