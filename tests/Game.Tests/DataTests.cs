@@ -13,21 +13,14 @@ using Object = UnityEngine.Object;
 
 /// <summary>The example's data and scenes: the days, visits, maps, endings and credits played as the data file sets them.</summary>
 [Collection("Engine")]
-public class DataTests : IDisposable
+public class DataTests : GameTest
 {
-    readonly string dir = Path.Combine(Path.GetTempPath(), "data-test-" + Guid.NewGuid().ToString("N"));
     readonly StringBuilder log = new StringBuilder();
 
-    public DataTests()
-    {
-        Environment.SetEnvironmentVariable("GAME_DATA_PATH", dir);
-    }
-
     /// <summary>Fails the test when the game printed an error or threw while it was played.</summary>
-    public void Dispose()
+    public override void Dispose()
     {
-        Environment.SetEnvironmentVariable("GAME_DATA_PATH", null);
-        if (Directory.Exists(dir)) Directory.Delete(dir, true);
+        base.Dispose();
         string all = log.ToString();
         int at = Math.Max(all.IndexOf("Error:"), all.IndexOf("Exception"));
         Assert.True(at < 0, at < 0 ? "" : all.Substring(at, Math.Min(1500, all.Length - at)));
@@ -59,11 +52,6 @@ public class DataTests : IDisposable
         finally { Console.SetOut(console); }
         log.Append(logs);
         Do("wait 1");
-    }
-
-    static GameObject Find(string name)
-    {
-        return Object.FindObjectsOfType<Transform>(true).Where(t => t.name == name).Select(t => t.gameObject).FirstOrDefault();
     }
 
     static string Text(string name) => Find(name).GetComponentInChildren<TMP_Text>(true).text;

@@ -10,20 +10,11 @@ using UnityEngine.UI;
 using Xunit;
 
 [Collection("Engine")]
-public class DayTests : IDisposable
+public class DayTests : GameTest
 {
-    readonly string dir = Path.Combine(Path.GetTempPath(), "days-test-" + Guid.NewGuid().ToString("N"));
-
     public DayTests()
     {
-        Environment.SetEnvironmentVariable("GAME_DATA_PATH", dir);
         PlayerData.Load(new PlayerData());
-    }
-
-    public void Dispose()
-    {
-        Environment.SetEnvironmentVariable("GAME_DATA_PATH", null);
-        if (Directory.Exists(dir)) Directory.Delete(dir, true);
     }
 
     /// <summary>Starts the game and goes straight to a scene, as loading a save in it would.</summary>

@@ -12,24 +12,20 @@ using Xunit;
 
 /// <summary>The player's hands in the start: sliders, right click, typing, hover, held drags, the gamepad, same-named objects, inspector buttons.</summary>
 [Collection("Engine")]
-public class HandsTests : IDisposable
+public class HandsTests : GameTest
 {
-    readonly string dir = Path.Combine(Path.GetTempPath(), "hands-test-" + Guid.NewGuid().ToString("N"));
-
     public HandsTests()
     {
-        Environment.SetEnvironmentVariable("GAME_DATA_PATH", dir);
         NewProcess();
     }
 
-    public void Dispose()
+    public override void Dispose()
     {
         Engine.Reset();
         NewProcess();
         GlobalReferences.settingsAreEnabled = false;
         ActiveCanvasHandler.SetActiveCanvas(CanvasType.MainGame);
-        Environment.SetEnvironmentVariable("GAME_DATA_PATH", null);
-        if (Directory.Exists(dir)) Directory.Delete(dir, true);
+        base.Dispose();
     }
 
     /// <summary>What a new run of the program starts from: no save loaded, the settings read again from PlayerPrefs.</summary>
@@ -48,13 +44,6 @@ public class HandsTests : IDisposable
         Start();
         SceneManager.LoadScene("Scene_Main");
         Do("wait 1");
-    }
-
-    static GameObject Find(string name)
-    {
-        foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>(true))
-            if (t.name == name) return t.gameObject;
-        return null;
     }
 
     static string Text(string name) => Find(name).GetComponentInChildren<TMP_Text>(true).text;

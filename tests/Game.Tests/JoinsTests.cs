@@ -8,20 +8,11 @@ using UnityEngine.SceneManagement;
 using Xunit;
 
 [Collection("Engine")]
-public class JoinsTests : IDisposable
+public class JoinsTests : GameTest
 {
-    readonly string dir = Path.Combine(Path.GetTempPath(), "joins-test-" + Guid.NewGuid().ToString("N"));
-
     public JoinsTests()
     {
-        Environment.SetEnvironmentVariable("GAME_DATA_PATH", dir);
         InspectModeTracker.currentInspectType = null;
-    }
-
-    public void Dispose()
-    {
-        Environment.SetEnvironmentVariable("GAME_DATA_PATH", null);
-        if (Directory.Exists(dir)) Directory.Delete(dir, true);
     }
 
     /// <summary>Starts the game and opens the shop on a new save (setUp may change it); returns what was shown.</summary>
@@ -37,13 +28,6 @@ public class JoinsTests : IDisposable
     static void VisitDone(PlayerData save)
     {
         save.currentVisitIndex = 0;
-    }
-
-    static GameObject Find(string name)
-    {
-        foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>(true))
-            if (t.name == name) return t.gameObject;
-        return null;
     }
 
     static Item ItemOf(string id) => Find("ItemWrapper_" + id).GetComponent<Item>();

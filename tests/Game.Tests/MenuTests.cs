@@ -11,18 +11,15 @@ using UnityEngine.UI;
 using Xunit;
 
 [Collection("Engine")]
-public class MenuTests : IDisposable
+public class MenuTests : GameTest
 {
-    readonly string dir = Path.Combine(Path.GetTempPath(), "menu-test-" + Guid.NewGuid().ToString("N"));
-
     public MenuTests()
     {
-        Environment.SetEnvironmentVariable("GAME_DATA_PATH", dir);
         NewProcess();
     }
 
     /// <summary>Leaves the statics as a new run of the program finds them.</summary>
-    public void Dispose()
+    public override void Dispose()
     {
         Engine.Reset();
         NewProcess();
@@ -32,8 +29,7 @@ public class MenuTests : IDisposable
         NormeRio.Localization.LocalizationService.CurrentLocale = NormeRio.Localization.Locale.en;
         Screen.fullScreenMode = FullScreenMode.FullScreenWindow;
         QualitySettings.SetQualityLevel(0, true);
-        Environment.SetEnvironmentVariable("GAME_DATA_PATH", null);
-        if (Directory.Exists(dir)) Directory.Delete(dir, true);
+        base.Dispose();
     }
 
     /// <summary>What a new run of the program starts from: no save loaded, the settings read again from PlayerPrefs.</summary>

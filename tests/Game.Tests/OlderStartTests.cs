@@ -12,21 +12,14 @@ using Object = UnityEngine.Object;
 
 /// <summary>The older game from its title: a new game's starting data, the lab mid-brew, two letters in close-up, an opened envelope, Continue.</summary>
 [Collection("Engine")]
-public class OlderStartTests : IDisposable
+public class OlderStartTests : GameTest
 {
-    readonly string dir = Path.Combine(Path.GetTempPath(), "older-start-test-" + Guid.NewGuid().ToString("N"));
     readonly StringBuilder log = new StringBuilder();
 
-    public OlderStartTests()
-    {
-        Environment.SetEnvironmentVariable("GAME_DATA_PATH", dir);
-    }
-
     /// <summary>Fails the test when anything printed an error on the way.</summary>
-    public void Dispose()
+    public override void Dispose()
     {
-        Environment.SetEnvironmentVariable("GAME_DATA_PATH", null);
-        if (Directory.Exists(dir)) Directory.Delete(dir, true);
+        base.Dispose();
         Assert.DoesNotContain("Error:", log.ToString());
         Assert.DoesNotContain("Exception", log.ToString());
     }

@@ -14,21 +14,14 @@ using Object = UnityEngine.Object;
 
 /// <summary>The older screens: lab, magic viewer, grid map, game over, endings, close-up and the story-data viewer.</summary>
 [Collection("Engine")]
-public class OlderTests : IDisposable
+public class OlderTests : GameTest
 {
-    readonly string dir = Path.Combine(Path.GetTempPath(), "older-test-" + Guid.NewGuid().ToString("N"));
     readonly StringBuilder log = new StringBuilder();
 
-    public OlderTests()
-    {
-        Environment.SetEnvironmentVariable("GAME_DATA_PATH", dir);
-    }
-
     /// <summary>Fails the test when the game's code threw while the older screen was up.</summary>
-    public void Dispose()
+    public override void Dispose()
     {
-        Environment.SetEnvironmentVariable("GAME_DATA_PATH", null);
-        if (Directory.Exists(dir)) Directory.Delete(dir, true);
+        base.Dispose();
         string all = log.ToString();
         int at = all.IndexOf("Exception");
         Assert.True(at < 0, at < 0 ? "" : all.Substring(at, Math.Min(1500, all.Length - at)));

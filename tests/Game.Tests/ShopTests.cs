@@ -9,20 +9,11 @@ using UnityEngine.SceneManagement;
 using Xunit;
 
 [Collection("Engine")]
-public class ShopTests : IDisposable
+public class ShopTests : GameTest
 {
-    readonly string dir = Path.Combine(Path.GetTempPath(), "shop-test-" + Guid.NewGuid().ToString("N"));
-
     public ShopTests()
     {
-        Environment.SetEnvironmentVariable("GAME_DATA_PATH", dir);
         InspectModeTracker.currentInspectType = null;
-    }
-
-    public void Dispose()
-    {
-        Environment.SetEnvironmentVariable("GAME_DATA_PATH", null);
-        if (Directory.Exists(dir)) Directory.Delete(dir, true);
     }
 
     static void OpenShop(PlayerData save)
@@ -39,13 +30,6 @@ public class ShopTests : IDisposable
         PlayerData.Load(PlayerData.GetLatestAutosave());
         SceneManager.LoadScene("Scene_Main");
         GameHost.Command("wait 1");
-    }
-
-    static GameObject Find(string name)
-    {
-        foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>(true))
-            if (t.name == name) return t.gameObject;
-        return null;
     }
 
     static Item ItemOf(string id) => Find("ItemWrapper_" + id).GetComponent<Item>();

@@ -8,21 +8,8 @@ using UnityEngine.SceneManagement;
 using Xunit;
 
 [Collection("Engine")]
-public class VisitTests : IDisposable
+public class VisitTests : GameTest
 {
-    readonly string dir = Path.Combine(Path.GetTempPath(), "visit-test-" + Guid.NewGuid().ToString("N"));
-
-    public VisitTests()
-    {
-        Environment.SetEnvironmentVariable("GAME_DATA_PATH", dir);
-    }
-
-    public void Dispose()
-    {
-        Environment.SetEnvironmentVariable("GAME_DATA_PATH", null);
-        if (Directory.Exists(dir)) Directory.Delete(dir, true);
-    }
-
     /// <summary>Opens the shop on a new save (setUp may change it); with visitDone the day's visit is over, so no customer comes.</summary>
     static string OpenShop(bool visitDone = false, Action<PlayerData> setUp = null)
     {
@@ -32,13 +19,6 @@ public class VisitTests : IDisposable
         setUp?.Invoke(PlayerData.currentSave);
         SceneManager.LoadScene("Scene_Main");
         return GameHost.Command("wait 1");
-    }
-
-    static GameObject Find(string name)
-    {
-        foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>(true))
-            if (t.name == name) return t.gameObject;
-        return null;
     }
 
     static string Location(string item) => Find("ItemWrapper_" + item).GetComponent<Item>().currentLocation.name;
