@@ -97,11 +97,11 @@ namespace Example
                         InspectorButton(w[1], w[2]);
                         break;
                     case "move":
-                        Move(new Vector2(float.Parse(w[1], System.Globalization.CultureInfo.InvariantCulture), float.Parse(w[2], System.Globalization.CultureInfo.InvariantCulture)));
+                        Move(new Vector2(Number(w[1]), Number(w[2])));
                         if (PlayerMouse.leftButton.isPressed) return;
                         break;
                     case "wait":
-                        Engine.Run(float.Parse(w[1], System.Globalization.CultureInfo.InvariantCulture));
+                        Engine.Run(Number(w[1]));
                         break;
                     case "look":
                         Look();
@@ -140,6 +140,8 @@ namespace Example
             }
         }
 
+        static float Number(string word) => float.Parse(word, System.Globalization.CultureInfo.InvariantCulture);
+
         /// <summary>A gamepad (plugged in if there is none) has a button pressed, or a stick held at X Y for half a second.</summary>
         static void Pad(string[] w)
         {
@@ -153,7 +155,7 @@ namespace Example
             }
             else if (control is Vector2Control stick && w.Length > 3)
             {
-                stick.Set(new Vector2(float.Parse(w[2], System.Globalization.CultureInfo.InvariantCulture), float.Parse(w[3], System.Globalization.CultureInfo.InvariantCulture)));
+                stick.Set(new Vector2(Number(w[2]), Number(w[3])));
                 Engine.Run(Pause);
                 stick.Set(Vector2.zero);
             }
@@ -208,9 +210,7 @@ namespace Example
         /// <summary>Where the object shows on screen: through its root canvas's camera (none for an overlay canvas), else the main camera.</summary>
         static Vector2 ScreenPos(GameObject go)
         {
-            Canvas root = null;
-            for (Transform t = go.transform; t != null; t = t.parent) root = t.GetComponent<Canvas>() ?? root;
-            Camera cam = root == null ? Camera.main : root.renderMode == RenderMode.ScreenSpaceOverlay ? null : root.worldCamera;
+            Camera cam = go.GetComponentInParent<Canvas>() == null ? Camera.main : EventSystem.EventCameraOf(go);
             return RectTransformUtility.WorldToScreenPoint(cam, go.transform.position);
         }
 

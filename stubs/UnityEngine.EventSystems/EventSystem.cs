@@ -82,7 +82,7 @@ namespace UnityEngine.EventSystems
                 {
                     continue;
                 }
-                Canvas root = RootCanvas(canvas);
+                Canvas root = RootCanvas(canvas.transform);
                 Camera cam = EventCamera(root);
                 Vector2 local;
                 if (RectTransformUtility.ScreenPointToLocalPointInRectangle(graphic.rectTransform, eventData.position, cam, out local) && graphic.rectTransform.rect.Contains(local))
@@ -99,14 +99,21 @@ namespace UnityEngine.EventSystems
             }
         }
 
-        private static Canvas RootCanvas(Canvas canvas)
+        /// <summary>The outermost canvas that holds t (t itself counts); null when none does.</summary>
+        private static Canvas RootCanvas(Transform t)
         {
-            Canvas root = canvas;
-            for (Transform t = canvas.transform.parent; t != null; t = t.parent)
+            Canvas root = null;
+            for (; t != null; t = t.parent)
             {
                 root = t.GetComponent<Canvas>() ?? root;
             }
             return root;
+        }
+
+        /// <summary>Host: the camera that go takes pointer events with, its root canvas's: none for an overlay or outside a canvas.</summary>
+        public static Camera EventCameraOf(GameObject go)
+        {
+            return EventCamera(go != null ? RootCanvas(go.transform) : null);
         }
 
         /// <summary>The camera a root canvas takes its events with: none for an overlay.</summary>
@@ -213,8 +220,7 @@ namespace UnityEngine.EventSystems
             data.eligibleForClick = true;
             data.dragging = false;
             data.delta = Vector2.zero;
-            Canvas canvas = go != null ? go.GetComponentInParent<Canvas>() : null;
-            data.pressEventCamera = EventCamera(canvas != null ? RootCanvas(canvas) : null);
+            data.pressEventCamera = EventCameraOf(go);
             EventSystem system = current;
             if (system != null && ExecuteEvents.GetEventHandler<ISelectHandler>(go) != system.currentSelectedGameObject)
             {
