@@ -97,6 +97,7 @@ namespace Example.Scenes
             for (int i = 0; i < slots.Length; i++)
             {
                 slots[i] = Location<ItemSlot>("ItemsRequiredSlot" + (i + 1), go, 700 + 200 * i, 160, 160, 160);
+                slots[i].canSaveLocationHere = false;
                 anims[i] = Common.Group(slots[i].gameObject, Common.Fade(slots[i].gameObject, 1f, 0f, 0.3f));
             }
             GameObject use = Button("Button_UseItems", go, "Use");

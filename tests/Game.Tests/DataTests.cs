@@ -91,7 +91,10 @@ public class DataTests : GameTest
         EndTheDay();
         ReloadTheDay();
 
-        Do("wait 10", "click Nav_Up", "drag ItemWrapper_Foxglove ItemsRequiredSlot1", "drag ItemWrapper_Mandrake ItemsRequiredSlot2");
+        Do("wait 10", "click Nav_Up");
+        string bellShelf = Find("ItemWrapper_DeskBell").GetComponent<Item>().currentLocation.name;
+        Do("drag ItemWrapper_DeskBell ItemsRequiredSlot2", "drag ItemWrapper_DeskBell " + bellShelf);
+        Do("drag ItemWrapper_Foxglove ItemsRequiredSlot1", "drag ItemWrapper_Mandrake ItemsRequiredSlot2");
         Assert.Contains("All items are correct", Do("click Button_UseItems", "wait 12"));
         Assert.False(Find("Cat").activeSelf);
         Do("click Button_OK", "wait 3");
@@ -99,6 +102,7 @@ public class DataTests : GameTest
         ReloadTheDay();
 
         Assert.False(Find("Cat").activeSelf);
+        Assert.Equal(bellShelf, Find("ItemWrapper_DeskBell").GetComponent<Item>().currentLocation.name);
         Do("wait 10");
         Assert.True(Find("Cat").activeSelf);
         Do("click Nav_Up", "drag ItemWrapper_Mandrake ItemSlot");
