@@ -25,6 +25,9 @@ public class InspectLabel : Label
             itemData = currentlyInspectedItem.data.itemData;
         }
         base.UpdateVisuals();
+        // Typing changes the input field but not the label last drawn, which the base skips redrawing
+        // when it matches; the field is put back to the drawn (saved) text each time.
+        inputField.text = text.text;
     }
 
     protected override void UpdateLayout(LabelShape labelShape, LabelIcon labelIcon)

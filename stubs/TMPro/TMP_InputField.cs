@@ -1,4 +1,4 @@
-// Stand-in for TMPro: TMP_InputField holds its text; setting it raises onValueChanged. Selected, it takes the characters typed on the keyboard; Enter or losing selection ends the edit with onEndEdit.
+// Stand-in for TMPro: TMP_InputField holds its text; setting it raises onValueChanged. Selected, it takes the characters typed on the keyboard, Backspace drops the last one; Enter or losing selection ends the edit with onEndEdit.
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
 using UnityEngine.InputSystem;
@@ -49,6 +49,10 @@ namespace TMPro
             if (keyboard != null && keyboard[Key.Enter].wasPressedThisFrame)
             {
                 EndEdit();
+            }
+            else if (keyboard != null && keyboard[Key.Backspace].wasPressedThisFrame && m_Text.Length > 0)
+            {
+                text = m_Text.Substring(0, m_Text.Length - 1);
             }
         }
 

@@ -77,7 +77,7 @@ namespace UnityEngine.InputSystem
         internal override void MakeCurrentIfNone() { if (s_Current == null) s_Current = this; }
     }
 
-    public enum Key { None, Space, Enter, Escape, Q, E, Digit1, Digit2, Digit3, Digit4 }
+    public enum Key { None, Space, Enter, Escape, Backspace, Q, E, Digit1, Digit2, Digit3, Digit4 }
 
     public class Keyboard : InputDevice
     {

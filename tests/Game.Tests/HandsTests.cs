@@ -28,11 +28,12 @@ public class HandsTests : GameTest
         base.Dispose();
     }
 
-    /// <summary>What a new run of the program starts from: no save loaded, the settings read again from PlayerPrefs.</summary>
+    /// <summary>What a new run of the program starts from: no save loaded, the settings read again from PlayerPrefs, no inspect type chosen.</summary>
     static void NewProcess()
     {
         typeof(PlayerPrefManager).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         PlayerData.Load(new PlayerData());
+        InspectModeTracker.currentInspectType = null;
     }
 
     static string Start(string scene = GameHost.FirstScene) => GameHost.Start(Path.Combine(AppContext.BaseDirectory, "data"), scene);
@@ -84,11 +85,17 @@ public class HandsTests : GameTest
         Assert.Equal("Calm tea", PlayerData.currentSave.GetSavedItem("Jar_Chamomile").label.labelText);
         Assert.Equal("Calm tea", Text("SmallLabel_Jar_Chamomile"));
 
+        Do("rclick ItemWrapper_Foxglove", "click Button_EditLabel", "click Tab_Colours", "click Colour_2", "click InputField_Label", "type Heart", "key Enter");
+        Do("click Button_Back", "click Button_Back", "rclick ItemWrapper_Jar_Chamomile", "click Button_EditLabel", "click InputField_Label");
+        for (int i = 0; i < "Calm tea".Length; i++) Do("key Backspace");
+        Do("key Enter", "click Button_Back", "click Button_Back");
+        Assert.Equal(("Heart", "Colour_Rose"), (PlayerData.currentSave.GetSavedItem("Foxglove").label.labelText, PlayerData.currentSave.GetSavedItem("Foxglove").label.colourID));
+
         PlayerData.Autosave();
         PlayerData.Load(PlayerData.GetLatestAutosave());
         SceneManager.LoadScene("Scene_Main");
         Do("wait 1");
-        Assert.Equal("Calm tea", Text("SmallLabel_Jar_Chamomile"));
+        Assert.Equal(("", "Heart"), (Text("SmallLabel_Jar_Chamomile"), Text("SmallLabel_Foxglove")));
     }
 
     [Fact]
