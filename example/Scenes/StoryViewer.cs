@@ -6,8 +6,8 @@ namespace Example.Scenes
 {
     /// <summary>
     /// The story-data viewer ("StoryViewer"), a tool scene of the older data: every day with its prologue and visits, the plants and
-    /// pages each visit needs or gives and where they come from, the map events items lead to, the starting plants, pages and items;
-    /// and the story-data checker (DataValidator), run from its inspector buttons.
+    /// pages each visit needs or gives and where they come from, the map events items lead to, the starting plants, pages and items.
+    /// The story-data checker (DataValidator) is the shop's (Scene_Main_Validator): it takes the starting items from its scene.
     /// </summary>
     public static class StoryViewer
     {
@@ -46,7 +46,6 @@ namespace Example.Scenes
             Add<MyEditor_StartingPlants>("StartingPlants", root, "plantPrefab", plant, "startingData", starting);
             Add<MyEditor_StartingPages>("StartingPages", root, "pagePrefab", page, "startingData", starting);
             Add<MyEditor_StartingItems>("StartingItems", root, "deskItemPrefab", deskItem, "startingData", starting);
-            Scene_Main_Validator.Build(root);
             root.SetActive(true);
         }
 

@@ -163,13 +163,17 @@ public class HandsTests : GameTest
     }
 
     [Fact]
-    public void TheStoryViewerOpensByNameAndTheValidatorsButtonsPrintTheirResults()
+    public void TheStoryViewerOpensByNameAndTheShopsValidatorKnowsTheItemsTheShopStartsWith()
     {
         Assert.Contains("\"DAY 2\"", Start("StoryViewer"));
         Assert.Equal("StoryViewer", SceneManager.GetActiveScene().name);
-        Assert.Contains("Searching for item: Mandrake\nPage owned from start\n", Do("button DataValidator RunItemSearch"));
+        Assert.Null(Find("DataValidator"));
+
+        SceneManager.LoadScene("Scene_Main");
+        Assert.Contains("Searching for item: Mandrake\nItem owned from start\nPage owned from start\n", Do("button DataValidator RunItemSearch"));
         string validated = Do("button DataValidator ValidateData");
-        Assert.Contains("__________Visit1__________\nItem required: Foxglove\nError: WARNING: You do not have this item yet\n", validated);
+        Assert.Contains("__________Visit1__________\nItem required: Foxglove\n", validated);
+        Assert.DoesNotContain("You do not have this item yet", validated);
         Assert.Contains("Wren visits - 4\n", validated);
     }
 }
