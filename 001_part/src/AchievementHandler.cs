@@ -96,6 +96,7 @@ public class AchievementHandler : MonoBehaviour
 
     private void OnDisable()
     {
+        if (s_instance != this) return;
         ListenersDispose();
     }
 
