@@ -41,6 +41,10 @@ public class BookPageTurner : MonoBehaviour
     /// Blocks a second page turn until the current animation's end event fires.
     /// </summary>
     private bool isAnimating;
+    /// <summary>
+    /// Set when the shown spread changes without a turn, so the cached pair no longer matches it.
+    /// </summary>
+    private bool cacheStale;
 
     private ItemInspector itemInspector;
 
@@ -118,6 +122,7 @@ public class BookPageTurner : MonoBehaviour
     /// </summary>
     public void OnBookPageAdded(int newPageIndex)
     {
+        cacheStale = true;
         if (bookOpenClose.isOpen == false)
             return;
 
@@ -133,6 +138,7 @@ public class BookPageTurner : MonoBehaviour
 
     private void OnBookPageUpdated()
     {
+        cacheStale = true;
         book.UpdatePages(currentLeftPageNumber);
         UpdatePageButtons();
     }
@@ -173,6 +179,7 @@ public class BookPageTurner : MonoBehaviour
     public void GoToPageInstant(int pageNumber)
     {
         currentLeftPageNumber = pageNumber;
+        cacheStale = true;
         book.UpdatePages(currentLeftPageNumber);
         PlayerData.currentSave.SetCurrentPage(book.bookID, pageNumber);
         UpdatePageButtons();
@@ -218,6 +225,7 @@ public class BookPageTurner : MonoBehaviour
             SetLeftSideTextures(true);
         else
             SetRightSideTextures(true);
+        cacheStale = false;
 
         //Render the current page, as we'll want this to be there when cross-fade turns off
         book.UpdatePages(currentLeftPageNumber);
@@ -239,7 +247,7 @@ public class BookPageTurner : MonoBehaviour
     private void SetLeftSideTextures(bool useCache)
     {
         //if we already have a texture pre-rendered and ready to go, quicker to just use that
-        if (useCache && currentCachedPageIndex >= 0)
+        if (useCache && currentCachedPageIndex >= 0 && !cacheStale)
         {
             if (currentCachedPageIndex == 0)
             {
@@ -276,7 +284,7 @@ public class BookPageTurner : MonoBehaviour
     private void SetRightSideTextures(bool useCache)
     {
         //if we already have a texture pre-rendered and ready to go, quicker to just use that
-        if (useCache && currentCachedPageIndex >= 0)
+        if (useCache && currentCachedPageIndex >= 0 && !cacheStale)
         {
             if (currentCachedPageIndex == 0)
             {
