@@ -45,6 +45,15 @@ public class BrightnessPulser : MonoBehaviour
         }
     }
 
+    private void OnDestroy()
+    {
+        if (pulsing)
+        {
+            pulsing = false;
+            LeanTween.cancel(tweenID);
+        }
+    }
+
     void OnUpdate(float val)
     {
         for (int i = 0; i < images.Length; i++)
