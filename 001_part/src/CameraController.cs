@@ -17,6 +17,10 @@ public class CameraController : MonoBehaviour
 
     private float currentZoomFactor = 1;
 
+    private int zoomTweenId = -1;
+    private int posTweenId = -1;
+    private int moveDoneId = -1;
+
     /// <summary>
     /// Defaults to a 1080-pixel-high view (5.4 units with 100 pixels per unit).
     /// </summary>
@@ -74,8 +78,9 @@ public class CameraController : MonoBehaviour
 
     void SetZoom(float zoomFactor, float time)
     {
-        LeanTween.value(gameObject, currentZoomFactor, zoomFactor, time)
-            .setOnUpdate(OnUpdateZoom);
+        LeanTween.cancel(zoomTweenId);
+        zoomTweenId = LeanTween.value(gameObject, currentZoomFactor, zoomFactor, time)
+            .setOnUpdate(OnUpdateZoom).id;
     }
 
     void OnUpdateZoom(float val)
@@ -97,10 +102,12 @@ public class CameraController : MonoBehaviour
         
         // Cameras stay at z -10, in front of the 2D scene.
         pos.z = -10;
-        LeanTween.value(gameObject, currentPos, pos, time)
-            .setOnUpdate(val => { OnUpdatePos(val); });
+        LeanTween.cancel(posTweenId);
+        LeanTween.cancel(moveDoneId);
+        posTweenId = LeanTween.value(gameObject, currentPos, pos, time)
+            .setOnUpdate(val => { OnUpdatePos(val); }).id;
         
-        LeanTween.delayedCall(time, OnFinishedMove);
+        moveDoneId = LeanTween.delayedCall(time, OnFinishedMove).id;
     }
 
     void OnFinishedMove()
