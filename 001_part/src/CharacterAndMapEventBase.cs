@@ -85,7 +85,9 @@ public abstract class CharacterAndMapEventBase : MonoBehaviour
 
     void OnDisable()
     {
+        bool wasInputEnabled = inputEnabled;
         DisableInput();
+        inputEnabled = wasInputEnabled;
         RemoveItemRequiredListeners();
         
         characterBios.onEnterBios -= PauseEvent;
@@ -96,6 +98,7 @@ public abstract class CharacterAndMapEventBase : MonoBehaviour
     {
         inputEnabled = true;
 
+        button_ok.onClick.RemoveListener(OnClickOK);
         button_ok.onClick.AddListener(OnClickOK);
     }
 
