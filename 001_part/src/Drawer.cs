@@ -65,9 +65,9 @@ public class Drawer : StorageArea
         float containerSize = GetContainerSize();
         float totalItemSize = GetTotalItemSize();
 
-        // The gap is the free space shared out, capped at maxItemGap. With one item the divisor is
-        // 0, which gives infinity or NaN for the spare space before the cap.
-        float maxGap = Mathf.Min(maxItemGap, (containerSize - totalItemSize) / (items.Count - 1));
+        // The gap is the free space shared out, capped at maxItemGap. With one item there is no
+        // gap to share, so the cap is used.
+        float maxGap = items.Count > 1 ? Mathf.Min(maxItemGap, (containerSize - totalItemSize) / (items.Count - 1)) : maxItemGap;
         float initSpace = leftBuffer;
 
         if (centred)
