@@ -44,7 +44,7 @@ public class EndingDiary : MonoBehaviour
 		}
 		// While pages remain, a click reveals the next one; on the last page it fades out to the
 		// final screen.
-		if (this.currentIndex < this.textBoxes.Length - 1)
+		if (this.currentIndex < this.phraseCount - 1)
 		{
 			this.ShowNext();
 			return;
@@ -94,6 +94,7 @@ public class EndingDiary : MonoBehaviour
 		SoundManager.Instance.PlayMusicLoop(SoundManager.Instance.sfx.diaryLoop, 5f, 1f, 0f, false);
 		this.button_Continue.gameObject.SetActive(false);
 		EndingSnippetData ending = this.allEndings.GetEnding();
+		this.phraseCount = ending.phrases_diaryText.Length;
 		// Assumes textBoxes has at least as many boxes as the ending has diary phrases; unused
 		// extra boxes keep their prior text but are never shown.
 		for (int i = 0; i < ending.phrases_diaryText.Length; i++)
@@ -120,6 +121,8 @@ public class EndingDiary : MonoBehaviour
 
 	// Token: 0x04001A9B RID: 6811
 	private int currentIndex = -1;
+
+	private int phraseCount;
 
 	// Token: 0x04001A9C RID: 6812
 	private bool canClick;
