@@ -187,13 +187,14 @@ public class EndingHandler : MonoBehaviour
 			LeanTween.delayedCall(2f, new global::System.Action(this.DisplayNext));
 			return;
 		case EndingEntryType.Continuation:
-			// Every continuation whose triggers are all set is shown, not only the first; each
-			// call replaces endingData and restarts at index 0.
+			// Only the first continuation whose triggers are all set is shown; the call replaces
+			// endingData and restarts at index 0.
 			for (int i = 0; i < endingEntry.triggerDependentContinuations.Length; i++)
 			{
 				if (PlayerData.instance.TriggersSet(endingEntry.triggerDependentContinuations[i].requiredTriggers))
 				{
 					this.ShowEnding(endingEntry.triggerDependentContinuations[i], true);
+					return;
 				}
 			}
 			return;
