@@ -238,7 +238,7 @@ public class GreenEyeAnimationHandler : MonoBehaviour
         AnimState animState = new AnimState()
         {
             animName = anim_DarkFadeOut, trackIndex = 5, t = trackEntry.AnimationTime / trackEntry.AnimationEnd, looping = false,
-            timeScale = 1
+            timeScale = trackEntry.TimeScale
         };
         return animState;
     }
