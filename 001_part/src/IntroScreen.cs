@@ -185,6 +185,7 @@ public class IntroScreen : MonoBehaviour
         {
             firstButtonHasBeenSelected = true;
             readyToStart = true;
+            EventSystem.current.SetSelectedGameObject(btnContinue.gameObject.activeSelf ? btnContinue.gameObject : btnNewGame.gameObject);
         }
     }
 
