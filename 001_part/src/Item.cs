@@ -327,7 +327,7 @@ public class Item : MonoBehaviour
     {
         // While dragging, the large label stays up even when the pointer leaves; OnStoppedDragging
         // calls this again afterwards.
-        if (smallLabel != null && !itemDragger.isDragging)
+        if (smallLabel != null && !itemDragger.isDragging && largeLabel.gameObject.activeInHierarchy)
         {
             smallLabel.transform.position = largeLabel.transform.position;
             smallLabel.transform.localScale = largeLabel.transform.localScale;
@@ -513,7 +513,7 @@ public class Item : MonoBehaviour
     /// </summary>
     private void OnReachedPrevPos()
     {
-        if (prevSlot != null)
+        if (prevSlot != null && returnedToLocation == prevSlot)
         {
             prevSlot.AddItem(this);
             prevSlot = null;
