@@ -136,7 +136,7 @@ public class Label : MonoBehaviour
         UpdateLayout(newData.shape, newData.icon);
 
         // A label counts as having data when its text isn't blank or its icon has a sprite.
-        this.labelHasData = !string.IsNullOrWhiteSpace(newData.text) || newData.icon.sprite != null;
+        this.labelHasData = !string.IsNullOrWhiteSpace(newData.text) || IconInUse(newData.icon);
     }
 
     protected virtual void UpdateLayout(LabelShape labelShape, LabelIcon labelIcon)
