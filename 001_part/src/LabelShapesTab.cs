@@ -19,7 +19,12 @@ public class LabelShapesTab : LabelTab<LabelShape>
     protected override void UpdateData()
     {
         // Offered shapes follow the inspected item's shape type. Type2 uses its own set and every
-        // other type uses Type1.
+        // other type, or no inspected item, uses Type1.
+        if(currentlyInspectedItem.data == null || currentlyInspectedItem.data.itemData == null)
+        {
+            UpdateShapeType(LabelShapeType.Type1);
+            return;
+        }
         UpdateShapeType(currentlyInspectedItem.data.itemData.labelShapeType);
     }
 
