@@ -67,6 +67,7 @@ public class LensSymbolThaumicFieldHandler : MonoBehaviour
             {
                 thaumicField.gameObject.SetActive(false);
             }
+            currentFieldType = ThaumicFieldType.None;
         }
     }
 
