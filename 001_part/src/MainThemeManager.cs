@@ -42,7 +42,7 @@ public class MainThemeManager
 			// The last remaining theme is not moved, so it stays and can be picked again first
 			// after the flip.
 			if (mainThemeRotation1.Count == 1) {
-				currentRotation = 2;
+				if (mainThemeRotation2.Count > 0) currentRotation = 2;
 			} else {
 				mainThemeRotation1.Remove(theme);
 				mainThemeRotation2.Add(theme);
