@@ -271,7 +271,7 @@ public class MapEvent : EventTemplate
         rend.SetActive(false);
         // Chains straight into the continuation if its triggers are now set. Otherwise it clears
         // state, so GetHint and CurrentMapEntryPlantRequired return null.
-        if(mapEntry.continuedEntry != null && PlayerData.instance.TriggersSet(mapEntry.requiredTriggersForContinue))
+        if(mapEntry.continuedEntry != null && PlayerData.instance.TriggersSet(mapEntry.requiredTriggersForContinue) && GetEntry(mapEntry) != singleMapEntry)
         {
             DisplayEvent(mapEntry.continuedEntry);
         }
