@@ -189,7 +189,7 @@ public class MapOnDesk : MonoBehaviour
             }
             else
             {
-                mapAnim.ZoomIn(EnableMapItemArea);
+                mapAnim.ZoomIn(() => { if (ModeTracker.currentMode == Mode.Explore && !folded) EnableMapItemArea(); });
             }
 
 
