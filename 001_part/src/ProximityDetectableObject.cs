@@ -22,6 +22,12 @@ public class ProximityDetectableObject : MonoBehaviour
 
 	private void OnDisable() {
 		ProximityDetectorObjectReferenceManager.RemoveObject(this);
+		foreach (ProximityDetector proximityDetector in currentlyDetectedBy.ToArray()) {
+			foreach (IProximityHandler proximityHandler in proximityHandlers) {
+				proximityHandler.OnExitedRadius(proximityDetector);
+			}
+		}
+		currentlyDetectedBy.Clear();
 	}
 
 	/// <summary>
