@@ -12,6 +12,8 @@ public class SideBarSlot : MonoBehaviour
     [SerializeField]
     private GameObject filled;
 
+    private bool showFilled;
+
     private void Awake()
     {
         // Starts empty, so it plays the out animation once on load.
@@ -20,6 +22,8 @@ public class SideBarSlot : MonoBehaviour
 
     public void UpdateVisuals(bool isFilled)
     {
+        showFilled = isFilled;
+
         if (!isFilled)
         {
             anim.AnimateOut(Hide, false);
@@ -32,6 +36,11 @@ public class SideBarSlot : MonoBehaviour
 
     private void Hide()
     {
+        if (showFilled)
+        {
+            return;
+        }
+
         filled.SetActive(false);
     }
 }
