@@ -54,8 +54,7 @@ public class SimpleEntryAnimFade : EntryAnimBase
             Color col = TMP.color;
             col.a = startAlpha;
 
-            // When false, the fade starts from the current alpha, but TMP still tweens from the
-            // col value carrying startAlpha.
+            // When false, the fade starts from the current alpha.
             if (alwaysResetToStart)
             {
                 TMP.color = col;
@@ -64,7 +63,7 @@ public class SimpleEntryAnimFade : EntryAnimBase
             Color col2 = col;
             col2.a = endAlpha;
 
-            tweenId = LeanTween.value(gameObject, col, col2, time).setOnUpdate(UpdateColor).setEase(easing).setDelay(startDelay).setOnComplete(() => OnCompleteAnimIn(onAnimatedInCallback)).id;
+            tweenId = LeanTween.value(gameObject, TMP.color, col2, time).setOnUpdate(UpdateColor).setEase(easing).setDelay(startDelay).setOnComplete(() => OnCompleteAnimIn(onAnimatedInCallback)).id;
         }
         else if (isText)
         {
