@@ -46,8 +46,8 @@ public class SimpleEntryAnimVert : EntryAnimBase
     {
         LeanTween.cancel(tweenId);
 
-        // Only fromBottom with animateOutOppositeDirection off exits downward; every other
-        // combination exits upward.
-        tweenId = LeanTween.moveLocalY(gameObject, restingPos.y + offset * ((fromBottom && animateOutOppositeDirection == false) ? -1 : 1), time).setEase(easingOut).setOnComplete(onComplete).id;
+        // Exits on the side it entered from, or the other side when animateOutOppositeDirection
+        // is on.
+        tweenId = LeanTween.moveLocalY(gameObject, restingPos.y + offset * ((fromBottom != animateOutOppositeDirection) ? -1 : 1), time).setEase(easingOut).setOnComplete(onComplete).id;
     }
 }
