@@ -56,11 +56,13 @@ public class SteamAchievements : MonoBehaviour
 	/// </summary>
 	private void OnEnable()
 	{
+		if (s_instance != this) return;
 		ListenersInit();
 	}
 
 	private void OnDisable()
 	{
+		if (s_instance != this) return;
 		ListenersDispose();
 	}
 
