@@ -53,6 +53,7 @@ public class TextFadeIn : MonoBehaviour
     public void FadeIn()
     {
         isFading = true;
+        totalTimeElapsed = 0f;
 
         string text = textBox.text;
 
