@@ -30,7 +30,8 @@ public class TornNoteTextHandler : MonoBehaviour
 
     private void OnLocaleChanged(UnityEngine.Localization.Locale newLocale)
     {
-        StartCoroutine(SetTextToMinSize());
+        // Start loads the halves in the new language and then resizes them.
+        Start();
     }
 
     private void OnSimplifiedFontsToggled(bool isOn)
