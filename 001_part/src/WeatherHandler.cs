@@ -65,11 +65,16 @@ public class WeatherHandler : MonoBehaviour
         HideLightningLights();
     }
 
+    private void OnDestroy()
+    {
+        LeanTween.cancel(gameObject);
+    }
+
     private void StartWaitingForLightning()
     {
         // Keeps rescheduling itself, so storms keep lightning every 10 to 100 seconds until the
         // object goes away.
-        LeanTween.delayedCall(Random.Range(10f, 100f), DoLightning);
+        LeanTween.delayedCall(gameObject, Random.Range(10f, 100f), DoLightning);
     }
 
     private void DoLightning()
@@ -77,7 +82,7 @@ public class WeatherHandler : MonoBehaviour
         // Resets the chain count so each strike can add up to six quick flashes.
         chainedLightning = 0;
         Flash();
-        LeanTween.delayedCall(Random.Range(0.2f, 2f), DoThunderClap);
+        LeanTween.delayedCall(gameObject, Random.Range(0.2f, 2f), DoThunderClap);
         // Thunder is still scheduled when Flash returns early, so thunder can sound with no flash.
         StartWaitingForLightning();
     }
@@ -92,7 +97,7 @@ public class WeatherHandler : MonoBehaviour
         // chance of another flash soon after
         if (Random.Range(0, 2) == 0 && chainedLightning < 6f)
         {
-            LeanTween.delayedCall(Random.Range(0.1f, 0.3f), Flash);
+            LeanTween.delayedCall(gameObject, Random.Range(0.1f, 0.3f), Flash);
         }
     }
     
