@@ -51,6 +51,11 @@ public class AutoScroller : MonoBehaviour, IBeginDragHandler, IDragHandler, IScr
             }).id;
     }
 
+    private void OnDestroy()
+    {
+        StopTweening();
+    }
+
     public void OnBeginDrag(PointerEventData eventData) // AUTO MATICALLY TRIGGERED FROM UNITY EVENTS WHEN YOU DRAG.
     {
         StopTweening();
