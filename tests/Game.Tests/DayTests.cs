@@ -328,6 +328,10 @@ public class DayTests : GameTest
         Assert.True(Unlocked("thisIsTheEnd"));
         Assert.True(Unlocked("masterThaumaturge"));
 
+        // A scene holding a second handler of each kind: the copies go and the first ones keep counting.
+        new GameObject("AchievementHandler").AddComponent<AchievementHandler>();
+        new GameObject("SteamAchievements").AddComponent<SteamAchievements>();
+        Engine.Run(0.1f);
         for (int i = 0; i < 30; i++) AchievementHandler.IncrementStat(AchievementHandler.statName_CatPets);
         Assert.Equal(30, Galaxy.Api.GalaxyInstance.Stats().GetStatInt("catPets"));
         Assert.True(Unlocked("felinePriorities"));

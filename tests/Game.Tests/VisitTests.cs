@@ -87,6 +87,19 @@ public class VisitTests : GameTest
     }
 
     [Fact]
+    public void AnOKStepAfterHerPlantTakesOneClickAndTheVisitGoesOn()
+    {
+        OpenShop(setUp: save => GameData.Get<VisitData>("Day1_Wren").visitEvents = new[] { GameData.Get<SequencedEvent>("Wren_NeedsFoxglove"),
+            ScriptableObject.CreateInstance<InputRequiredEvent>(), GameData.Get<SequencedEvent>("Wren_Thanks") });
+        GivePlant("Foxglove");
+        GameHost.Command("click Button_ExitIdentified_Mouse");
+        GameHost.Command("wait 2");
+
+        Assert.Contains("Foxglove... my mother used it.", GameHost.Command("click Button_OK") + GameHost.Command("wait 2"));
+        Assert.True(PlayerData.currentSave.visitIsActive);
+    }
+
+    [Fact]
     public void OfferedAChoiceWrenTakesEitherPlantAndTheChoiceDecidesWhatFollows()
     {
         OpenShop(setUp: save => WrensVisitIs("Wren_ChoosesPlant"));
