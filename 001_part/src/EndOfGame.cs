@@ -4,10 +4,8 @@ using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.InputSystem;
 
-// Token: 0x02000314 RID: 788
 public class EndOfGame : MonoBehaviour
 {
-	// Token: 0x06001D6E RID: 7534 RVA: 0x000D85C3 File Offset: 0x000D67C3
 	private void OnEnable()
 	{
 		// The same method group is removed in OnDisable; delegate equality lets the matching
@@ -15,13 +13,11 @@ public class EndOfGame : MonoBehaviour
 		this.btnContinue.button.onClick.AddListener(new UnityAction(this.OnClickContinue));
 	}
 
-	// Token: 0x06001D6F RID: 7535 RVA: 0x000D85E6 File Offset: 0x000D67E6
 	private void OnDisable()
 	{
 		this.btnContinue.button.onClick.RemoveListener(new UnityAction(this.OnClickContinue));
 	}
 
-	// Token: 0x06001D70 RID: 7536 RVA: 0x000D860C File Offset: 0x000D680C
 	private void Start()
 	{
 		// Credits stay hidden until the continue fade finishes; GotoCredits is the only place that
@@ -38,7 +34,6 @@ public class EndOfGame : MonoBehaviour
 		}
 	}
 
-	// Token: 0x06001D71 RID: 7537 RVA: 0x000D865C File Offset: 0x000D685C
 	private void DisplayCharacters()
 	{
 		// Iterates over characters, so charactersToDisplay must have at least as many entries or
@@ -49,13 +44,11 @@ public class EndOfGame : MonoBehaviour
 		}
 	}
 
-	// Token: 0x06001D72 RID: 7538 RVA: 0x000D8698 File Offset: 0x000D6898
 	private void CheckForEndingTriggered()
 	{
 		this.ApplyEndingSnippet(this.allEndings.GetEnding());
 	}
 
-	// Token: 0x06001D73 RID: 7539 RVA: 0x000D86AC File Offset: 0x000D68AC
 	private void ApplyEndingSnippet(EndingSnippetData endingSnippet)
 	{
 		this.text_EndingTitle.text = LocalizationService.GetPhraseTranslation(endingSnippet.phrase_title);
@@ -64,7 +57,6 @@ public class EndOfGame : MonoBehaviour
 		this.AddPlant(endingSnippet.plant);
 	}
 
-	// Token: 0x06001D74 RID: 7540 RVA: 0x000D873C File Offset: 0x000D693C
 	private void AddPlant(PlantData plantData)
 	{
 		GameObject obj = Object.Instantiate<GameObject>(plantData.large, this.plantContainer);
@@ -75,7 +67,6 @@ public class EndOfGame : MonoBehaviour
 		}
 	}
 
-	// Token: 0x06001D75 RID: 7541 RVA: 0x000D876B File Offset: 0x000D696B
 	private void OnClickContinue()
 	{
 		// canClick is never reset here, so the continue fade and the credits switch run at most
@@ -88,7 +79,6 @@ public class EndOfGame : MonoBehaviour
 		}
 	}
 
-	// Token: 0x06001D76 RID: 7542 RVA: 0x000D87AC File Offset: 0x000D69AC
 	private void GotoCredits()
 	{
 		// The fade animates back in over the credits before this object disables itself.
@@ -97,40 +87,28 @@ public class EndOfGame : MonoBehaviour
 		base.gameObject.SetActive(false);
 	}
 
-	// Token: 0x04001A8A RID: 6794
 	public GameObject credits;
 
-	// Token: 0x04001A8B RID: 6795
 	public EntryAnimBase fadeAnim;
 
-	// Token: 0x04001A8C RID: 6796
 	public SwitchableButton btnContinue;
 
-	// Token: 0x04001A8D RID: 6797
 	public AllEndingSnippetData allEndings;
 
-	// Token: 0x04001A8E RID: 6798
 	public TextMeshProUGUI text_EndingTitle;
 
-	// Token: 0x04001A8F RID: 6799
 	public Transform plantContainer;
 
-	// Token: 0x04001A90 RID: 6800
 	public TextMeshProUGUI text_Ending;
 
-	// Token: 0x04001A91 RID: 6801
 	public TextMeshProUGUI text_EndingName;
 
-	// Token: 0x04001A92 RID: 6802
 	public CharacterData[] charactersToDisplay;
 
-	// Token: 0x04001A93 RID: 6803
 	public CharacterEnd[] characters;
 
-	// Token: 0x04001A94 RID: 6804
 	private bool canClick = true;
 
-	// Token: 0x04001A95 RID: 6805
 	private string[] numerals = new string[]
 	{
 		"I",
@@ -145,6 +123,5 @@ public class EndOfGame : MonoBehaviour
 		"X"
 	};
 
-	// Token: 0x04001A96 RID: 6806
 	public PlayerInput playerInput;
 }

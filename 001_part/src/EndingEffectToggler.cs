@@ -1,9 +1,7 @@
 using UnityEngine;
 
-// Token: 0x02000316 RID: 790
 public class EndingEffectToggler : MonoBehaviour
 {
-	// Token: 0x06001D81 RID: 7553 RVA: 0x000D8A08 File Offset: 0x000D6C08
 	private void Update()
 	{
 		if (this.disabled)
@@ -18,7 +16,6 @@ public class EndingEffectToggler : MonoBehaviour
 		}
 	}
 
-	// Token: 0x06001D82 RID: 7554 RVA: 0x000D8A2B File Offset: 0x000D6C2B
 	private void DisableEffect()
 	{
 		// The flag makes this a one-way switch; the effect is never re-enabled.
@@ -30,15 +27,11 @@ public class EndingEffectToggler : MonoBehaviour
 		this.effectCamera.gameObject.SetActive(false);
 	}
 
-	// Token: 0x04001A9F RID: 6815
 	public Camera effectCamera;
 
-	// Token: 0x04001AA0 RID: 6816
 	public Canvas effectCanvas;
 
-	// Token: 0x04001AA1 RID: 6817
 	public GameObject rawImage;
 
-	// Token: 0x04001AA2 RID: 6818
 	private bool disabled;
 }

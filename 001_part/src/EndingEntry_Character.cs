@@ -2,10 +2,8 @@ using Spine.Unity;
 using TMPro;
 using UnityEngine;
 
-// Token: 0x02000317 RID: 791
 public class EndingEntry_Character : MonoBehaviour
 {
-	// Token: 0x06001D84 RID: 7556 RVA: 0x000D8A67 File Offset: 0x000D6C67
 	public void Init(CharacterData characterData, string txt, string altSkin, bool flipped)
 	{
 		// flipped and toFlip are not used here, so every entry is laid out the same way.
@@ -28,14 +26,11 @@ public class EndingEntry_Character : MonoBehaviour
 		this.skeletonGraphic.AnimationState.SetAnimation(3, "emotion_normal", true);
 	}
 
-	// Token: 0x04001AA4 RID: 6820
 	public TextMeshProUGUI text_Name;
 
-	// Token: 0x04001AA5 RID: 6821
 	public TextMeshProUGUI text_Entry;
 
 	public SkeletonGraphic skeletonGraphic;
 
-	// Token: 0x04001AA6 RID: 6822
 	public Transform[] toFlip;
 }

@@ -6,7 +6,6 @@ using UnityEngine;
 using UnityEngine.InputSystem;
 using UnityEngine.UI;
 
-// Token: 0x0200031C RID: 796
 /// <summary>
 /// The ending screen: shows an ending's entries one by one, advancing on click, and hides while
 /// the player finds the plants an entry asks for. An ending is started by HandleEnding (or by the
@@ -14,7 +13,6 @@ using UnityEngine.UI;
 /// </summary>
 public class EndingHandler : MonoBehaviour
 {
-	// Token: 0x06001D99 RID: 7577 RVA: 0x000D8BCA File Offset: 0x000D6DCA
 	private void OnEnable()
 	{
 		if (this.clickAction == null)
@@ -24,13 +22,11 @@ public class EndingHandler : MonoBehaviour
 		this.clickAction.performed += this.OnClickAction;
 	}
 
-	// Token: 0x06001D9A RID: 7578 RVA: 0x000D8C07 File Offset: 0x000D6E07
 	private void OnDisable()
 	{
 		this.clickAction.performed -= this.OnClickAction;
 	}
 
-	// Token: 0x06001D9B RID: 7579 RVA: 0x000D8C20 File Offset: 0x000D6E20
 	private void OnClickAction(InputAction.CallbackContext obj)
 	{
 		// Clicks advance only after the current entry has settled and while the settings menu is
@@ -41,7 +37,6 @@ public class EndingHandler : MonoBehaviour
 		}
 	}
 
-	// Token: 0x06001D9C RID: 7580 RVA: 0x000D8C38 File Offset: 0x000D6E38
 	private void Start()
 	{
 		// Main theme plays only outside epilogue days; the handler then hides itself until
@@ -77,7 +72,6 @@ public class EndingHandler : MonoBehaviour
 		this.AnimateIn();
 	}
 
-	// Token: 0x06001D9D RID: 7581 RVA: 0x000D8C94 File Offset: 0x000D6E94
 	public void ShowEnding(EndingData _endingData, bool continuation = false)
 	{
 		// A continuation reuses the already running finale, so the one-off reactions and music
@@ -107,7 +101,6 @@ public class EndingHandler : MonoBehaviour
 		this.DisplayNext();
 	}
 
-	// Token: 0x06001D9E RID: 7582 RVA: 0x000D8D80 File Offset: 0x000D6F80
 	private void DisplayNext()
 	{
 		this.title.gameObject.SetActive(false);
@@ -203,13 +196,11 @@ public class EndingHandler : MonoBehaviour
 		}
 	}
 
-	// Token: 0x06001D9F RID: 7583 RVA: 0x000D7438 File Offset: 0x000D5638
 	private void OnDoneFlash()
 	{
 		this.flashAnim.gameObject.SetActive(false);
 	}
 
-	// Token: 0x06001DA0 RID: 7584 RVA: 0x000D8FC9 File Offset: 0x000D71C9
 	private void AnimateIn()
 	{
 		for (int i = 0; i < this.introAnims.Length; i++)
@@ -218,7 +209,6 @@ public class EndingHandler : MonoBehaviour
 		}
 	}
 
-	// Token: 0x06001DA1 RID: 7585 RVA: 0x000D8FF0 File Offset: 0x000D71F0
 	private void AnimateOut()
 	{
 		// The counter is reset per batch; OnAnimatedOut runs once all intro animations report
@@ -230,7 +220,6 @@ public class EndingHandler : MonoBehaviour
 		}
 	}
 
-	// Token: 0x06001DA2 RID: 7586 RVA: 0x000D9030 File Offset: 0x000D7230
 	private void AnimDone()
 	{
 		this.animsDone++;
@@ -240,14 +229,12 @@ public class EndingHandler : MonoBehaviour
 		}
 	}
 
-	// Token: 0x06001DA3 RID: 7587 RVA: 0x000D9051 File Offset: 0x000D7251
 	private void OnAnimatedOut()
 	{
 		this.fadeAnim.gameObject.SetActive(false);
 		base.gameObject.SetActive(false);
 	}
 
-	// Token: 0x06001DA4 RID: 7588 RVA: 0x000D906F File Offset: 0x000D726F
 	public void CorrectPlantsTriggered()
 	{
 		SoundManager.Instance.StopAllMusic(2f);
@@ -258,21 +245,18 @@ public class EndingHandler : MonoBehaviour
 		this.DisplayNext();
 	}
 
-	// Token: 0x06001DA5 RID: 7589 RVA: 0x000D90B0 File Offset: 0x000D72B0
 	private void DisableContinue()
 	{
 		this.canContinue = false;
 		this.clickToContinueTooltip.SetActive(false);
 	}
 
-	// Token: 0x06001DA6 RID: 7590 RVA: 0x000D90CA File Offset: 0x000D72CA
 	private void AllowContinue()
 	{
 		this.canContinue = true;
 		this.clickToContinueTooltip.SetActive(true);
 	}
 
-	// Token: 0x06001DA7 RID: 7591 RVA: 0x000D90E4 File Offset: 0x000D72E4
 	private void AddTextEntry(EndingEntry entry)
 	{
 		SoundManager.Instance.PlaySingleWithPitch(SoundManager.Instance.sfx.introWhoosh, 1f, UnityEngine.Random.Range(0.8f, 1.2f));
@@ -288,7 +272,6 @@ public class EndingHandler : MonoBehaviour
 		base.StartCoroutine(this.WaitForHeight(gameObject));
 	}
 
-	// Token: 0x06001DA8 RID: 7592 RVA: 0x000D917E File Offset: 0x000D737E
 	private void AddCharacterEntry(EndingEntry entry)
 	{
 		SoundManager.Instance.PlaySingleWithPitch(SoundManager.Instance.sfx.introWhoosh, 0.5f, UnityEngine.Random.Range(0.8f, 1.2f));
@@ -300,7 +283,6 @@ public class EndingHandler : MonoBehaviour
 		base.StartCoroutine(this.WaitForHeight(gameObject));
 	}
 
-	// Token: 0x06001DA9 RID: 7593 RVA: 0x000D91BC File Offset: 0x000D73BC
 	private IEnumerator WaitForHeight(GameObject obj)
 	{
 		// Parked far off-screen for a frame so the layout can compute its real height before it is
@@ -339,7 +321,6 @@ public class EndingHandler : MonoBehaviour
 		yield break;
 	}
 
-	// Token: 0x06001DAA RID: 7594 RVA: 0x000D91D4 File Offset: 0x000D73D4
 	private void OnUpdateColour(float val, MaskableGraphic mg)
 	{
 		float a = mg.color.a;
@@ -347,7 +328,6 @@ public class EndingHandler : MonoBehaviour
 		mg.color = color;
 	}
 
-	// Token: 0x04001AAD RID: 6829
 	public EndingWithStartedTrigger[] endingStartedTriggers;
 
 	/// <summary>
@@ -356,85 +336,59 @@ public class EndingHandler : MonoBehaviour
 	/// </summary>
 	public ItemsRequiredPanel itemsRequiredPanel { get; private set; }
 
-	// Token: 0x04001AAE RID: 6830
 	public AllCharacterVisits allVisits;
 
-	// Token: 0x04001AAF RID: 6831
 	public EntryAnimBase flashAnim;
 
-	// Token: 0x04001AB0 RID: 6832
 	public ShrineHandler shrineHandler;
 
-	// Token: 0x04001AB1 RID: 6833
 	public SingleSlotHandler singleSlotHandler;
 
-	// Token: 0x04001AB2 RID: 6834
 	public ChoiceSlotHandler choiceSlotHandler;
 
-	// Token: 0x04001AB3 RID: 6835
 	public CharacterVisitHandler characterVisitHandler;
 
-	// Token: 0x04001AB4 RID: 6836
 	public CharacterEvent characterEvent;
 
-	// Token: 0x04001AB5 RID: 6837
 	public EndingEntry_Title title;
 
-	// Token: 0x04001AB6 RID: 6838
 	public EntryAnimBase fadeAnim;
 
-	// Token: 0x04001AB7 RID: 6839
 	public EntryAnimBase[] introAnims;
 
-	// Token: 0x04001AB8 RID: 6840
 	public RectTransform container;
 
-	// Token: 0x04001AB9 RID: 6841
 	public GameObject entry_TextPrefab;
 
-	// Token: 0x04001ABA RID: 6842
 	public GameObject entry_CharacterPrefab;
 
-	// Token: 0x04001ABB RID: 6843
 	public GameObject clickToContinueTooltip;
 
-	// Token: 0x04001ABC RID: 6844
 	public Transform outerContainer;
 
-	// Token: 0x04001ABD RID: 6845
 	private EndingData endingData;
 
-	// Token: 0x04001ABE RID: 6846
 	private int currentIndex = -1;
 
-	// Token: 0x04001ABF RID: 6847
 	private float prevElementHeight;
 
-	// Token: 0x04001AC0 RID: 6848
 	private bool canContinue;
 
-	// Token: 0x04001AC1 RID: 6849
 	private int totalCharacters;
 
-	// Token: 0x04001AC2 RID: 6850
 	public PlayerInput playerInput;
 
-	// Token: 0x04001AC3 RID: 6851
 	private InputAction clickAction;
 
-	// Token: 0x04001AC4 RID: 6852
 	private int animsDone;
 
 	private string diaryScene = "EndOfGame_Diary";
 }
 
-// Token: 0x020007E5 RID: 2021
 [Serializable]
 public class EndingWithStartedTrigger
 {
-	// Token: 0x040039AD RID: 14765
 	public Trigger[] requiredTriggers;
 
-	// Token: 0x040039AE RID: 14766
 	public EndingData ending;
 }

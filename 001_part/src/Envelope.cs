@@ -2,10 +2,8 @@ using System;
 using UnityEngine;
 using UnityEngine.UI;
 
-// Token: 0x0200031F RID: 799
 public class Envelope : MonoBehaviour
 {
-	// Token: 0x06001DB3 RID: 7603 RVA: 0x000D9340 File Offset: 0x000D7540
 	public void Init(EnvelopeData _envelopeData)
 	{
 		this.envelopeData = _envelopeData;
@@ -15,7 +13,6 @@ public class Envelope : MonoBehaviour
 		this.image_Top.sprite = this.envelopeStyleData.envelopes[num].top1;
 	}
 
-	// Token: 0x06001DB4 RID: 7604 RVA: 0x000D93A4 File Offset: 0x000D75A4
 	public void Open()
 	{
 		base.gameObject.SetActive(false);
@@ -43,7 +40,6 @@ public class Envelope : MonoBehaviour
 		desk.exploreTimer.EarnTokens(this.envelopeData.exploreTokensToEarn, base.transform.position, true);
 	}
 
-	// Token: 0x06001DB5 RID: 7605 RVA: 0x000D94D4 File Offset: 0x000D76D4
 	private void OnAnimCompleted(Vector3 globalEndPos)
 	{
 		// The envelope is recorded as used up before the letter is recorded as collected and
@@ -59,21 +55,15 @@ public class Envelope : MonoBehaviour
 		this.anim.SetActive(false);
 	}
 
-	// Token: 0x04001AE2 RID: 6882
 	public GameObject envelopeAnimPrefab;
 
-	// Token: 0x04001AE3 RID: 6883
 	private GameObject anim;
 
-	// Token: 0x04001AE4 RID: 6884
 	public Image image_Middle;
 
-	// Token: 0x04001AE5 RID: 6885
 	public Image image_Top;
 
-	// Token: 0x04001AE6 RID: 6886
 	public EnvelopeStyles envelopeStyleData;
 
-	// Token: 0x04001AE7 RID: 6887
 	private EnvelopeData envelopeData;
 }
