@@ -19,7 +19,7 @@ public class CatHandler : MonoBehaviour
 
 	private void OnEnable()
 	{
-		PlayerData.onTriggerSet += new System.Action<NamedTrigger>(OnTriggerSet);
+		PlayerData.onTriggerSet += OnTriggerSet;
 		// Checks at enable and again in Start, so the cat's state is correct whatever order other
 		// components load saved triggers in.
 		DoCatTriggerCheck();
@@ -27,7 +27,7 @@ public class CatHandler : MonoBehaviour
 
 	private void OnDisable()
 	{
-		PlayerData.onTriggerSet -= new System.Action<NamedTrigger>(OnTriggerSet);
+		PlayerData.onTriggerSet -= OnTriggerSet;
 	}
 
 	private void Start()

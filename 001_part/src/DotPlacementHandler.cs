@@ -69,7 +69,7 @@ public class DotPlacementHandler : MonoBehaviour
 
                 // With a gap of 1 and a distance of 2.5, numDots is 4, placing dots at t = 0, 1/3,
                 // 2/3 and 1. Shared segment endpoints get a dot from each side.
-                Vector3 dotPos = Vector3.Lerp(start, end, (float)j / (float)(numDots - 1));
+                Vector3 dotPos = Vector3.Lerp(start, end, (float)j / (numDots - 1));
 
                 // The running count staggers spawns 0.1 seconds apart across the whole line, not
                 // per segment.

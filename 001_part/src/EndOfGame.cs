@@ -10,12 +10,12 @@ public class EndOfGame : MonoBehaviour
 	{
 		// The same method group is removed in OnDisable; delegate equality lets the matching
 		// remove detach it, so re-enabling never stacks listeners.
-		this.btnContinue.button.onClick.AddListener(new UnityAction(this.OnClickContinue));
+		this.btnContinue.button.onClick.AddListener(this.OnClickContinue);
 	}
 
 	private void OnDisable()
 	{
-		this.btnContinue.button.onClick.RemoveListener(new UnityAction(this.OnClickContinue));
+		this.btnContinue.button.onClick.RemoveListener(this.OnClickContinue);
 	}
 
 	private void Start()
@@ -75,7 +75,7 @@ public class EndOfGame : MonoBehaviour
 		{
 			this.canClick = false;
 			this.fadeAnim.gameObject.SetActive(true);
-			this.fadeAnim.AnimateOut(new global::System.Action(this.GotoCredits));
+			this.fadeAnim.AnimateOut(this.GotoCredits);
 		}
 	}
 

@@ -12,7 +12,7 @@ public class EndingDiary : MonoBehaviour
 	{
 		// The input action is looked up once and cached; OnClick is an empty handler, so pointer
 		// clicks do nothing on their own.
-		this.button_Continue.onClick.AddListener(new UnityAction(this.OnClickContinue));
+		this.button_Continue.onClick.AddListener(this.OnClickContinue);
 		if (this.clickAction == null)
 		{
 			this.clickAction = this.playerInput.actions["Click"];
@@ -22,7 +22,7 @@ public class EndingDiary : MonoBehaviour
 
 	private void OnDisable()
 	{
-		this.button_Continue.onClick.RemoveListener(new UnityAction(this.OnClickContinue));
+		this.button_Continue.onClick.RemoveListener(this.OnClickContinue);
 		this.clickAction.performed -= this.OnClick;
 	}
 
@@ -46,7 +46,7 @@ public class EndingDiary : MonoBehaviour
 		}
 		this.canClick = false;
 		this.fadeAnim.gameObject.SetActive(true);
-		this.fadeAnim.AnimateOut(new global::System.Action(this.GotoEnd));
+		this.fadeAnim.AnimateOut(this.GotoEnd);
 	}
 
 	private void ShowNext()
@@ -95,7 +95,7 @@ public class EndingDiary : MonoBehaviour
 		}
 		// The first page appears after a short delay; currentIndex starts at -1 so that call shows
 		// box 0.
-		LeanTween.delayedCall(1.8f, new global::System.Action(this.ShowNext));
+		LeanTween.delayedCall(1.8f, this.ShowNext);
 	}
 
 	public EntryAnimBase fadeAnim;

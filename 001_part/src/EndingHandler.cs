@@ -125,7 +125,7 @@ public class EndingHandler : MonoBehaviour
 		if (endingEntry.doFlash)
 		{
 			this.flashAnim.gameObject.SetActive(true);
-			this.flashAnim.AnimateIn(new global::System.Action(this.OnDoneFlash));
+			this.flashAnim.AnimateIn(this.OnDoneFlash);
 		}
 		if (endingEntry.playEndingMusic)
 		{
@@ -142,7 +142,7 @@ public class EndingHandler : MonoBehaviour
 			this.title.Init(LocalizationService.GetPhraseTranslation(endingEntry.phrase_text));
 			this.title.gameObject.SetActive(true);
 			// Titles advance themselves after 5 seconds without waiting for a click.
-			LeanTween.delayedCall(5f, new global::System.Action(this.DisplayNext));
+			LeanTween.delayedCall(5f, this.DisplayNext);
 			return;
 		case EndingEntryType.Text:
 			this.AddTextEntry(endingEntry);
@@ -172,12 +172,12 @@ public class EndingHandler : MonoBehaviour
 		case EndingEntryType.FadeIn:
 			this.fadeAnim.gameObject.SetActive(true);
 			this.fadeAnim.AnimateOut(null);
-			LeanTween.delayedCall(2f, new global::System.Action(this.DisplayNext));
+			LeanTween.delayedCall(2f, this.DisplayNext);
 			return;
 		case EndingEntryType.FadeOut:
 			this.fadeAnim.gameObject.SetActive(true);
 			this.fadeAnim.AnimateIn(null);
-			LeanTween.delayedCall(2f, new global::System.Action(this.DisplayNext));
+			LeanTween.delayedCall(2f, this.DisplayNext);
 			return;
 		case EndingEntryType.Continuation:
 			// Only the first continuation whose triggers are all set is shown; the call replaces
@@ -216,7 +216,7 @@ public class EndingHandler : MonoBehaviour
 		this.animsDone = 0;
 		for (int i = 0; i < this.introAnims.Length; i++)
 		{
-			this.introAnims[i].AnimateOut(new global::System.Action(this.AnimDone));
+			this.introAnims[i].AnimateOut(this.AnimDone);
 		}
 	}
 
@@ -316,7 +316,7 @@ public class EndingHandler : MonoBehaviour
 		}
 		// Scrolling the container up by the same spacing keeps the new entry in view; continue is
 		// allowed only when this finishes.
-		LeanTween.moveLocalY(this.container.gameObject, this.container.localPosition.y + num2, 1f).setEase(LeanTweenType.easeOutCubic).setOnComplete(new global::System.Action(this.AllowContinue));
+		LeanTween.moveLocalY(this.container.gameObject, this.container.localPosition.y + num2, 1f).setEase(LeanTweenType.easeOutCubic).setOnComplete(this.AllowContinue);
 		this.prevElementHeight = height;
 		yield break;
 	}

@@ -11,13 +11,13 @@ public class EpilogueHandler : MonoBehaviour
 		// path.
 		if (plantData == this.carnivorousTorren)
 		{
-			LeanTween.delayedCall(2f, new Action(this.PlayChomp));
+			LeanTween.delayedCall(2f, this.PlayChomp);
 			return;
 		}
 		SoundManager.Instance.PlaySingle(SoundManager.Instance.sfx.handcuffs, 1f, false);
 		// Handcuffs are spawned at the canvas origin as a UI child.
 		UnityEngine.Object.Instantiate<GameObject>(this.handcuffsPrefab, Vector3.zero, Quaternion.identity, this.UICanvas);
-		LeanTween.delayedCall(2f, new Action(this.FadeOut));
+		LeanTween.delayedCall(2f, this.FadeOut);
 	}
 
 	private void PlayChomp()
@@ -29,7 +29,7 @@ public class EpilogueHandler : MonoBehaviour
 	private void FadeOut()
 	{
 		this.fadeToBlack.gameObject.SetActive(true);
-		this.fadeToBlack.AnimateIn(new Action(this.End));
+		this.fadeToBlack.AnimateIn(this.End);
 	}
 
 	private void End()

@@ -243,7 +243,7 @@ public class Map : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler
         {
             // Cell centre: add 0.5, undo the offset, then scale. Cell (16,9) gives (0.5, 0.5) *
             // 33.33, about (16.7, 16.7).
-            currentIndicator.transform.localPosition = (new Vector2((float)currentGridPos.x + 0.5f, (float)currentGridPos.y + 0.5f) + (Vector2)offset) * tileSize;
+            currentIndicator.transform.localPosition = (new Vector2(currentGridPos.x + 0.5f, currentGridPos.y + 0.5f) + (Vector2)offset) * tileSize;
 
             if (mouseIsOver)
             {

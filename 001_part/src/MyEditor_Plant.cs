@@ -166,7 +166,7 @@ public class MyEditor_Plant : MonoBehaviour
     {
         // Decimal position for comparing days, E.g. Day 2, Visit 3 = 2.3
 
-        return (float)dayIndex + (float)visitIndex * 0.1f;
+        return dayIndex + visitIndex * 0.1f;
     }
     /// <summary>
     /// Finds the first place the page is obtained, in this order: starting pages, starting items,

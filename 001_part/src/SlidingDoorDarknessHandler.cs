@@ -14,7 +14,7 @@ public class SlidingDoorDarknessHandler : MonoBehaviour
 	{
 		// leftThreshold is 0, so this is x / 440; x 110 gives 0.25 dark on the right shelf and
 		// 0.75 on the left.
-		float val = ((float)transform.localPosition.x) / (rightThreshold - leftThreshold);
+		float val = transform.localPosition.x / (rightThreshold - leftThreshold);
 		shelf_Left.SetDark(1 - val);
 		shelf_Right.SetDark(val);
 	}

@@ -69,7 +69,7 @@ public class TextFadeIn : MonoBehaviour
 
         // The last character starts after all the gaps and then needs a full fade. Example: 50
         // characters give 50 × 0.02 + 0.3 = 1.3 s.
-        totalTime = ((float)text.Length * letterTimeGap) + characters[0].fadeTime;
+        totalTime = (text.Length * letterTimeGap) + characters[0].fadeTime;
 
         textBox.text = newString;
     }
