@@ -145,8 +145,8 @@ public class CharacterAnimationHandler : MonoBehaviour
         // exist.
         int max = 1;
 
-        int num = UnityEngine.Random.Range(1, max + 1);
-        currentTalkState = "talking_" + num;
+        int talkVariant = UnityEngine.Random.Range(1, max + 1);
+        currentTalkState = "talking_" + talkVariant;
 
         talkTrack = activeSkeleton.AnimationState.SetAnimation(4, currentTalkState, true);
     }

@@ -57,11 +57,11 @@ public class EndingDiary : MonoBehaviour
 		this.button_Continue.gameObject.SetActive(false);
 		this.currentIndex++;
 		this.textBoxes[this.currentIndex].gameObject.SetActive(true);
-		TextFadeIn component = this.textBoxes[this.currentIndex].GetComponent<TextFadeIn>();
+		TextFadeIn textFadeIn = this.textBoxes[this.currentIndex].GetComponent<TextFadeIn>();
 		// Each index is revealed only once, since currentIndex only increases, so onFaded gains at
 		// most one handler per box.
-		component.onFaded += this.ReadyForNext;
-		component.FadeIn();
+		textFadeIn.onFaded += this.ReadyForNext;
+		textFadeIn.FadeIn();
 	}
 
 	private void ReadyForNext()

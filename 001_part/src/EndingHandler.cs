@@ -290,24 +290,22 @@ public class EndingHandler : MonoBehaviour
 		obj.transform.localPosition = new Vector2(10000f, 10000f);
 		yield return new WaitForEndOfFrame();
 		float height = obj.GetComponent<RectTransform>().rect.height;
-		float num = 10f;
+		float gap = 10f;
 		// Centre-to-centre spacing: half of each element plus a 10 gap, e.g. heights 200 and 100
 		// give 100 + 50 + 10 = 160.
-		float num2 = height * 0.5f + this.prevElementHeight * 0.5f + num;
-		Vector2 vector = new Vector2(0f, -num2);
-		obj.transform.localPosition = vector;
+		float spacing = height * 0.5f + this.prevElementHeight * 0.5f + gap;
+		obj.transform.localPosition = new Vector2(0f, -spacing);
 		obj.transform.SetParent(this.container);
-		foreach (object obj2 in this.container)
+		foreach (Transform child in this.container)
 		{
-			Transform transform = (Transform)obj2;
 			// Every child except the newest is dimmed; with a distance n from the end, red becomes
 			// r * 1.5 / n, so older entries get darker.
-			if (transform.GetSiblingIndex() < this.container.childCount - 1)
+			if (child.GetSiblingIndex() < this.container.childCount - 1)
 			{
-				int num3 = this.container.childCount - transform.GetSiblingIndex();
-				foreach (MaskableGraphic graphic in transform.GetComponentsInChildren<MaskableGraphic>())
+				int distanceFromEnd = this.container.childCount - child.GetSiblingIndex();
+				foreach (MaskableGraphic graphic in child.GetComponentsInChildren<MaskableGraphic>())
 				{
-					LeanTween.value(graphic.gameObject, graphic.color.r, graphic.color.r * (1.5f / (float)num3), 1f).setOnUpdate(delegate(float val)
+					LeanTween.value(graphic.gameObject, graphic.color.r, graphic.color.r * (1.5f / distanceFromEnd), 1f).setOnUpdate(delegate(float val)
 					{
 						this.OnUpdateColour(val, graphic);
 					});
@@ -316,7 +314,7 @@ public class EndingHandler : MonoBehaviour
 		}
 		// Scrolling the container up by the same spacing keeps the new entry in view; continue is
 		// allowed only when this finishes.
-		LeanTween.moveLocalY(this.container.gameObject, this.container.localPosition.y + num2, 1f).setEase(LeanTweenType.easeOutCubic).setOnComplete(this.AllowContinue);
+		LeanTween.moveLocalY(this.container.gameObject, this.container.localPosition.y + spacing, 1f).setEase(LeanTweenType.easeOutCubic).setOnComplete(this.AllowContinue);
 		this.prevElementHeight = height;
 		yield break;
 	}

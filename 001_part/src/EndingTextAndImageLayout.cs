@@ -14,14 +14,12 @@ public class EndingTextAndImageLayout : MonoBehaviour
 
     public void AddText(string text)
     {
-        var text1 = Instantiate(prefab_TextLayout, container);
-        text1.SetText(text);
+        Instantiate(prefab_TextLayout, container).SetText(text);
     }
 
     public void AddImage(Sprite sprite)
     {
-        var text1 = Instantiate(prefab_ImageLayout, container);
-        text1.SetImage(sprite);
+        Instantiate(prefab_ImageLayout, container).SetImage(sprite);
     }
 
     void Start()

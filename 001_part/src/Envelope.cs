@@ -8,9 +8,9 @@ public class Envelope : MonoBehaviour
 	{
 		this.envelopeData = _envelopeData;
 		// envelopeStyle is 1-based; style 1 reads envelopes[0], and a style of 0 throws.
-		int num = this.envelopeData.envelopeStyle - 1;
-		this.image_Middle.sprite = this.envelopeStyleData.envelopes[num].middle;
-		this.image_Top.sprite = this.envelopeStyleData.envelopes[num].top1;
+		int styleIndex = this.envelopeData.envelopeStyle - 1;
+		this.image_Middle.sprite = this.envelopeStyleData.envelopes[styleIndex].middle;
+		this.image_Top.sprite = this.envelopeStyleData.envelopes[styleIndex].top1;
 	}
 
 	public void Open()
@@ -21,9 +21,9 @@ public class Envelope : MonoBehaviour
 		// The opening animation is pushed to z = -8 to sit in front of the desk items.
 		position.z = -8f;
 		this.anim.transform.position = position;
-		LetterOpenAnim component = this.anim.GetComponent<LetterOpenAnim>();
-		component.Open(this.envelopeData.envelopeStyle, this.envelopeData.letter);
-		component.onAnimComplete += this.OnAnimCompleted;
+		LetterOpenAnim letterOpenAnim = this.anim.GetComponent<LetterOpenAnim>();
+		letterOpenAnim.Open(this.envelopeData.envelopeStyle, this.envelopeData.letter);
+		letterOpenAnim.onAnimComplete += this.OnAnimCompleted;
 		// Falls back to a scene-wide search when the envelope is not under a Desk; if neither
 		// finds one, desk is null and the next line throws.
 		Desk desk = base.GetComponentInParent<Desk>();
@@ -49,9 +49,9 @@ public class Envelope : MonoBehaviour
 		// z is reset to 0 so the spawned letter lies on the desk plane instead of the animation's
 		// -8.
 		globalEndPos.z = 0f;
-		DeskItem component = UnityEngine.Object.Instantiate<GameObject>(this.envelopeData.letter.itemPrefab, globalEndPos, base.transform.rotation, base.transform.parent).GetComponent<DeskItem>();
-		component.SetItemData(this.envelopeData.letter);
-		component.Ready();
+		DeskItem letterItem = UnityEngine.Object.Instantiate<GameObject>(this.envelopeData.letter.itemPrefab, globalEndPos, base.transform.rotation, base.transform.parent).GetComponent<DeskItem>();
+		letterItem.SetItemData(this.envelopeData.letter);
+		letterItem.Ready();
 		this.anim.SetActive(false);
 	}
 

@@ -157,10 +157,10 @@ public class WoodenBoxAnimationHandler : MonoBehaviour
 			// Scrape volume follows wheel speed. A change of 0.005 in t per frame gives full
 			// volume (0.005 × 200 = 1). The lerp factor is deltaTime × 10, about 0.17 at 60 fps,
 			// which smooths the changes.
-			float num = Mathf.Abs(prevT - lastTForVolumeSetting);
+			float tChange = Mathf.Abs(prevT - lastTForVolumeSetting);
 			float volume = dragLoop.audioSource.volume;
-			float volume2 = Mathf.Clamp01(num * 200f);
-			SoundManager.SetAmbientVolume(Mathf.Lerp(volume, volume2, Mathf.Clamp01(Time.deltaTime * 10f)), dragLoop);
+			float targetVolume = Mathf.Clamp01(tChange * 200f);
+			SoundManager.SetAmbientVolume(Mathf.Lerp(volume, targetVolume, Mathf.Clamp01(Time.deltaTime * 10f)), dragLoop);
 			lastTForVolumeSetting = prevT;
 		}
 	}

@@ -41,13 +41,13 @@ public class WorldPosFade : MonoBehaviour
 		string text = originalText;
 		for (int i = 0; i < textInfo.lineInfo.Length; i++)
 		{
-			TMP_LineInfo tMP_LineInfo = textInfo.lineInfo[i];
-			float a = Mathf.Clamp01((textObject.transform.TransformPoint(textInfo.characterInfo[tMP_LineInfo.firstCharacterIndex].bottomLeft).y - yThreshold) * gradientScale);
+			TMP_LineInfo lineInfo = textInfo.lineInfo[i];
+			float a = Mathf.Clamp01((textObject.transform.TransformPoint(textInfo.characterInfo[lineInfo.firstCharacterIndex].bottomLeft).y - yThreshold) * gradientScale);
 			originalColor.a = a;
-			if (tMP_LineInfo.characterCount > 0)
+			if (lineInfo.characterCount > 0)
 			{
-				string text2 = originalText.Substring(tMP_LineInfo.firstCharacterIndex, tMP_LineInfo.characterCount);
-				text = text.Replace(text2, "<color=#" + ColorUtility.ToHtmlStringRGBA(originalColor) + ">" + text2 + "</color>");
+				string lineText = originalText.Substring(lineInfo.firstCharacterIndex, lineInfo.characterCount);
+				text = text.Replace(lineText, "<color=#" + ColorUtility.ToHtmlStringRGBA(originalColor) + ">" + lineText + "</color>");
 			}
 		}
 		textObject.text = text;
