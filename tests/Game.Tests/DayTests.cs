@@ -70,7 +70,7 @@ public class DayTests : GameTest
         return done();
     }
 
-    // ---------------------------------------------------------------- 29 Dread and game over
+    // ---------------------------------------------------------------- Dread and game over
 
     /// <summary>Rolls until the roll settles; true when the dice game is lost.</summary>
     static bool RollOnce()
@@ -170,7 +170,7 @@ public class DayTests : GameTest
         Assert.Equal("Scene_GameOver", PlayerData.GetSlotAutosave(PlayerData.currentSave.slotID).currentScene);
     }
 
-    // ---------------------------------------------------------------- 30 End the day
+    // ---------------------------------------------------------------- End the day
 
     /// <summary>The player moves the mouse onto the start of the path and traces it round once and a bit.</summary>
     static void TraceClue(PathCreation.VertexPath path)
@@ -236,7 +236,7 @@ public class DayTests : GameTest
         return all;
     }
 
-    // ---------------------------------------------------------------- 31 Endings
+    // ---------------------------------------------------------------- Endings
 
     [Fact]
     public void EndDayWithAnEndingTriggerPlaysTheEndingThenTheDiary()
@@ -296,7 +296,7 @@ public class DayTests : GameTest
         Assert.True(RunUntil(() => SceneManager.GetActiveScene().name == "Scene_TitleMenu", 5f));
     }
 
-    // ---------------------------------------------------------------- 32 Save and autosave
+    // ---------------------------------------------------------------- Save and autosave
 
     [Fact]
     public void AutosaveOfTheEndOfDayIsListedAndLoadsBackIntoThatScene()
@@ -317,7 +317,7 @@ public class DayTests : GameTest
         Assert.Contains("Day 1", Texts());
     }
 
-    // ---------------------------------------------------------------- 33 Achievements and stats
+    // ---------------------------------------------------------------- Achievements and stats
 
     [Fact]
     public void AchievementsAndStatsReachGalaxyOnceSignedIn()
@@ -348,7 +348,7 @@ public class DayTests : GameTest
         return unlocked;
     }
 
-    // ---------------------------------------------------------------- 34 Weather and sound
+    // ---------------------------------------------------------------- Weather and sound
 
     static List<AudioSource> Playing()
     {
@@ -396,7 +396,7 @@ public class DayTests : GameTest
         Assert.DoesNotContain(Playing(), a => a.clip.name.StartsWith("ambience_"));
     }
 
-    // ---------------------------------------------------------------- 35 Input schemes
+    // ---------------------------------------------------------------- Input schemes
 
     [Fact]
     public void GamepadSwapsTheCursorAndButtonPromptsAndItsButtonContinues()
