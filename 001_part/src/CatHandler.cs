@@ -81,7 +81,7 @@ public class CatHandler : MonoBehaviour
 			cat.SetPose(CatPose.Standing);
 			screenFlasher.DoFlash(Color.white, 1f, 1f);
 			SoundManager.PlaySingle(SoundManager.Instance.sfx.catPurr_CatReturned);
-			AchievementHandler.AwardAchievement("catnapped");
+			AchievementHandler.AwardAchievement(AchievementHandler.achievementID_Catnapped);
 		}
 	}
 }

@@ -51,12 +51,12 @@ public class ClueCardExpireHandler : MonoBehaviour
                 
                 PlayerData.currentSave.clueCardsSolved++;
 
-                AchievementHandler.AwardAchievement("explorer");
+                AchievementHandler.AwardAchievement(AchievementHandler.achievementID_Explorer);
                 // E.g. 16 clue cards already in usedItems plus this one gives 17 and awards
                 // tarotReader.
                 if (GetTotalUsedClueCards() >= 17)
                 {
-                    AchievementHandler.AwardAchievement("tarotReader");
+                    AchievementHandler.AwardAchievement(AchievementHandler.achievementID_TarotReader);
                 }
 
                 return;

@@ -128,7 +128,7 @@ public class DeskAnimationHandler : MonoBehaviour
 
             SoundManager.PlaySingle(SoundManager.Instance.sfx.deskOpen);
 
-            AchievementHandler.AwardAchievement("secondSight");
+            AchievementHandler.AwardAchievement(AchievementHandler.achievementID_SecondSight);
         }
         else
         {

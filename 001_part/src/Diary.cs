@@ -35,20 +35,20 @@ public class Diary : MonoBehaviour
         SoundManager.PlayMusicLoop(SoundManager.Instance.sfx.music_DiarySceneAndBeyond, 1, 1, 0, false);
         // Reaching this page always grants this achievement. The others depend on the ending path
         // and on hint use.
-        AchievementHandler.AwardAchievement("thisIsTheEnd");
+        AchievementHandler.AwardAchievement(AchievementHandler.achievementID_ThisIsTheEnd);
         
         if (diary.endingPath == EndingPath.BleakStones)
         {
-            AchievementHandler.AwardAchievement("bleakStones");
+            AchievementHandler.AwardAchievement(AchievementHandler.achievementID_BleakStones);
         }
         if (diary.endingPath == EndingPath.Skull)
         {
-            AchievementHandler.AwardAchievement("skullOfBlencathra");
+            AchievementHandler.AwardAchievement(AchievementHandler.achievementID_SkullOfBlencathra);
         }
 
         if (!PlayerData.currentSave.hasUsedHint)
         {
-            AchievementHandler.AwardAchievement("masterThaumaturge");
+            AchievementHandler.AwardAchievement(AchievementHandler.achievementID_MasterThaumaturge);
         }
     }
 

@@ -312,7 +312,7 @@ public class DiceMiniGameManager : MonoBehaviour
         SoundManager.StopAllAmbient();
         SoundManager.StopAllMusic(3);
         SoundManager.PlayMusic(SoundManager.Instance.sfx.music_GameOver_Transition, 0, 1, 0);
-        AchievementHandler.AwardAchievement("sanityRestored");
+        AchievementHandler.AwardAchievement(AchievementHandler.achievementID_SanityRestored);
     }
 
     private void DoSuccessAnimations()

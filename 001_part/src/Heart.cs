@@ -14,7 +14,7 @@ public class Heart : MonoBehaviour
         PlayBeat();
         // After fifteen seconds the scene moves on to the diary regardless of input.
         LeanTween.delayedCall(15f, ()=> GoToEnd());
-        AchievementHandler.AwardAchievement("heartOfTheShop");
+        AchievementHandler.AwardAchievement(AchievementHandler.achievementID_HeartOfTheShop);
     }
 
     private void PlayBeat()

@@ -101,6 +101,6 @@ public class WindowGrilleHandler : MonoBehaviour
             shelvesBehindGrille[i].Unlock();
         }
 
-        AchievementHandler.AwardAchievement("breakingIn");
+        AchievementHandler.AwardAchievement(AchievementHandler.achievementID_BreakingIn);
     }
 }

@@ -311,7 +311,7 @@ public class WoodenBoxAnimationHandler : MonoBehaviour
 		doorAnim.AnimateIn(OnDoorOpened);
 		shelf.SetDark(0f);
 		SoundManager.PlaySingle(SoundManager.Instance.sfx.cupboardOpen);
-		AchievementHandler.AwardAchievement("burningBlood");
+		AchievementHandler.AwardAchievement(AchievementHandler.achievementID_BurningBlood);
 	}
 
 	private void OnDoorOpened()
