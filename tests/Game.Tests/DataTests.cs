@@ -21,9 +21,7 @@ public class DataTests : GameTest
     public override void Dispose()
     {
         base.Dispose();
-        string all = log.ToString();
-        int at = Math.Max(all.IndexOf("Error:"), all.IndexOf("Exception"));
-        Assert.True(at < 0, at < 0 ? "" : all.Substring(at, Math.Min(1500, all.Length - at)));
+        AssertNoneLogged(log.ToString(), "Error:", "Exception");
     }
 
     string Do(params string[] commands)

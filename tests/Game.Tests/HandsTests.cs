@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Text.RegularExpressions;
 using Example;
 using TMPro;
@@ -26,14 +25,6 @@ public class HandsTests : GameTest
         GlobalReferences.settingsAreEnabled = false;
         ActiveCanvasHandler.SetActiveCanvas(CanvasType.MainGame);
         base.Dispose();
-    }
-
-    /// <summary>What a new run of the program starts from: no save loaded, the settings read again from PlayerPrefs, no inspect type chosen.</summary>
-    static void NewProcess()
-    {
-        typeof(PlayerPrefManager).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-        PlayerData.Load(new PlayerData());
-        InspectModeTracker.currentInspectType = null;
     }
 
     static string Start(string scene = GameHost.FirstScene) => GameHost.Start(Path.Combine(AppContext.BaseDirectory, "data"), scene);

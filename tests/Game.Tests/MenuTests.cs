@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Reflection;
 using Example;
 using TMPro;
 using UnityEngine;
@@ -30,13 +29,6 @@ public class MenuTests : GameTest
         Screen.fullScreenMode = FullScreenMode.FullScreenWindow;
         QualitySettings.SetQualityLevel(0, true);
         base.Dispose();
-    }
-
-    /// <summary>What a new run of the program starts from: no save loaded, the settings read again from PlayerPrefs.</summary>
-    static void NewProcess()
-    {
-        typeof(PlayerPrefManager).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-        PlayerData.Load(new PlayerData());
     }
 
     static void StartTitles()

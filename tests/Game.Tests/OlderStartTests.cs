@@ -20,8 +20,7 @@ public class OlderStartTests : GameTest
     public override void Dispose()
     {
         base.Dispose();
-        Assert.DoesNotContain("Error:", log.ToString());
-        Assert.DoesNotContain("Exception", log.ToString());
+        AssertNoneLogged(log.ToString(), "Error:", "Exception");
     }
 
     [Fact]

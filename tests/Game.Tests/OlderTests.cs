@@ -22,9 +22,7 @@ public class OlderTests : GameTest
     public override void Dispose()
     {
         base.Dispose();
-        string all = log.ToString();
-        int at = all.IndexOf("Exception");
-        Assert.True(at < 0, at < 0 ? "" : all.Substring(at, Math.Min(1500, all.Length - at)));
+        AssertNoneLogged(log.ToString(), "Exception");
     }
 
     [Fact]
