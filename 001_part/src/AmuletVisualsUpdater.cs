@@ -32,13 +32,13 @@ public class AmuletVisualsUpdater : ItemVisualsUpdater
         pendulum = Instantiate(pendulumPrefab, transform);
         pendulumLengthHandler = pendulum.GetComponent<PendulumLengthHandler>();
         
-        onShelf.transform.SetParent(pendulumLengthHandler.secondaryPendulumContainer);
-
-        // The rest pose is recorded after reparenting, so it is local to
-        // secondaryPendulumContainer, and it is reused when onShelf returns to this transform.
+        // The rest pose is recorded before reparenting, so it is local to this transform, where
+        // onShelf returns whenever the item leaves a shelf.
         initialOnShelfRotation = onShelf.transform.localRotation;
         initialOnShelfPos = onShelf.transform.localPosition;
         
+        onShelf.transform.SetParent(pendulumLengthHandler.secondaryPendulumContainer);
+
         // This offsets the graphic so that its string attach point lies at the pendulum
         // container's origin.
         onShelf.transform.localPosition = -stringAttachPoint.localPosition;

@@ -53,10 +53,14 @@ public class CardAnimEffect : MonoBehaviour
         }
 
 
-        // Once disabled, nothing is blitted.
+        // Once disabled, the image passes through unchanged.
         if (!disabled)
         {
             Graphics.Blit(source, destination, materialToUse);
+        }
+        else
+        {
+            Graphics.Blit(source, destination);
         }
     }
 }

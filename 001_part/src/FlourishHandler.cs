@@ -53,10 +53,10 @@ public class FlourishHandler : MonoBehaviour
     private void UpdateFlourishTarget(Transform target)
     {
         flourishes.SetActive(true);
-        // Reset scale before reparenting so it does not inherit a stale scale from the previous
+        flourishes.transform.SetParent(target.transform);
+        // Reset scale after reparenting so it does not keep a stale scale from the previous
         // target.
         flourishes.transform.localScale = Vector3.one;
-        flourishes.transform.SetParent(target.transform);
         // Cancel any running tween so a quick reselection does not fight the previous move.
         LeanTween.cancel(flourishes);
 

@@ -46,7 +46,7 @@ public class HintButton : ButtonClickHandler
             return;
 
         NarrationHandler.AddNarration(hint);
-        SoundManager.PlaySingle(SoundManager.Instance.sfx.getHint);
+        SoundManager.PlaySingle(SoundManager.Instance.sfx.hint);
         PlayerData.currentSave.hasUsedHint = true;
         repeatHintButton.SetLastHint(hint);
     }

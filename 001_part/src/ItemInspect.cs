@@ -173,7 +173,10 @@ public class ItemInspect : MonoBehaviour
     {
         item.ReturnFromInspect();
         // Runs only when the return tween ends, so the contents stay visible while the item
-        // animates back.
-        HideContents();
+        // animates back, and stay shown if another item is inspected by then.
+        if (currentItem == null)
+        {
+            HideContents();
+        }
     }
 }

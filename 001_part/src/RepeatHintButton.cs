@@ -19,6 +19,6 @@ public class RepeatHintButton : ButtonClickHandler
     protected override void OnClick()
     {
         NarrationHandler.AddNarration(lastHint);
-        SoundManager.PlaySingle(SoundManager.Instance.sfx.getHint);
+        SoundManager.PlaySingle(SoundManager.Instance.sfx.hint);
     }
 }

@@ -170,7 +170,6 @@ public class SFX : ScriptableObject
     public AudioClip gameOverStart;
     public AudioClip gameOverSuccess;
     public AudioClip gameOver_RollOut;
-    public AudioClip getHint;
     public AudioClip[] heartBeats;
     public AudioClip introPaperWhoosh;
     public AudioClip introStinger;

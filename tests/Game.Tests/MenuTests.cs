@@ -91,8 +91,15 @@ public class MenuTests : GameTest
         Assert.StartsWith("Day 2 | Friday | ", Text("Text_Day", Find("Entry_Continue", menu)));
 
         Click("Entry_Slot2", menu);
-        Transform days = Find("Days", UnityEngine.Object.FindObjectOfType<LoadGameChooseDayMenuModule>().gameObject).transform;
+        GameObject chooseDay = UnityEngine.Object.FindObjectOfType<LoadGameChooseDayMenuModule>().gameObject;
+        Transform days = Find("Days", chooseDay).transform, flourish = GameTest.Find("Flourish").transform;
         Assert.Equal(3, days.childCount);
+        // The flourish takes the scale of the row that the pointer selects, even after a row of another size.
+        days.GetChild(1).localScale = new Vector3(2f, 2f, 1f);
+        EventSystem.PointerEnter(days.GetChild(0).gameObject);
+        EventSystem.PointerEnter(days.GetChild(1).gameObject);
+        Assert.Same(days.GetChild(1), flourish.parent);
+        Assert.Equal(Vector3.one, flourish.localScale);
         Assert.Equal("Day 1 | Thursday", Text("Text_Day", days.GetChild(2).gameObject));
         EventSystem.Click(days.GetChild(2).gameObject);
         GameHost.Command("wait 3");

@@ -80,6 +80,13 @@ public class OlderTests : GameTest
         Assert.True(viewer.cameraEffect.enabled);
         Assert.Equal(viewer.camCullingMask_Active.value, viewer.cam.cullingMask);
         Assert.Equal("activated_idle", viewer.skeletongGraphic.AnimationState.GetCurrent(0).Animation.Name);
+
+        // Below 15 fps the effect switches itself off and the camera's image passes through.
+        viewer.cameraEffect.disableIfStruggling = true;
+        Engine.Run(1f, 0.25f);
+        RenderTexture source = new RenderTexture(4, 4, 0), destination = new RenderTexture(4, 4, 0);
+        typeof(CardAnimEffect).GetMethod("OnRenderImage", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(viewer.cameraEffect, new object[] { source, destination });
+        Assert.Equal(1u, destination.updateCount);
     }
 
     [Fact]
@@ -283,6 +290,18 @@ public class OlderTests : GameTest
         Assert.False(inspect.gameObject.activeSelf);
         Assert.Same(desk.itemAreas[0], letter.transform.parent);
         Assert.Equal(1f, letter.transform.localScale.x, 3);
+
+        // A second letter inspected while the first goes back keeps the contents layer shown.
+        Do("click ItemGet_Envelope_Stone");
+        Do("click DeskItem_Envelope(Clone)");
+        Do("click Button_LetterOpen");
+        Do("wait 4");
+        DeskItem stone = desk.GetComponentsInChildren<DeskItem>().Single(d => d.GetItemID() == GameData.Get<ItemData>("Letter_Stone").itemID);
+        EventSystem.Click(letter.gameObject);
+        EventSystem.Click(stone.gameObject);
+        Do("wait 1");
+        Assert.Same(inspect.transform, stone.transform.parent);
+        Assert.NotEqual(0, Camera.main.cullingMask & 1 << LayerMask.NameToLayer("ContentsPage"));
 
         LoadingScreen.LoadScene("Main");
         Do("wait 1");

@@ -87,7 +87,7 @@ public class PuzzleTests
         EventSystem.PointerEnter(Find("RepeatHintButton"));
         GameObject tooltip = Find("Tooltip(Clone)");
         Assert.Equal("Hear the last hint again", tooltip.GetComponentInChildren<TMP_Text>().text);
-        Assert.Contains("Play sfx: getHint", GameHost.Command("click RepeatHintButton"));
+        Assert.Contains("Play sfx: hint", GameHost.Command("click RepeatHintButton"));
         Assert.Equal(0, Find("Narrations").transform.childCount); // no hint given yet: its empty line is not narrated
 
         EventSystem.PointerExit(Find("RepeatHintButton"));
